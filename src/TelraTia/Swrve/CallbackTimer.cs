@@ -1,0 +1,75 @@
+using System;
+using UnityEngine;
+
+namespace TelraTia.Swrve
+{
+    [Serializable]
+    public class CallbackTimer
+    {
+        private float m_Length;
+        private float m_TimerCounter;
+        private Action m_Callback;
+        private bool m_IsRunning;
+        
+        public CallbackTimer(float length, Action callback = null)
+        {
+            m_Length = length;
+            m_Callback = callback;
+        }
+
+        ~CallbackTimer()
+        {
+            m_Callback = null;
+        }
+
+        public void Update()
+        {
+            if (m_IsRunning)
+            {
+                if (m_TimerCounter < m_Length)
+                {
+                    m_TimerCounter += Time.deltaTime;
+                }
+                else
+                {
+                    if (m_Callback != null)
+                    {
+                        m_Callback();
+                    }
+                    Stop();
+                }
+            }
+        }
+        
+        #region Controls
+
+        public void Start()
+        {
+            m_IsRunning = true;
+        }
+
+        public void Pause()
+        {
+            m_IsRunning = false;
+        }
+
+        public void Reset()
+        {
+            m_TimerCounter = 0;
+        }
+
+        public void Stop()
+        {
+            Pause();
+            Reset();
+        }
+
+        public void Restart()
+        {
+            Reset();
+            Start();
+        }
+
+        #endregion
+    }
+}
