@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// The boot scene: the game's persistent objects, as the first scene of the build would hold them.
+/// </summary>
+public static class BootScenes
+{
+	public const int UI_LAYER = 5;
+
+	public static void Register()
+	{
+		EngineHost.RegisterScene(GameHost.BOOT_SCENE, Build);
+	}
+
+	public static void Build()
+	{
+		GameObject cameras = new GameObject("Cameras");
+		cameras.AddComponent<CameraManager>();
+		Object.DontDestroyOnLoad(cameras);
+		AddCamera(cameras, CameraManager.MAIN_CAMERA_NAME, 0f, ~(1 << UI_LAYER)).tag = "MainCamera";
+		AddCamera(cameras, CameraManager.GUI_CAMERA_NAME, 1f, 1 << UI_LAYER);
+
+		TouchManager touches = new GameObject("TouchManager").AddComponent<TouchManager>();
+		Object.DontDestroyOnLoad(touches.gameObject);
+		FlowManager flow = new GameObject("FlowManager").AddComponent<FlowManager>();
+		Object.DontDestroyOnLoad(flow.gameObject);
+	}
+
+	private static GameObject AddCamera(GameObject parent, string name, float depth, int cullingMask)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		go.transform.position = new Vector3(0f, 0f, -10f);
+		Camera camera = go.AddComponent<Camera>();
+		camera.orthographic = true;
+		camera.orthographicSize = 5f;
+		camera.depth = depth;
+		camera.cullingMask = cullingMask;
+		return go;
+	}
+}

@@ -1,0 +1,131 @@
+using UnityEngine;
+
+/// <summary>
+/// The hand prefabs HandController.LoadHand loads (model and photo hand): five nail anchors, each
+/// holding a nail with its layers - shape, colours, the polish and glitter canvas (scored, with
+/// its glitter mask), patterns and highlight. A nail's canvas is named by its finger, e.g.
+/// "NailCanvas_THUMB", so "drag NailCanvas_THUMB" paints it.
+/// </summary>
+public static class HandScenes
+{
+	public const int CANVAS_SIZE = 128;
+	private const float NAIL_SPACING = 1.4f;
+
+	public static void Register()
+	{
+		EngineHost.RegisterResource(HandController.HAND_PREFAB_PATH + GameEnums.eHandType.MODEL, () => BuildHand(false));
+		EngineHost.RegisterResource(HandController.HAND_PREFAB_PATH + GameEnums.eHandType.PHOTO, () => BuildHand(true));
+	}
+
+	/// <summary>
+	/// A hand controller for the persistent objects: hands load under it and zoom to its anchor.
+	/// </summary>
+	public static HandController BuildHandController(Transform parent)
+	{
+		HandController controller = Child("HandController", parent).AddComponent<HandController>();
+		controller.m_HandContainer = controller.transform;
+		controller.m_HandZoomAnchor = Child("HandZoomAnchor", controller.transform).transform;
+		return controller;
+	}
+
+	private static GameObject BuildHand(bool isPicture)
+	{
+		GameObject root = new GameObject(isPicture ? "PictureHand" : "ModelHand");
+		BaseHand hand = isPicture ? root.AddComponent<PictureHand>() : root.AddComponent<BaseHand>();
+		GameObject nails = Child("Nails", root.transform);
+		hand.m_UserHand = Child("UserHand", root.transform).AddComponent<MeshRenderer>();
+		hand.m_UserHand.transform.localScale = new Vector3(8f, 6f, 1f);
+		hand.m_UserHand.gameObject.SetActive(false);
+
+		if(isPicture)
+		{
+			PictureHand pictureHand = (PictureHand)hand;
+			pictureHand.m_ToFlipContainer = nails;
+			pictureHand.m_Outline = Child("Outline", root.transform);
+			pictureHand.m_PictureContainer = hand.m_UserHand.gameObject;
+		}
+
+		// A left hand has its thumb on the right (positive x), as PictureHand.FlipHand expects.
+		hand.m_NailAnchors = new GameObject[System.Enum.GetValues(typeof(GameEnums.eFingerType)).Length];
+		for(int i = 0; i < hand.m_NailAnchors.Length; i++)
+		{
+			GameEnums.eFingerType finger = (GameEnums.eFingerType)i;
+			hand.m_NailAnchors[i] = Child(finger + "_Anchor", nails.transform);
+			hand.m_NailAnchors[i].transform.localPosition = new Vector3((2 - i) * NAIL_SPACING, 0f, 0f);
+			BuildNail(finger, hand.m_NailAnchors[i].transform);
+		}
+		return root;
+	}
+
+	private static void BuildNail(GameEnums.eFingerType finger, Transform anchor)
+	{
+		Nail nail = Child(finger + "_Nail", anchor).AddComponent<Nail>();
+		nail.m_NailCompletionParticleSystem = Child("CompletionParticles", nail.transform).AddComponent<ParticleSystem>();
+
+		NailShapesLayer shapes = Layer<NailShapesLayer>("Shapes", nail.transform, 0.03f);
+		shapes.m_Renderer = shapes.GetComponent<MeshRenderer>();
+		NailColorsLayer colors = Layer<NailColorsLayer>("Colors", nail.transform, 0.02f);
+		colors.m_PolishRenderer = colors.GetComponent<MeshRenderer>();
+
+		nail.m_NailGlitterLayer = Child("Glitter", nail.transform).AddComponent<NailGlitterLayer>();
+		GlitterCanvas canvas = Layer<GlitterCanvas>("NailCanvas_" + finger, nail.m_NailGlitterLayer.transform, 0.01f);
+		canvas.gameObject.AddComponent<BoxCollider>();
+		canvas.m_Renderer = canvas.GetComponent<MeshRenderer>();
+		canvas.m_Evaluation = canvas.gameObject.AddComponent<NorleRiaCanvasEvaluation>();
+		canvas.m_CanvasSize = CANVAS_SIZE;
+		canvas.BrushTexture = RoundBrush(32);
+		canvas.BrushColor = GameConstants.GAME_COLORS["Pink"].m_ColourBase;
+		canvas.m_ColorsVertexShaderSource = canvas.m_GlitterVertexShaderSource = new TextAsset("canvas vertex shader");
+		canvas.m_ColorsFragmentShaderSource = new TextAsset("colours fragment shader");
+		canvas.m_GlitterFragmentShaderSource = new TextAsset("glitter fragment shader");
+		canvas.m_LoopDrawAudio = Resources.Load<AudioClip>("Audio/SFX/NailPolish_Loop");
+		canvas.m_StartGlitterDrawAudio = Resources.Load<AudioClip>("Audio/SFX/Glitter_Start");
+		canvas.m_LoopGlitterDrawAudio = Resources.Load<AudioClip>("Audio/SFX/Glitter_Loop");
+		canvas.m_EndGlitterDrawAudio = Resources.Load<AudioClip>("Audio/SFX/Glitter_End");
+		nail.m_NailGlitterLayer.m_Canvas = canvas;
+		TouchableCanvas mask = Child("GlitterMask", nail.m_NailGlitterLayer.transform).AddComponent<TouchableCanvas>();
+		mask.m_CanvasSize = CANVAS_SIZE;
+		mask.BrushTexture = canvas.BrushTexture;
+		nail.m_NailGlitterLayer.m_GlitterMaskCanvas = mask;
+		canvas.m_MaskCanvas = mask;
+
+		NailPatternsLayer patterns = Layer<NailPatternsLayer>("Patterns", nail.transform, 0f);
+		patterns.m_LayerRenderer = patterns.GetComponent<MeshRenderer>();
+		NailHightlightLayer highlight = Layer<NailHightlightLayer>("Highlight", nail.transform, -0.01f);
+		highlight.m_Renderer = highlight.GetComponent<MeshRenderer>();
+	}
+
+	/// <summary>
+	/// A nail-sized quad with its renderer, a little in front of or behind the others by z.
+	/// </summary>
+	private static T Layer<T>(string name, Transform parent, float z) where T : Component
+	{
+		GameObject layer = Child(name, parent);
+		layer.transform.localPosition = new Vector3(0f, 0f, z);
+		layer.transform.localScale = new Vector3(1f, 1.3f, 1f);
+		layer.AddComponent<MeshRenderer>();
+		return layer.AddComponent<T>();
+	}
+
+	private static GameObject Child(string name, Transform parent)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent;
+		return child;
+	}
+
+	private static Texture2D RoundBrush(int size)
+	{
+		Texture2D brush = new Texture2D(size, size);
+		for(int y = 0; y < size; y++)
+		{
+			for(int x = 0; x < size; x++)
+			{
+				bool inside = new Vector2(x + 0.5f - size * 0.5f, y + 0.5f - size * 0.5f).magnitude <= size * 0.5f;
+				brush.SetPixel(x, y, inside ? Color.white : Color.clear);
+			}
+		}
+		brush.Apply();
+		return brush;
+	}
+}

@@ -1,0 +1,33 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A challenge shown as a hand: its nails are either one atlas image or preview nails on anchors.
+/// </summary>
+public class HandScrollDataItem : ScrollDataItem
+{
+	/// <summary>
+	/// The lock of a challenge item: its sprite and its pack label.
+	/// </summary>
+	[Serializable]
+	public class LockSpritesAndText
+	{
+		public LandanoSprite m_LockSprite;
+		public LocalizedText m_LockLocalizedText;
+	}
+
+	public LandanoSprite m_NailsTexture;
+	public GameObject m_NailAnchors;
+	public Transform[] m_Anchors;
+
+	public LandanoSprite m_HandSprite;
+	/// <summary>
+	/// The hand sprite of each skin tone, by the tone's index.
+	/// </summary>
+	public string[] m_SkinToneSprites;
+
+	public void SetSkinTone(int skinToneIndex)
+	{
+		m_HandSprite.SwitchSprite(m_SkinToneSprites[skinToneIndex]);
+	}
+}

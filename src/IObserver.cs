@@ -1,0 +1,4 @@
+public interface IObserver
+{
+	void OnNotify(ISubject subject, object args);
+}

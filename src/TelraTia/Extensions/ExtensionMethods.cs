@@ -1,0 +1,67 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Text.Json;
+using UnityEngine;
+
+namespace TelraTia.Extensions
+{
+	public static class ExtensionMethods
+	{
+		private static readonly JsonSerializerOptions CONVERT_OPTIONS = new JsonSerializerOptions { IncludeFields = true };
+
+		/// <summary>
+		/// Starts the routine on this behaviour: at once up to its first yield, or from the next
+		/// frame when startImmediately is false.
+		/// </summary>
+		public static StoppableCoroutine StartStoppableCoroutine(this MonoBehaviour behaviour, IEnumerator routine, bool startImmediately)
+		{
+			StoppableCoroutine coroutine = new StoppableCoroutine();
+			behaviour.StartCoroutine(coroutine.Run(routine, startImmediately));
+			return coroutine;
+		}
+
+		/// <summary>
+		/// Whether the key is there with a value equal to the given one.
+		/// </summary>
+		public static bool ValueEquals(this IDictionary<string, object> dictionary, string key, object value)
+		{
+			object found;
+			return dictionary.TryGetValue(key, out found) && Equals(found, value);
+		}
+
+		/// <summary>
+		/// Sets the local scale that gives this world scale under the current parents.
+		/// </summary>
+		public static void SetLossyScale(this Transform transform, Vector3 lossyScale)
+		{
+			Vector3 parentScale = transform.parent != null ? transform.parent.lossyScale : Vector3.one;
+			transform.localScale = new Vector3(lossyScale.x / parentScale.x, lossyScale.y / parentScale.y, lossyScale.z / parentScale.z);
+		}
+
+		/// <summary>
+		/// Sets the alpha of the main colour of every renderer of the object and its children.
+		/// </summary>
+		public static void ChangeShaderMainColorAlpha(this GameObject gameObject, float alpha)
+		{
+			foreach (Renderer renderer in gameObject.GetComponentsInChildren<Renderer>(true))
+			{
+				Color color = renderer.material.color;
+				color.a = alpha;
+				renderer.material.color = color;
+			}
+		}
+
+		/// <summary>
+		/// Copies a parsed data value (dictionaries, lists, numbers, strings) into a T with the same
+		/// shape; a value that already is a T is returned as it is.
+		/// </summary>
+		public static T ConvertTo<T>(this object value)
+		{
+			if (value is T)
+			{
+				return (T)value;
+			}
+			return JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(value, CONVERT_OPTIONS), CONVERT_OPTIONS);
+		}
+	}
+}

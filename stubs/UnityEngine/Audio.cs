@@ -1,0 +1,57 @@
+// Stand-in for the Unity engine: AudioClip and AudioSource (silent; what plays is printed).
+namespace UnityEngine
+{
+	public sealed class AudioClip : Object
+	{
+		public float length { get; private set; }
+		public int channels { get; private set; }
+		public int frequency { get; private set; }
+		public int samples { get { return (int)(length * frequency); } }
+
+		/// <summary>A silent clip lengthSamples / frequency seconds long.</summary>
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			return new AudioClip { name = name, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
+		}
+	}
+
+	public class AudioSource : Behaviour
+	{
+		float m_EndTime = float.NegativeInfinity;
+		bool m_Paused;
+
+		public AudioClip clip { get; set; }
+		public bool loop { get; set; }
+		public float volume { get; set; } = 1f;
+
+		/// <summary>True while the clip's length has not run out (always while looping); sound keeps real time, not Time.timeScale.</summary>
+		public bool isPlaying
+		{
+			get { return !m_Paused && clip != null && (loop ? m_EndTime > float.NegativeInfinity : Time.realtimeSinceStartup < m_EndTime); }
+		}
+
+		public void Play()
+		{
+			if (clip == null)
+			{
+				return;
+			}
+			EngineHost.Print("[audio] play " + clip.name);
+			m_Paused = false;
+			m_EndTime = Time.realtimeSinceStartup + clip.length;
+		}
+
+		public void Stop() { m_EndTime = float.NegativeInfinity; m_Paused = false; }
+		public void Pause() { m_Paused = true; }
+
+		public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
+
+		public void PlayOneShot(AudioClip oneShot, float volumeScale)
+		{
+			if (oneShot != null)
+			{
+				EngineHost.Print("[audio] play " + oneShot.name);
+			}
+		}
+	}
+}

@@ -1,0 +1,184 @@
+// Stand-in for the Unity engine: GameObject (components, activation, lookups).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> m_Components = new List<Component>();
+		internal Scene m_Scene;
+		internal readonly bool m_IsAsset = EngineHost.s_AssetDepth > 0;
+		bool m_ActiveSelf = true;
+
+		public GameObject() : this("New Game Object") { }
+
+		public GameObject(string name, params Type[] components)
+		{
+			this.name = name;
+			Register();
+			Attach(new Transform());
+			foreach (Type t in components)
+			{
+				AddComponent(t);
+			}
+		}
+
+		/// <summary>For the cloner: the copied Transform is attached after.</summary>
+		internal GameObject(string name, bool active)
+		{
+			this.name = name;
+			m_ActiveSelf = active;
+			Register();
+		}
+
+		void Register()
+		{
+			m_Scene = SceneManager.s_Building ?? SceneManager.GetActiveScene();
+			if (!m_IsAsset)
+			{
+				EngineHost.s_Objects.Add(this);
+			}
+		}
+
+		public Transform transform { get; private set; }
+		public GameObject gameObject { get { return this; } }
+		public int layer { get; set; }
+		public string tag { get; set; } = "Untagged";
+		public Scene scene { get { return transform.root.gameObject.m_Scene; } }
+		public bool activeSelf { get { return m_ActiveSelf; } }
+		public bool activeInHierarchy { get { return m_ActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+
+		public bool CompareTag(string t) { return tag == t; }
+
+		public void SetActive(bool value)
+		{
+			if (m_ActiveSelf == value)
+			{
+				return;
+			}
+			bool before = activeInHierarchy;
+			m_ActiveSelf = value;
+			EngineHost.ActivationChanged(this, before);
+		}
+
+		internal void Attach(Component c)
+		{
+			c.gameObject = this;
+			m_Components.Add(c);
+			if (c is Transform t)
+			{
+				transform = t;
+			}
+		}
+
+		#region Components
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		public Component AddComponent(Type type)
+		{
+			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+			{
+				foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+				{
+					if (needed != null && GetComponent(needed) == null)
+					{
+						AddComponent(needed);
+					}
+				}
+			}
+			var c = (Component)Activator.CreateInstance(type, true);
+			Attach(c);
+			if (activeInHierarchy)
+			{
+				EngineHost.Wake(c);
+			}
+			return c;
+		}
+
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public Component GetComponent(Type type) { return m_Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed); }
+		public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
+		public Component[] GetComponents(Type type) { return m_Components.Where(c => type.IsInstanceOfType(c) && !c.m_Destroyed).ToArray(); }
+
+		public T GetComponentInChildren<T>(bool includeInactive = false) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
+		public Component GetComponentInChildren(Type type, bool includeInactive = false) { return GetComponentsInChildren(type, includeInactive).FirstOrDefault(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
+
+		/// <summary>Depth first, this object first.</summary>
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+		{
+			var found = new List<Component>();
+			CollectInChildren(type, includeInactive, found);
+			return found.ToArray();
+		}
+
+		void CollectInChildren(Type type, bool includeInactive, List<Component> found)
+		{
+			if (!includeInactive && !activeInHierarchy)
+			{
+				return;
+			}
+			found.AddRange(GetComponents(type));
+			foreach (Transform child in transform.m_Children.ToArray())
+			{
+				child.gameObject.CollectInChildren(type, includeInactive, found);
+			}
+		}
+
+		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
+
+		public Component GetComponentInParent(Type type)
+		{
+			for (Transform t = transform; t != null; t = t.parent)
+			{
+				Component c = t.gameObject.activeInHierarchy ? t.gameObject.GetComponent(type) : null;
+				if (c != null)
+				{
+					return c;
+				}
+			}
+			return null;
+		}
+
+		#endregion
+
+		#region Find
+
+		/// <summary>An active object by name, or by path "a/b" from a root.</summary>
+		public static GameObject Find(string name)
+		{
+			foreach (GameObject go in EngineHost.s_Objects.ToArray())
+			{
+				if (!go.activeInHierarchy)
+				{
+					continue;
+				}
+				if (name.Contains('/'))
+				{
+					string path = name.TrimStart('/');
+					if (go.transform.parent == null && path.StartsWith(go.name + "/"))
+					{
+						Transform t = go.transform.Find(path.Substring(go.name.Length + 1));
+						if (t != null && t.gameObject.activeInHierarchy)
+						{
+							return t.gameObject;
+						}
+					}
+				}
+				else if (go.name == name)
+				{
+					return go;
+				}
+			}
+			return null;
+		}
+
+		#endregion
+
+		internal override void DestroyNow() { EngineHost.DestroyGameObject(this); }
+	}
+}

@@ -1,0 +1,113 @@
+// Stand-in for the Unity engine: Collider, BoxCollider, Physics raycasts and LayerMask.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+		/// <summary>Hit along the ray within maxDistance (world units).</summary>
+		public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
+		{
+			hit = new RaycastHit();
+			float d;
+			if (!LocalHit(ray, out d) || d > maxDistance)
+			{
+				return false;
+			}
+			hit = new RaycastHit { collider = this, distance = d, point = ray.GetPoint(d) };
+			return true;
+		}
+
+		internal virtual bool LocalHit(Ray ray, out float distance) { distance = 0f; return false; }
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public Vector3 size { get; set; } = Vector3.one;
+
+		public override Bounds bounds { get { return Renderer.WorldBounds(transform, new Bounds(center, size)); } }
+
+		/// <summary>The ray taken into the box's own space, where it is an axis-aligned box.</summary>
+		internal override bool LocalHit(Ray ray, out float distance)
+		{
+			Vector3 o = transform.InverseTransformPoint(ray.origin);
+			Vector3 dir = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
+			float local;
+			distance = 0f;
+			if (!new Bounds(center, size).IntersectRay(new Ray(o, dir), out local))
+			{
+				return false;
+			}
+			distance = Vector3.Distance(ray.origin, transform.TransformPoint(o + dir.normalized * local));
+			return true;
+		}
+	}
+
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = -5;
+
+		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		{
+			RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
+			hit = hits.FirstOrDefault();
+			return hits.Length > 0;
+		}
+
+		/// <summary>Enabled colliders on active objects in the mask, nearest first.</summary>
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		{
+			var hits = new List<RaycastHit>();
+			foreach (GameObject go in EngineHost.s_Objects.ToArray())
+			{
+				if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0)
+				{
+					continue;
+				}
+				foreach (Collider c in go.GetComponents<Collider>())
+				{
+					RaycastHit hit;
+					if (c.enabled && c.Raycast(ray, out hit, maxDistance))
+					{
+						hits.Add(hit);
+					}
+				}
+			}
+			return hits.OrderBy(h => h.distance).ToArray();
+		}
+	}
+
+	public struct LayerMask
+	{
+		static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		/// <summary>Layers the project names beyond Unity's built-in ones get numbers from 8 up as asked for.</summary>
+		static readonly List<string> s_UserLayers = new List<string>();
+
+		public int value { get; set; }
+
+		public static implicit operator int(LayerMask m) { return m.value; }
+		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
+
+		public static int NameToLayer(string layerName)
+		{
+			int i = Array.IndexOf(s_Names, layerName);
+			if (i >= 0 && layerName != "")
+			{
+				return i;
+			}
+			if (!s_UserLayers.Contains(layerName))
+			{
+				s_UserLayers.Add(layerName);
+			}
+			return 8 + s_UserLayers.IndexOf(layerName);
+		}
+
+		public static int GetMask(params string[] layerNames) { return layerNames.Aggregate(0, (m, n) => m | 1 << NameToLayer(n)); }
+	}
+}
