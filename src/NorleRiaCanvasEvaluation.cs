@@ -33,8 +33,8 @@ public class NorleRiaCanvasEvaluation : MonoBehaviour, ISubject
 	public bool CheckpointsHaveBeenGenerated { get; private set; }
 
 	/// <summary>
-	/// Reads the mask the renderer's material holds under textureProperty and puts a checkpoint at
-	/// the world position of each sampled texel, only the opaque ones when opaqueOnly is set.
+	/// Reads the mask the renderer's material holds under textureProperty and puts a checkpoint on
+	/// the renderer at each sampled texel, only the opaque ones when opaqueOnly is set.
 	/// </summary>
 	public void GenerateReadableTextureCheckpoints(Renderer renderer, string textureProperty, bool opaqueOnly, bool clearPrevious)
 	{
