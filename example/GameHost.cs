@@ -34,6 +34,13 @@ public static class GameHost
 		EngineHost.Step(FRAME);
 	}
 
+	/// <summary>The device opens a deep link into the game.</summary>
+	public static void OpenLink(string uri)
+	{
+		SingletonComponent<TelraTia.Utilities.DeepLinks.DeepLinkManager>.Instance.OpenUri(uri);
+		EngineHost.Step(FRAME);
+	}
+
 	public static IEnumerable<GameObject> ActiveObjects()
 	{
 		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.activeInHierarchy);

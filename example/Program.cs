@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	private const string HELP = "commands: tap <object> | drag <object> [dx dy] | wait <seconds> | show | quit";
+	private const string HELP = "commands: tap <object> | drag <object> [dx dy] | wait <seconds> | link <uri> | swrve show <name> <action>|dismiss|press | answer <text> | show | quit";
 
 	public static void Main(string[] args)
 	{
@@ -54,6 +54,31 @@ public static class Program
 				break;
 			case "show":
 				Console.Write(GameHost.Show());
+				break;
+			case "answer":
+				TelraTia.AgeGates.AgeGate gate = FlowManager.Instance.CurrentView as TelraTia.AgeGates.AgeGate;
+				if (gate == null)
+				{
+					Console.WriteLine("no age gate open");
+				}
+				else
+				{
+					gate.Answer(string.Join(" ", words, 1, words.Length - 1));
+					EngineHost.Step(GameHost.FRAME);
+				}
+				break;
+			case "link":
+				GameHost.OpenLink(words.Length > 1 ? words[1] : string.Empty);
+				break;
+			case "swrve":
+				SwrveSDK swrve = SwrveComponent.Instance.SDK;
+				switch (words.Length > 1 ? words[1] : string.Empty)
+				{
+					case "show": swrve.ShowMessage(words.Length > 2 ? words[2] : "message", words.Length > 3 ? words[3] : string.Empty); break;
+					case "dismiss": swrve.DismissMessage(); break;
+					case "press": swrve.PressCustomButton(); break;
+				}
+				EngineHost.Step(GameHost.FRAME);
 				break;
 			default:
 				Console.WriteLine(HELP);

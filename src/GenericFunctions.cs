@@ -26,10 +26,12 @@ public static class GenericFunctions
 	}
 
 	/// <summary>
-	/// Frees the assets the game views loaded once the main menu is back.
+	/// Unloads the game UI and the hand, and frees the assets the game views loaded, once the main
+	/// menu is back.
 	/// </summary>
 	public static void UnloadInGame()
 	{
+		PersistantObjectManager.Instance.UnloadGameUI(true);
 		Resources.UnloadUnusedAssets();
 	}
 

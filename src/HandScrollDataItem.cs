@@ -16,6 +16,8 @@ public class HandScrollDataItem : ScrollDataItem
 		public LocalizedText m_LockLocalizedText;
 	}
 
+	public LockSpritesAndText m_LockSpritesAndText;
+
 	public LandanoSprite m_NailsTexture;
 	public GameObject m_NailAnchors;
 	public Transform[] m_Anchors;
@@ -25,6 +27,18 @@ public class HandScrollDataItem : ScrollDataItem
 	/// The hand sprite of each skin tone, by the tone's index.
 	/// </summary>
 	public string[] m_SkinToneSprites;
+
+	/// <summary>
+	/// Hands its lock sprite and text to the challenge lock of the item.
+	/// </summary>
+	private void Awake()
+	{
+		ChallengeDataLockableItem lockableItem = GetComponentInChildren<ChallengeDataLockableItem>(true);
+		if (lockableItem != null)
+		{
+			lockableItem.SetLockableInfo(m_LockSpritesAndText);
+		}
+	}
 
 	public void SetSkinTone(int skinToneIndex)
 	{

@@ -36,7 +36,7 @@ public class LockableActionUIButton : ActionUIButton
     {
         // While the item is locked, the press runs the locked action key, by default sending the
         // player to the store.
-        if (!LockableItem.IsItemUnlocked(this.m_ItemID))
+        if (!CustomLockableItem.IsItemUnlocked(this.m_ItemID))
         {
             this.m_ActionKey = this.m_LockedActionKey;
         }
@@ -48,7 +48,7 @@ public class LockableActionUIButton : ActionUIButton
     {
         if (this.m_Lock != null)
         {
-            bool show = LockableItem.IsItemUnlocked(this.m_ItemID) == false;
+            bool show = CustomLockableItem.IsItemUnlocked(this.m_ItemID) == false;
             this.m_Lock.gameObject.SetActive(show);
         }
     }//EOM

@@ -30,7 +30,7 @@ public class LockableScrollData : ScrollData
         foreach (ScrollDataItem scrollDataItem in scrollDataItems)
         {
             // Inactive items are always removed, even when locked items are kept.
-            if (ActiveItemManager.Instance.IsInactive(scrollDataItem.m_ItemId) || (removeLockedItems && !LockableItem.IsItemUnlocked(scrollDataItem.m_ItemId)))
+            if (ActiveItemManager.Instance.IsInactive(scrollDataItem.m_ItemId) || (removeLockedItems && !CustomLockableItem.IsItemUnlocked(scrollDataItem.m_ItemId)))
             {
                 Destroy(scrollDataItem.gameObject);
             }
@@ -108,8 +108,8 @@ public class LockableScrollData : ScrollData
         
         if(scrollDataItem1 != null && scrollDataItem2 != null)
         {
-            bool unlockedItem1 = LockableItem.IsItemUnlocked(scrollDataItem1.m_ItemId);
-            bool unlockedItem2 = LockableItem.IsItemUnlocked(scrollDataItem2.m_ItemId);
+            bool unlockedItem1 = CustomLockableItem.IsItemUnlocked(scrollDataItem1.m_ItemId);
+            bool unlockedItem2 = CustomLockableItem.IsItemUnlocked(scrollDataItem2.m_ItemId);
     
             if (unlockedItem1 && unlockedItem2)
             {

@@ -542,7 +542,7 @@ public class NailPolishView : NailView
 		{
 			m_IsGlitterMode = true;
 		}
-		else if(nailPolishType == ColorScrollDataItem.eNailPolishType.SOLID)
+		else if(nailPolishType == ColorScrollDataItem.eNailPolishType.MATTE)
 		{
 			m_IsGlitterMode = false;
 		}

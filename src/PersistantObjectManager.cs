@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Holds what lives across views: the game and hand modes, the hand controller, the picture of
@@ -6,8 +9,17 @@ using UnityEngine;
 /// </summary>
 public class PersistantObjectManager : SingletonComponent<PersistantObjectManager>
 {
+	public const string CONTROLLERS_PREFAB_PATH = "Prefabs/Controllers";
+	public const string GAME_UI_SCENE = "GameUI";
+	/// <summary>
+	/// The preview nail of a finger, which scroll items show a challenge's nails with, e.g.
+	/// "Prefabs/Challenges/PreviewWindows/Nails/THUMB".
+	/// </summary>
+	public const string PREVIEW_NAILS_PATH = "Prefabs/Challenges/PreviewWindows/Nails/";
+
 	public HandController m_HandController;
 	private TransitionController m_TransitionController;
+	private readonly List<GameObject> m_ScrollItemAssets = new List<GameObject>();
 
 	public GameEnums.eActivityId GameMode { get; set; }
 	public GameEnums.eHandType HandMode { get; set; }
@@ -36,6 +48,68 @@ public class PersistantObjectManager : SingletonComponent<PersistantObjectManage
 			}
 			return m_TransitionController;
 		}
+	}
+
+	/// <summary>
+	/// Creates the hand controller, which loads and saves the hand and its nails, from its prefab
+	/// when there is none yet.
+	/// </summary>
+	public void LoadControllers()
+	{
+		if(m_HandController == null)
+		{
+			m_HandController = Instantiate(Resources.Load(CONTROLLERS_PREFAB_PATH) as GameObject, transform).GetComponent<HandController>();
+		}
+	}
+
+	/// <summary>
+	/// Loads what the hand views play on: the controllers, the hand of the hand mode unless one is
+	/// loaded, and the scene of the game UI (preview window, home, ok and cancel buttons) unless it
+	/// is loaded.
+	/// </summary>
+	public void LoadGameUI()
+	{
+		LoadControllers();
+		if(m_HandController.HandInstance == null)
+		{
+			m_HandController.LoadHand(HandMode);
+		}
+		if(!SceneManager.GetSceneByName(GAME_UI_SCENE).isLoaded)
+		{
+			SceneManager.LoadScene(GAME_UI_SCENE, LoadSceneMode.Additive);
+		}
+	}
+
+	/// <summary>
+	/// Unloads the game UI and, when asked, the hand too.
+	/// </summary>
+	public void UnloadGameUI(bool unloadHand)
+	{
+		SceneManager.UnloadScene(GAME_UI_SCENE);
+		if(unloadHand && m_HandController != null && m_HandController.HandInstance != null)
+		{
+			Destroy(m_HandController.HandInstance.gameObject);
+		}
+	}
+
+	/// <summary>
+	/// Loads the preview nail of each finger and holds it while scroll items are built.
+	/// </summary>
+	public void LoadScrollItemAssetManager()
+	{
+		foreach(GameEnums.eFingerType fingerType in Enum.GetValues(typeof(GameEnums.eFingerType)))
+		{
+			m_ScrollItemAssets.Add(Resources.Load(PREVIEW_NAILS_PATH + fingerType) as GameObject);
+		}
+	}
+
+	/// <summary>
+	/// Lets go of the preview nails and frees the assets nothing uses any more.
+	/// </summary>
+	public void UnloadScrollItemAssetManager()
+	{
+		m_ScrollItemAssets.Clear();
+		Resources.UnloadUnusedAssets();
 	}
 
 	public void UnloadHandPicture()

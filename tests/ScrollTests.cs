@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -19,28 +18,8 @@ public class ScrollTests : GameTest
 
 		GameObject root = new GameObject("Tray");
 		root.SetActive(false);
-		ScrollData data = new GameObject("Data").AddComponent<ScrollData>();
-		data.transform.parent = root.transform;
-		for (int i = 0; i < itemCount; ++i)
-		{
-			GameObject item = new GameObject("Item" + i);
-			item.transform.parent = data.transform;
-			item.AddComponent<ScrollDataItem>().m_ItemId = "Item" + i;
-		}
-		GameObject controller = new GameObject("Controller");
-		controller.transform.parent = root.transform;
-		CircularScrollItemController tray = controller.AddComponent<CircularScrollItemController>();
-		tray.transform.position = new Vector3(70.71068f, 70.71068f, 0f);
-		tray.m_PivotPoint = new GameObject("Pivot").transform;
-		tray.m_PivotPoint.parent = root.transform;
-		tray.m_InitialScrollData = data;
-		tray.m_HiddenZoneAngle = 60f;
-		tray.m_IsLoopable = loopable;
-		GameObject area = new GameObject("TouchArea");
-		area.transform.parent = tray.transform;
-		area.transform.localPosition = Vector3.zero;
-		area.AddComponent<BoxCollider>().size = new Vector3(400f, 400f, 1f);
-		area.AddComponent<ScrollTouchController>();
+		ScrollData data = ScrollScenes.BuildColourData<ScrollData>(root.transform, GameConstants.GAME_COLORS.Keys.Take(itemCount));
+		CircularScrollItemController tray = ScrollScenes.BuildTray("ColourTray", root.transform, data, 100f, loopable);
 		root.SetActive(true);
 		EngineHost.Step();
 		return tray;
@@ -185,7 +164,7 @@ public class ScrollTests : GameTest
 		{
 			GameObject star = new GameObject("Star" + i);
 			star.transform.localPosition = new Vector3(100f * (i + 1), 30f, 0f);
-			manager.m_StarMapping["Item" + i] = star;
+			manager.m_StarMapping[tray.ScrollData.m_ComponentList[i].m_ItemId] = star;
 		}
 
 		Vector3 second = tray.ItemContainers[1].transform.position;
@@ -207,8 +186,9 @@ public class ScrollTests : GameTest
 	[Fact]
 	public void ColourItemTakesItsPaletteAndTintsItsSpritesWhileAnUnknownIdKeepsTheDefaults()
 	{
-		ColorScrollDataItem glitter = MakeColour("RedGlitter");
-		ColorScrollDataItem unknown = MakeColour("Rainbow");
+		ScrollData data = ScrollScenes.BuildColourData<ScrollData>(new GameObject("Tray").transform, new[] { "RedGlitter", "Rainbow" });
+		ColorScrollDataItem glitter = (ColorScrollDataItem)data.GetComponentsInChildren<ScrollDataItem>()[0];
+		ColorScrollDataItem unknown = (ColorScrollDataItem)data.GetComponentsInChildren<ScrollDataItem>()[1];
 		EngineHost.Step();
 
 		ColorPalette red = GameConstants.GAME_COLORS["Red"];
@@ -218,15 +198,5 @@ public class ScrollTests : GameTest
 			new[] { glitter.m_MainColor, material.GetColor("_HighlightColor"), material.GetColor("_BaseColor"), material.GetColor("_OutlineColor") });
 		Assert.Equal(new[] { Color.white, Color.white, Color.gray, Color.black },
 			new[] { unknown.m_MainColor, unknown.m_ShaderHighlightColor, unknown.m_ShaderBaseColor, unknown.m_ShaderOutlineColor });
-	}
-
-	private static ColorScrollDataItem MakeColour(string id)
-	{
-		ColorScrollDataItem colour = new GameObject(id).AddComponent<ColorScrollDataItem>();
-		colour.m_ItemId = id;
-		colour.m_ToBeDisplayed = new GameObject("Bottle");
-		colour.m_ToBeDisplayed.transform.parent = colour.transform;
-		colour.m_SpritesToTint = new[] { colour.m_ToBeDisplayed.AddComponent<LandanoSprite>() };
-		return colour;
 	}
 }

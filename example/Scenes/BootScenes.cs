@@ -24,6 +24,10 @@ public static class BootScenes
 		Object.DontDestroyOnLoad(touches.gameObject);
 		FlowManager flow = new GameObject("FlowManager").AddComponent<FlowManager>();
 		Object.DontDestroyOnLoad(flow.gameObject);
+		GameObject swrve = new GameObject("Swrve");
+		swrve.AddComponent<SwrveComponent>();
+		swrve.AddComponent<TelraTia.Telemetry.Services.SwrveTelemetryService>();
+		Object.DontDestroyOnLoad(swrve);
 	}
 
 	private static GameObject AddCamera(GameObject parent, string name, float depth, int cullingMask)

@@ -57,7 +57,10 @@ public static class HandScenes
 		return root;
 	}
 
-	private static void BuildNail(GameEnums.eFingerType finger, Transform anchor)
+	/// <summary>
+	/// A nail with its layers under anchor, or on its own when anchor is null.
+	/// </summary>
+	public static Nail BuildNail(GameEnums.eFingerType finger, Transform anchor)
 	{
 		Nail nail = Child(finger + "_Nail", anchor).AddComponent<Nail>();
 		nail.m_NailCompletionParticleSystem = Child("CompletionParticles", nail.transform).AddComponent<ParticleSystem>();
@@ -93,6 +96,7 @@ public static class HandScenes
 		patterns.m_LayerRenderer = patterns.GetComponent<MeshRenderer>();
 		NailHightlightLayer highlight = Layer<NailHightlightLayer>("Highlight", nail.transform, -0.01f);
 		highlight.m_Renderer = highlight.GetComponent<MeshRenderer>();
+		return nail;
 	}
 
 	/// <summary>
@@ -114,7 +118,7 @@ public static class HandScenes
 		return child;
 	}
 
-	private static Texture2D RoundBrush(int size)
+	public static Texture2D RoundBrush(int size)
 	{
 		Texture2D brush = new Texture2D(size, size);
 		for(int y = 0; y < size; y++)

@@ -41,6 +41,23 @@ namespace UnityEngine
 
 		public static void Touch(int fingerId, TouchPhase phase, Vector2 screenPosition) { Input.Queue(fingerId, phase, screenPosition); }
 
+		/// <summary>The player leaves the game (true) or comes back to it (false): OnApplicationPause on every running script.</summary>
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (MonoBehaviour b in Behaviours().Where(Runs))
+			{
+				for (Type t = b.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				{
+					MethodInfo m = t.GetMethod("OnApplicationPause", AnyInstance | BindingFlags.DeclaredOnly, null, new[] { typeof(bool) }, null);
+					if (m != null)
+					{
+						m.Invoke(b, new object[] { paused });
+						break;
+					}
+				}
+			}
+		}
+
 		public static void Reset()
 		{
 			s_Resetting = true;
@@ -73,9 +90,13 @@ namespace UnityEngine
 			RenderTexture.active = null;
 			WebCamTexture.devices = new WebCamDevice[0];
 			Application.platform = RuntimePlatform.IPhonePlayer;
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			Application.systemLanguage = SystemLanguage.English;
 			SystemInfo.deviceModel = "iPad";
 			OpenGL.Reset();
+			Device.BillingStore.Reset();
+			Device.PhotoLibrary.Reset();
+			Device.MailComposer.Reset();
 		}
 
 		public static void Run(float seconds, float deltaTime = 1f / 30f)

@@ -49,6 +49,10 @@ namespace UnityEngine
 
 		static Object Find(string path, Type type)
 		{
+			if (string.IsNullOrEmpty(path))
+			{
+				return null;
+			}
 			Func<Object> build;
 			if (EngineHost.s_Resources.TryGetValue(path, out build))
 			{

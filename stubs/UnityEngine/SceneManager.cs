@@ -99,9 +99,10 @@ namespace UnityEngine.SceneManagement
 			return new AsyncOperation();
 		}
 
+		/// <summary>The scene is unloaded at once; its objects live on to the end of the frame, as an asynchronous unload finishes later.</summary>
 		public static AsyncOperation UnloadSceneAsync(Scene scene)
 		{
-			Unload(scene);
+			Unload(scene, false);
 			return new AsyncOperation();
 		}
 
@@ -116,11 +117,18 @@ namespace UnityEngine.SceneManagement
 			return true;
 		}
 
-		static void Unload(Scene scene)
+		static void Unload(Scene scene, bool immediate = true)
 		{
 			foreach (GameObject go in scene.GetRootGameObjects())
 			{
-				Object.DestroyImmediate(go);
+				if (immediate)
+				{
+					Object.DestroyImmediate(go);
+				}
+				else
+				{
+					Object.Destroy(go);
+				}
 			}
 			s_Loaded.Remove(scene);
 			if (s_Active == scene)

@@ -1,14 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Text.Json;
 using UnityEngine;
 
 namespace TelraTia.Extensions
 {
 	public static class ExtensionMethods
 	{
-		private static readonly JsonSerializerOptions CONVERT_OPTIONS = new JsonSerializerOptions { IncludeFields = true };
-
 		/// <summary>
 		/// Starts the routine on this behaviour: at once up to its first yield, or from the next
 		/// frame when startImmediately is false.
@@ -49,19 +46,6 @@ namespace TelraTia.Extensions
 				color.a = alpha;
 				renderer.material.color = color;
 			}
-		}
-
-		/// <summary>
-		/// Copies a parsed data value (dictionaries, lists, numbers, strings) into a T with the same
-		/// shape; a value that already is a T is returned as it is.
-		/// </summary>
-		public static T ConvertTo<T>(this object value)
-		{
-			if (value is T)
-			{
-				return (T)value;
-			}
-			return JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(value, CONVERT_OPTIONS), CONVERT_OPTIONS);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using Advertisement;
+using TelraTia.Advertisements;
 using System.Linq;
 
 namespace TelraTia.Swrve.Advertisements

@@ -1,0 +1,156 @@
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The hand flow, on the UI layer: choosing a photo or the model hand ("tap Photo", "tap Model"),
+/// the photo view, placing nails and the hand payoff as plain views, the hand view with its
+/// polish and finish buttons ("tap Polish", "tap Finalize"), the game UI over the hand views
+/// (home button opening ok and cancel, preview window) and the step payoff popup. The hand
+/// controller prefab is the one of HandScenes.
+/// </summary>
+public static class HandFlowScenes
+{
+	public static void Register()
+	{
+		EngineHost.RegisterScene("PhotoOrModelSelection", () => BuildPhotoOrModelSelection());
+		EngineHost.RegisterScene("PhotoView", () => MenuScenes.BuildPlainView("PhotoView", "ChooseHand", "GO_TO_PHOTO_OR_MODEL_SELECTION", "TakePhoto", "GO_TO_PLACE_NAILS"));
+		EngineHost.RegisterScene("PlaceNails", () => MenuScenes.BuildPlainView("PlaceNails", "NailsPlaced", "GO_TO_HAND_PAYOFF"));
+		EngineHost.RegisterScene("HandPayoff", () => MenuScenes.BuildPlainView("HandPayoff", "Paint", "GO_TO_HAND_NAIL_SELECTION", "Home", "GO_TO_MAIN_MENU"));
+		EngineHost.RegisterScene("HandNailSelection", () => BuildHandNailSelection());
+		EngineHost.RegisterScene(PersistantObjectManager.GAME_UI_SCENE, () => BuildGameUI());
+		EngineHost.RegisterScene("StepPayoffPopup", () => BuildStepPayoffPopup());
+		EngineHost.RegisterResource(PersistantObjectManager.CONTROLLERS_PREFAB_PATH, () => HandScenes.BuildHandController(null).gameObject);
+	}
+
+	public static PhotoOrModelSelectionView BuildPhotoOrModelSelection()
+	{
+		PhotoOrModelSelectionView view = new GameObject("PhotoOrModelSelection").AddComponent<PhotoOrModelSelectionView>();
+		view.m_PhotoButton = Button<UIButton>("Photo", null, view.transform, -3f, 0f);
+		view.m_ModelButton = Button<UIButton>("Model", null, view.transform, 3f, 0f);
+		view.m_PhotoButtonRenderers = new[] { view.m_PhotoButton.gameObject.AddComponent<MeshRenderer>() };
+		view.m_PhotoButtonOriginalMaterial = view.m_PhotoButtonRenderers[0].material;
+		view.m_PhotoButtonInactiveMaterial = new Material(Shader.Find("Unlit/Greyscale"));
+		view.m_ModelHandAnchor = Child("ModelHandAnchor", view.transform, 3f, 0f).transform;
+		GameObject handTexture = Child("HandTexture", view.m_PhotoButton.transform, 0f, 0f);
+		handTexture.AddComponent<MeshRenderer>();
+		SetField(view, "m_HandTexture", handTexture);
+		view.m_SubjectsList.AddRange(new MonoBehaviour[] { view.m_PhotoButton, view.m_ModelButton });
+		return view;
+	}
+
+	/// <summary>
+	/// The hand view: back to choosing a hand, polish the current nail, finish the hand. The finish
+	/// button, as the cute star, comes up from below the screen to the centre, then into its place.
+	/// </summary>
+	public static View BuildHandNailSelection()
+	{
+		View view = MenuScenes.BuildPlainView("HandNailSelection", "ChooseHand", "GO_TO_PHOTO_OR_MODEL_SELECTION");
+		Button<PolishHandViewButton>("Polish", "GO_TO_NAIL_POLISH", view.transform, -5f, -3.5f);
+		FinalizeButton finalize = Button<FinalizeButton>("Finalize", "GO_TO_HAND_PAYOFF", view.transform, 5.5f, -3.5f);
+		finalize.m_IconSprite = finalize.gameObject.AddComponent<LandanoSprite>();
+		finalize.m_IconSprite.m_SpriteName = "DoneButton";
+		finalize.gameObject.AddComponent<PulseObject>();
+		Camera camera = Child("PictureCamera", view.transform, 0f, 0f).AddComponent<Camera>();
+		camera.transform.localPosition = new Vector3(0f, 0f, -10f);
+		camera.cullingMask = ~(1 << BootScenes.UI_LAYER);
+		camera.enabled = false;
+		Transform centre = Child("StarCentre", view.transform, 0f, 0f).transform;
+		centre.localScale = new Vector3(2f, 2f, 1f);
+		SetField(finalize, "m_PictureCamera", camera);
+		SetField(finalize, "m_FirstFromAnchor", Child("StarStart", view.transform, 0f, -6.5f).transform);
+		SetField(finalize, "m_FirstToAnchor", centre);
+		SetField(finalize, "m_SecondFromAnchor", centre);
+		SetField(finalize, "m_SecondToAnchor", Child("StarEnd", view.transform, 5.5f, -3.5f).transform);
+		SetField(finalize, "m_FirstAnimationDuration", 0.5f);
+		SetField(finalize, "m_SecondAnimationDuration", 0.5f);
+		SetField(finalize, "m_PauseBetweenAnimations", 0.3f);
+		return view;
+	}
+
+	/// <summary>
+	/// Ok and cancel wait behind the home button, disabled, until it slides them out.
+	/// </summary>
+	public static GameObject BuildGameUI()
+	{
+		GameObject root = new GameObject("GameUI");
+		HomeButton home = Button<HomeButton>("HomeButton", null, root.transform, -6f, 4.3f);
+		OkButton ok = Button<OkButton>("OkButton", null, root.transform, -6f, 4.3f);
+		CancelButton cancel = Button<CancelButton>("CancelButton", null, root.transform, -6f, 4.3f);
+		foreach (HomeButton button in new[] { home, ok, cancel })
+		{
+			button.m_OkButton = ok;
+			button.m_CancelButton = cancel;
+			button.m_HomeButton = home;
+			button.m_OkButtonOffset = new Vector3(1.5f, 0f, 0f);
+			button.m_CancelButtonOffset = new Vector3(0f, -1.5f, 0f);
+			button.m_IsEnabled = button == home;
+			button.transform.localPosition += new Vector3(0f, 0f, button == home ? 0f : 0.5f);
+		}
+
+		PreviewWindow preview = Child("PreviewWindow", root.transform, 5.5f, 3.8f).AddComponent<PreviewWindow>();
+		preview.m_WindowButton = Button<UIButton>("PreviewButton", null, preview.transform, 0f, 0f);
+		preview.m_MaximizedWindow = Child("PreviewMaximized", preview.transform, -5.5f, -3.8f);
+		preview.m_MaximizedWindow.SetActive(false);
+		preview.m_FeedbackIcons = new ProgressFeedbackIcon[System.Enum.GetValues(typeof(GameEnums.eNailViewActivity)).Length];
+		for (int i = 0; i < preview.m_FeedbackIcons.Length; i++)
+		{
+			preview.m_FeedbackIcons[i] = Child((GameEnums.eNailViewActivity)i + "_Icon", preview.transform, 0f, -1f).AddComponent<ProgressFeedbackIcon>();
+			preview.m_FeedbackIcons[i].m_Activity = (GameEnums.eNailViewActivity)i;
+		}
+		return root;
+	}
+
+	/// <summary>
+	/// The heart grows from a dot to twice its size at the centre, settles at its size, then
+	/// shrinks away to the top right corner.
+	/// </summary>
+	public static StepPayoffPopup BuildStepPayoffPopup()
+	{
+		StepPayoffPopup view = new GameObject("StepPayoffPopup").AddComponent<StepPayoffPopup>();
+		view.m_AnimatedContainer = Child("PayoffHeart", view.transform, 0f, 0f).transform;
+		view.m_initialScaleAnchor = Anchor("HeartInitial", view.transform, 0.1f);
+		view.m_maxScaleAnchor = Anchor("HeartMax", view.transform, 2f);
+		view.m_normalScaleAnchor = Anchor("HeartNormal", view.transform, 1.5f);
+		view.m_OffscreenAnchor = Child("HeartOffscreen", view.transform, 6f, 4.5f).transform;
+		view.m_PreviewWindowHeartScale = new Vector3(0.3f, 0.3f, 1f);
+		view.m_NorleRiaFace = Child("NorleRiaFace", view.m_AnimatedContainer, 0f, 0f).AddComponent<Animation>();
+		view.m_Animations = new[] { new AnimationClip { name = "FaceWink", length = 1f }, new AnimationClip { name = "FaceSmile", length = 1f } };
+		foreach (AnimationClip clip in view.m_Animations)
+		{
+			view.m_NorleRiaFace.AddClip(clip, clip.name);
+		}
+		view.m_ParticleSystem = Child("PayoffBurst", view.m_AnimatedContainer, 0f, 0f).AddComponent<ParticleSystem>();
+		view.m_PayoffAudio = Resources.Load<AudioClip>("Audio/SFX/NorleRia_Nails_Jingle_StepPayoff");
+		return view;
+	}
+
+	private static Transform Anchor(string name, Transform parent, float scale)
+	{
+		Transform anchor = Child(name, parent, 0f, 0f).transform;
+		anchor.localScale = new Vector3(scale, scale, 1f);
+		return anchor;
+	}
+
+	private static T Button<T>(string name, string action, Transform parent, float x, float y) where T : UIButton
+	{
+		GameObject go = Child(name, parent, x, y);
+		go.AddComponent<BoxCollider>();
+		T button = go.AddComponent<T>();
+		button.m_ActionKey = action;
+		return button;
+	}
+
+	private static GameObject Child(string name, Transform parent, float x, float y)
+	{
+		GameObject child = new GameObject(name);
+		child.layer = BootScenes.UI_LAYER;
+		child.transform.parent = parent;
+		child.transform.localPosition = new Vector3(x, y, 0f);
+		return child;
+	}
+
+	private static void SetField(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+	}
+}

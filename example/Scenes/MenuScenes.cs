@@ -1,0 +1,189 @@
+using UnityEngine;
+
+/// <summary>
+/// The menu scenes on the UI layer, with the main menu's prefabs. Plain views hold the buttons a
+/// player moves on with (e.g. "tap Continue" on the intro).
+/// </summary>
+public static class MenuScenes
+{
+	public const string MATCH_THIS_PANEL_PATH = "Prefabs/MainMenu/MatchThisPanel";
+	public const string MORE_APPS_BUTTON_PATH = "Prefabs/MoreApps/MoreAppsButtonMainMenu";
+
+	public static void Register()
+	{
+		Plain("Intro", "Continue", "GO_TO_MAIN_MENU");
+		Plain("DesignerCertificate", "CertificateClose", FlowManager.CLOSE_ACTION);
+		Plain("Settings", "ParentsAlbum", "GO_TO_PARENTS_GALLERY", "Home", "GO_TO_MAIN_MENU");
+		Plain("Gallery", "Photo", "GO_TO_GALLERY_FULL_VIEW", "Home", "GO_TO_MAIN_MENU");
+		Plain("ParentsGallery", "Photo", "GO_TO_PARENTS_GALLERY_FULL_VIEW", "Home", "GO_TO_MAIN_MENU");
+		EngineHost.RegisterScene("MainMenu", () => BuildMainMenu());
+		EngineHost.RegisterScene("GalleryFullView", () => BuildGalleryFullView());
+		EngineHost.RegisterScene("DeletePhotoConfirmationPopup", () => BuildDeleteConfirmation());
+		EngineHost.RegisterScene("RateThisAppPopup", () => BuildRateThisAppPopup());
+		EngineHost.RegisterResource(MATCH_THIS_PANEL_PATH, BuildMatchThisPanel);
+		foreach (GameEnums.eFingerType finger in System.Enum.GetValues(typeof(GameEnums.eFingerType)))
+		{
+			EngineHost.RegisterResource(PersistantObjectManager.PREVIEW_NAILS_PATH + finger, () => HandScenes.BuildNail(finger, null).gameObject);
+		}
+		EngineHost.RegisterResource(MORE_APPS_BUTTON_PATH, () => Button<MoreAppsUIButton>("MoreApps", null, null, 5.5f, 4f).gameObject);
+	}
+
+	private static void Plain(string name, params string[] buttonsAndActions)
+	{
+		EngineHost.RegisterScene(name, () => BuildPlainView(name, buttonsAndActions));
+	}
+
+	/// <summary>
+	/// A view with buttons named and acting by the pairs given, in a row at the bottom.
+	/// </summary>
+	public static View BuildPlainView(string name, params string[] buttonsAndActions)
+	{
+		View view = new GameObject(name).AddComponent<View>();
+		for (int i = 0; i < buttonsAndActions.Length; i += 2)
+		{
+			view.m_SubjectsList.Add(Button<ActionUIButton>(buttonsAndActions[i], buttonsAndActions[i + 1], view.transform, 3f * i / 2 - 1.5f, -3.5f));
+		}
+		return view;
+	}
+
+	public static MainMenuView BuildMainMenu()
+	{
+		MainMenuView view = new GameObject("MainMenu").AddComponent<MainMenuView>();
+		Transform root = view.transform;
+		view.m_InactivityTimerData = new[] { new InactivityView.InactivityTimerData { m_Name = InactivityTimerName.MAIN_MENU_CHOOSE_ACTIVITY_PROMPT_VO, m_Time = 10f } };
+		view.m_MatchThisButton = Button<ActionUIButton>("MatchThis", "GO_TO_PHOTO_OR_MODEL_SELECTION", root, -3f, 0.5f);
+		view.m_FreeStyleButton = Button<ActionUIButton>("FreeStyle", "GO_TO_PHOTO_OR_MODEL_SELECTION", root, 3f, 0.5f);
+		view.m_MatchThisButton.gameObject.AddComponent<PulseObject>();
+		view.m_FreeStyleButton.gameObject.AddComponent<PulseObject>();
+		view.m_StoreButton = Button<ActionUIButton>("Store", "GO_TO_STORE", root, 2f, -4f);
+		view.m_AlbumButton = Button<ActionUIButton>("Album", "GO_TO_GALLERY", root, 4f, -4f);
+		view.m_SettingsButton = Button<UIButton>("Settings", null, root, 6f, -4f);
+		view.m_MedalInitialAnchor = Child("MedalInitialAnchor", root, -5.5f, -4f).transform;
+		view.m_MedalPayoffAnchor = Child("MedalPayoffAnchor", root, 0f, 0f).transform;
+		view.m_MedalButton = Button<UIButton>("Medal", null, root, -5.5f, -4f);
+		view.m_Medal = view.m_MedalButton.gameObject.AddComponent<Medal>();
+		view.m_Medal.m_MedalSprite = Sprite(Child("MedalSprite", view.m_Medal.transform, 0f, 0f), "DESIGNER_TITLE_01");
+		view.m_Medal.m_StarSprite = Sprite(Child("MedalStar", view.m_Medal.transform, 0f, 0.5f), "CuteStarSmall");
+		view.m_Medal.m_StarSprite.gameObject.SetActive(false);
+		view.m_Medal.m_PayoffAnimation = Animated(view.m_Medal.gameObject, 1f);
+		view.m_MedalAppearAnimation = Animated(Child("MedalAppear", root, 0f, 0f), 1f);
+		view.m_MedalAppearAnimation.gameObject.SetActive(false);
+		view.m_PayoffStarTransform = Sprite(Child("PayoffStar", root, 0f, 0f), "CuteStarBig").transform;
+		Animated(view.m_PayoffStarTransform.gameObject, 0.5f).gameObject.SetActive(false);
+		view.m_ConfettiMaker = Child("Confetti", root, 0f, 5f).AddComponent<ConfettiMaker>();
+		view.m_ConfettiMaker.gameObject.AddComponent<ParticleSystem>();
+		GameObject title = Child("PlayerTitle", root, -4.5f, -4.5f);
+		title.AddComponent<MeshRenderer>();
+		view.m_PlayerTitle = title.AddComponent<BoundedText>();
+
+		view.m_MatchThisStarsHolder = Child("MatchThisStars", root, -3f, 3.5f);
+		for (int i = 0; i < 5; i++)
+		{
+			Sprite(Child("Star0" + (i + 1), view.m_MatchThisStarsHolder.transform, 0.6f * i - 1.2f, 0f), "StarEmpty");
+		}
+		// The panel sits 10 up in its container: a quarter scale puts it on the Match This button.
+		view.m_MatchThisContainer = Child("MatchThisContainer", root, -3f, -2f);
+		view.m_MatchThisContainer.transform.localScale = new Vector3(0.25f, 0.25f, 1f);
+		view.m_MatchThisPanelPrefab = Resources.Load<HandScrollDataItem>(MATCH_THIS_PANEL_PATH);
+		view.m_SubjectsList.AddRange(new MonoBehaviour[] { view.m_MatchThisButton, view.m_FreeStyleButton, view.m_MedalButton, view.m_StoreButton, view.m_AlbumButton, view.m_SettingsButton });
+		return view;
+	}
+
+	/// <summary>
+	/// A hand in each skin tone, its nail anchors by finger, and the atlas image of the nails, hidden.
+	/// </summary>
+	private static GameObject BuildMatchThisPanel()
+	{
+		HandScrollDataItem panel = new GameObject("MatchThisPanel").AddComponent<HandScrollDataItem>();
+		panel.m_HandSprite = Sprite(Child("Hand", panel.transform, 0f, 0f), "HandSkinTone01");
+		panel.m_SkinToneSprites = new[] { "HandSkinTone01", "HandSkinTone02", "HandSkinTone03", "HandSkinTone04" };
+		panel.m_NailAnchors = Child("NailAnchors", panel.transform, 0f, 2f);
+		panel.m_Anchors = new Transform[5];
+		for (int i = 0; i < 5; i++)
+		{
+			panel.m_Anchors[i] = Child((GameEnums.eFingerType)i + "_Anchor", panel.m_NailAnchors.transform, 1.6f * i - 3.2f, 0f).transform;
+		}
+		panel.m_NailsTexture = Sprite(Child("NailsTexture", panel.transform, 0f, 2f), null);
+		panel.m_NailsTexture.gameObject.SetActive(false);
+		return panel.gameObject;
+	}
+
+	/// <summary>
+	/// The photo is a blank placeholder until the view is handed one.
+	/// </summary>
+	public static GalleryFullView BuildGalleryFullView()
+	{
+		GalleryFullView view = new GameObject("GalleryFullView").AddComponent<GalleryFullView>();
+		view.m_RenderTextureCam = Child("RenderTextureCamera", view.transform, 0f, 0f).AddComponent<Camera>();
+		view.m_RenderTextureCam.transform.localPosition = new Vector3(0f, 0f, -10f);
+		view.m_RenderTextureCam.enabled = false;
+		view.m_PhotoRenderer = Child("Photo", view.transform, 0f, 0f).AddComponent<MeshRenderer>();
+		view.m_PhotoRenderer.transform.localScale = new Vector3(8f, 6f, 1f);
+		view.m_PhotoRenderer.material.mainTexture = new Texture2D(64, 48);
+		view.m_WatermarkContainer = Child("Watermark", view.transform, 0f, 0f);
+		view.m_UIContainer = Child("UI", view.transform, 0f, 0f);
+		Transform ui = view.m_UIContainer.transform;
+		view.m_BackButton = Button<UIButton>("Back", null, ui, -5.5f, 4f);
+		view.m_DownloadButton = Button<UIButton>("Download", null, ui, 4f, -4f);
+		view.m_DeleteButton = Button<UIButton>("Delete", null, ui, 5.5f, -4f);
+		view.m_SubjectsList.AddRange(new MonoBehaviour[] { view.m_BackButton, view.m_DownloadButton, view.m_DeleteButton });
+		return view;
+	}
+
+	public static ConfirmationPopupView BuildDeleteConfirmation()
+	{
+		ConfirmationPopupView view = new GameObject("DeletePhotoConfirmationPopup").AddComponent<ConfirmationPopupView>();
+		view.m_YesButton = Button<UIButton>("Yes", null, view.transform, -1.5f, -1f);
+		view.m_NoButton = Button<UIButton>("No", null, view.transform, 1.5f, -1f);
+		view.m_SubjectsList.AddRange(new MonoBehaviour[] { view.m_YesButton, view.m_NoButton });
+		return view;
+	}
+
+	/// <summary>
+	/// Rate, e-mail and close carry the popup's button ids 0, 1 and 2; close leaves by its action.
+	/// </summary>
+	public static CustomRateThisAppView BuildRateThisAppPopup()
+	{
+		CustomRateThisAppView view = new GameObject("RateThisAppPopup").AddComponent<CustomRateThisAppView>();
+		string[] names = { "Rate", "EmailUs", "RateClose" };
+		for (int i = 0; i < names.Length; i++)
+		{
+			UIButton button = Button<ActionUIButton>(names[i], i == 2 ? FlowManager.CLOSE_ACTION : null, view.transform, 2f * i - 2f, -1f);
+			button.m_UIButtonID = i;
+			view.m_SubjectsList.Add(button);
+		}
+		return view;
+	}
+
+	private static T Button<T>(string name, string action, Transform parent, float x, float y) where T : UIButton
+	{
+		GameObject go = Child(name, parent, x, y);
+		go.AddComponent<BoxCollider>();
+		T button = go.AddComponent<T>();
+		button.m_ActionKey = action;
+		return button;
+	}
+
+	private static Animation Animated(GameObject go, float length)
+	{
+		Animation animation = go.AddComponent<Animation>();
+		animation.clip = new AnimationClip { name = go.name, length = length };
+		return animation;
+	}
+
+	private static LandanoSprite Sprite(GameObject go, string spriteName)
+	{
+		LandanoSprite sprite = go.AddComponent<LandanoSprite>();
+		sprite.m_SpriteName = spriteName;
+		return sprite;
+	}
+
+	private static GameObject Child(string name, Transform parent, float x, float y)
+	{
+		GameObject child = new GameObject(name);
+		child.layer = BootScenes.UI_LAYER;
+		child.transform.SetParent(parent, false);
+		child.transform.localPosition = new Vector3(x, y, 0f);
+		return child;
+	}
+}

@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The nail polish view over the current nail of the hand: the colour tray of the free polishes
+/// in the bottom-left corner ("tap Pink", "drag ColourTrayArea"), the small and medium brush
+/// sizes and the eraser on a panel at the right ("tap SmallBrush", "tap Eraser"), the next button
+/// back to the hand view ("tap NextButton"). The nail is painted on its own canvas ("drag
+/// NailCanvas_THUMB"). A touch reaches one collider only, so the nail canvas collider lies behind
+/// the nail and reaches below it, over the fingertip ("tap NailCanvasCollider").
+/// </summary>
+public static class PolishScenes
+{
+	public static readonly string[] FREE_COLOURS = { "White", "Black", "Gray", "Red", "Pink", "LightPink", "Purple", "Blue", "LightBlue", "Green", "Yellow", "Orange", "RedGlitter", "PinkGlitter" };
+
+	public static void Register()
+	{
+		EngineHost.RegisterScene("NailPolish", () => BuildNailPolish(FREE_COLOURS));
+	}
+
+	public static NailPolishView BuildNailPolish(IEnumerable<string> colourIds)
+	{
+		NailPolishView view = new GameObject("NailPolish").AddComponent<NailPolishView>();
+		Transform root = view.transform;
+
+		Transform corner = Child("ColourTrayCorner", root, new Vector3(-6.67f, -5f, 0f)).transform;
+		LockableScrollData data = ScrollScenes.BuildColourData<LockableScrollData>(corner, colourIds);
+		data.m_Sorting = LockableScrollData.eSorting.BY_NAME;
+		view.m_DraggableScrollController = ScrollScenes.BuildTray("ColourTray", corner, data, 4f, true);
+		Child("ColourItemManager", root, Vector3.zero).AddComponent<SubjectItemManager>();
+		typeof(NailPolishView).GetField("m_ScrollData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, data);
+
+		// The view opens once its brush panel has grown in.
+		UIPanel panel = Child("BrushPanel", root, new Vector3(6f, 0f, 0f)).AddComponent<UIPanel>();
+		view.m_UIPanels = new[] { panel };
+		BrushSizeButton small = BrushButton("SmallBrush", panel.transform, 2f, 16, 0.75f);
+		BrushSizeButton medium = BrushButton("MediumBrush", panel.transform, 0.5f, 32, 1.5f);
+		view.m_SmallBrushSizeButton = small;
+		view.m_MediumBrushSizeButton = medium;
+		view.m_InitialBrushSizeButton = medium;
+		view.m_EraserButton = Button<UIButton>("Eraser", panel.transform, new Vector3(0f, -1f, 0f), "ButtonBrush");
+		view.m_EraserBrushTexture = HandScenes.RoundBrush(48);
+		view.m_SelectableButtons = new UIButton[] { small, medium, view.m_EraserButton };
+		Button<ActionUIButton>("NextButton", root, new Vector3(6f, -3.8f, 0f), "ButtonNext").m_ActionKey = "GO_TO_HAND_NAIL_SELECTION";
+
+		// What shows over the nail is on the main camera's layer, where the nail is.
+		Vector3 nail = PersistantObjectManager.Instance.HandController.CurrentNailInstance.m_NailGlitterLayer.m_Canvas.transform.position;
+		view.m_ColorBrushVisual = Sprite(Child("ColorBrush", root, new Vector3(0f, 0f, -1f), 0), "BrushColor").transform;
+		view.m_EraserBrushVisual = Sprite(Child("EraserBrush", root, new Vector3(0f, 0f, -1f), 0), "BrushEraser").transform;
+		view.m_SpritesToTint = new[] { view.m_ColorBrushVisual.GetComponent<LandanoSprite>(), small.GetComponent<LandanoSprite>(), medium.GetComponent<LandanoSprite>() };
+		view.m_GlitterLayers = new Renderer[] { Child("GlitterSparkles", root, nail + new Vector3(0f, 0f, -0.5f), 0).AddComponent<MeshRenderer>() };
+		view.m_NailGlowHint = Child("NailGlowHint", root, nail + new Vector3(0f, 0f, -0.6f), 0).AddComponent<PulseAlpha>();
+		view.m_NailGlowHint.gameObject.AddComponent<MeshRenderer>().material.color = new Color(1f, 1f, 1f, 0f);
+		view.m_NailCanvasCollider = Button<UIButton>("NailCanvasCollider", root, nail + new Vector3(0f, -1f, 0.5f), null, 0);
+		view.m_NailCanvasCollider.transform.localScale = new Vector3(1.4f, 2f, 1f);
+
+		// The view arms the reminder and next-button timers itself.
+		view.m_InactivityTimerData = new[]
+		{
+			new InactivityView.InactivityTimerData { m_Name = InactivityTimerName.NAIL, m_Time = 5f },
+			new InactivityView.InactivityTimerData { m_Name = InactivityTimerName.VO_NAIL, m_Time = 8f, m_IsEnabled = false },
+			new InactivityView.InactivityTimerData { m_Name = InactivityTimerName.NEXT_BUTTON, m_Time = 10f, m_IsEnabled = false }
+		};
+		view.m_SubjectsList.AddRange(new MonoBehaviour[] { small, medium, view.m_EraserButton, view.m_NailCanvasCollider });
+		return view;
+	}
+
+	private static BrushSizeButton BrushButton(string name, Transform parent, float y, int size, float glitterScale)
+	{
+		BrushSizeButton button = Button<BrushSizeButton>(name, parent, new Vector3(0f, y, 0f), "ButtonBrush");
+		button.m_ColorBrushTexture = HandScenes.RoundBrush(size);
+		button.m_GlitterBrushTexture = HandScenes.RoundBrush(size);
+		button.m_GlitterBrushScale = glitterScale;
+		return button;
+	}
+
+	private static T Button<T>(string name, Transform parent, Vector3 position, string spriteName, int layer = BootScenes.UI_LAYER) where T : UIButton
+	{
+		GameObject go = Child(name, parent, position, layer);
+		go.AddComponent<BoxCollider>();
+		if(spriteName != null)
+		{
+			Sprite(go, spriteName);
+		}
+		return go.AddComponent<T>();
+	}
+
+	private static LandanoSprite Sprite(GameObject go, string spriteName)
+	{
+		LandanoSprite sprite = go.AddComponent<LandanoSprite>();
+		sprite.m_SpriteName = spriteName;
+		return sprite;
+	}
+
+	private static GameObject Child(string name, Transform parent, Vector3 position, int layer = BootScenes.UI_LAYER)
+	{
+		GameObject child = new GameObject(name);
+		child.layer = layer;
+		child.transform.parent = parent;
+		child.transform.localPosition = position;
+		return child;
+	}
+}
