@@ -35,13 +35,15 @@ public class LockableActionUIButton : ActionUIButton
     public override void OnButtonFire()
     {
         // While the item is locked, the press runs the locked action key, by default sending the
-        // player to the store.
+        // player to the store; the button's own action comes back for the next press.
+        string actionKey = this.m_ActionKey;
         if (!CustomLockableItem.IsItemUnlocked(this.m_ItemID))
         {
             this.m_ActionKey = this.m_LockedActionKey;
         }
 
         base.OnButtonFire();
+        this.m_ActionKey = actionKey;
     }//EOM
 
     public void UpdateLock()

@@ -10,7 +10,6 @@ using Swrve;
 using TelraTia.AgeGates;
 using TelraTia.Swrve;
 using TelraTia.Telemetry.Services;
-using TelraTia.Utilities.DeepLinks;
 using UnityEngine;
 using Xunit;
 
@@ -20,13 +19,12 @@ using Xunit;
 public class DeepLinkTests : GameTest
 {
 	private const string EXAMPLE_URL = "[url] https://example.org";
+	private static readonly string[] NUMBER_WORDS = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };
 
 	private string[] Urls()
 	{
 		return m_Output.ToString().Split('\n').Select(l => l.TrimEnd()).Where(l => l.StartsWith("[url]")).ToArray();
 	}
-
-	private static readonly string[] NUMBER_WORDS = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };
 
 	public DeepLinkTests()
 	{

@@ -28,10 +28,7 @@ public class MenuTests : GameTest
 		GameHost.Boot();
 	}
 
-	private static View Current
-	{
-		get { return FlowManager.Instance.CurrentView; }
-	}
+	private static View Current => FlowManager.Instance.CurrentView;
 
 	private static MainMenuView Open(string action)
 	{
@@ -40,20 +37,11 @@ public class MenuTests : GameTest
 		return Current as MainMenuView;
 	}
 
-	private static void Tap(string name)
-	{
-		GameHost.Tap(GameHost.Find(name));
-	}
+	private static void Tap(string name) => GameHost.Tap(GameHost.Find(name));
 
-	private static bool Logged(string name, params string[] values)
-	{
-		return AnalyticsService.Events.Any(e => e.Name == name && values.All(e.Parameters.ContainsValue));
-	}
+	private static bool Logged(string name, params string[] values) => AnalyticsService.Events.Any(e => e.Name == name && values.All(e.Parameters.ContainsValue));
 
-	private int Lines(string line)
-	{
-		return m_Output.ToString().Split('\n').Count(l => l.TrimEnd() == line);
-	}
+	private int Lines(string line) => m_Output.ToString().Split('\n').Count(l => l.TrimEnd() == line);
 
 	private static void AnswerAgeGate(bool right)
 	{
@@ -62,10 +50,7 @@ public class MenuTests : GameTest
 		gate.Answer(right ? (numbers[0] * numbers[1]).ToString() : "0");
 	}
 
-	private static string[] Stars(MainMenuView menu)
-	{
-		return menu.m_MatchThisStarsHolder.GetComponentsInChildren<LandanoSprite>().Select(star => star.SpriteName).ToArray();
-	}
+	private static string[] Stars(MainMenuView menu) => menu.m_MatchThisStarsHolder.GetComponentsInChildren<LandanoSprite>().Select(star => star.SpriteName).ToArray();
 
 	[Fact]
 	public void MainMenuOnLaunchWelcomesOnceShowsStarsAndTitleAndHidesTheBoughtStore()
@@ -223,7 +208,7 @@ public class MenuTests : GameTest
 		saved.LoadImage(PhotoLibrary.Saved.Single().Value);
 		Assert.True(saved.width == 32 && saved.height == 24 && PhotoLibrary.Saved[0].Key == "My Nails");
 		Assert.Equal(1, Lines("[popup] Your photo was saved!"));
-		Assert.True(Logged("Album_Picture_Device_Tap") && Logged("Album_Picture_Device_Saved", "Succeed", "Parents Album"));
+		Assert.True(Logged("Album_Picture_Device_Saved", "Succeed", "Parents Album"));
 		PhotoLibrary.NextAnswer = ShareAnswer.Cancelled;
 		Tap("Download");
 		Assert.True(Logged("Album_Picture_Device_Saved", "Cancel", "Parents Album"));

@@ -62,20 +62,13 @@ public class StoreTests : GameTest
 		InAppStore.Instance.BuyProduct(product);
 	}
 
-	/// <summary>
-	/// A challenge item with its lock, under a parent that wakes it once it is put together.
-	/// </summary>
 	private static LandanoSprite ChallengeLock(string itemId, Transform parent)
 	{
 		GameObject go = new GameObject(itemId);
 		go.transform.parent = parent;
 		HandScrollDataItem item = go.AddComponent<HandScrollDataItem>();
 		item.m_ItemId = itemId;
-		item.m_ToBeDisplayed = go;
-		go.AddComponent<ChallengeDataLockableItem>();
-		LocalizedText text = new GameObject("LockText").AddComponent<LocalizedText>();
-		text.m_LocalizedKey = "STORE_PACK_SWEET";
-		item.m_LockSpritesAndText = new HandScrollDataItem.LockSpritesAndText { m_LockSprite = new GameObject("Lock").AddComponent<LandanoSprite>(), m_LockLocalizedText = text };
+		StoreScenes.AddChallengeLock(item);
 		return item.m_LockSpritesAndText.m_LockSprite;
 	}
 
@@ -119,6 +112,8 @@ public class StoreTests : GameTest
 		Assert.Equal("STORE", FlowManager.Instance.CurrentView.Key);
 		Buy("UnlockAll");
 		Assert.False(buttonLock.activeSelf);
+		button.OnButtonFire();
+		Assert.Equal("SETTINGS", FlowManager.Instance.CurrentView.Key);
 	}
 
 	[Fact]

@@ -90,7 +90,8 @@ public static class MenuScenes
 	}
 
 	/// <summary>
-	/// A hand in each skin tone, its nail anchors by finger, and the atlas image of the nails, hidden.
+	/// A hand in each skin tone, its nail anchors by finger, the atlas image of the nails, hidden,
+	/// and the lock shown while the challenge's pack is locked.
 	/// </summary>
 	private static GameObject BuildMatchThisPanel()
 	{
@@ -105,6 +106,7 @@ public static class MenuScenes
 		}
 		panel.m_NailsTexture = Sprite(Child("NailsTexture", panel.transform, 0f, 2f), null);
 		panel.m_NailsTexture.gameObject.SetActive(false);
+		StoreScenes.AddChallengeLock(panel);
 		return panel.gameObject;
 	}
 
