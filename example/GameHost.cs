@@ -85,7 +85,7 @@ public static class GameHost
 		}
 	}
 
-	/// <summary>What is on screen: the active objects that show a sprite or a text, with their position.</summary>
+	/// <summary>What is on screen: the active objects that show a sprite or a text or take touches, with their position.</summary>
 	public static string Show()
 	{
 		StringBuilder builder = new StringBuilder();
@@ -93,15 +93,15 @@ public static class GameHost
 		{
 			LandanoSprite sprite = go.GetComponent<LandanoSprite>();
 			TextMesh text = go.GetComponent<TextMesh>();
-			UIButton button = go.GetComponent<UIButton>();
-			if (sprite == null && text == null && button == null)
+			TouchableComponent touchable = go.GetComponent<TouchableComponent>();
+			if (sprite == null && text == null && touchable == null)
 			{
 				continue;
 			}
 			builder.Append(go.name);
 			if (sprite != null) builder.Append(" sprite=").Append(sprite.SpriteName);
 			if (text != null) builder.Append(" text=\"").Append(text.text).Append('"');
-			if (button != null) builder.Append(" [button]");
+			if (touchable != null) builder.Append(touchable is UIButton ? " [button]" : " [touch]");
 			Vector3 p = go.transform.position;
 			builder.AppendFormat(" at ({0:0.##}, {1:0.##})", p.x, p.y).AppendLine();
 		}

@@ -67,7 +67,8 @@ public class NorleRiaCanvasEvaluation : MonoBehaviour, ISubject
 	}
 
 	/// <summary>
-	/// Gives every checkpoint within reach of the segment to the point id (or the forced one).
+	/// Gives every checkpoint within reach of the segment to the point id (or the forced one); an
+	/// eraser stroke clears them.
 	/// </summary>
 	public void TestHits(Vector3 start, Vector3 end, string pointId)
 	{
@@ -80,15 +81,17 @@ public class NorleRiaCanvasEvaluation : MonoBehaviour, ISubject
 			pointId = ForcedEvaluationCheckpointPointID;
 		}
 
+		// An eraser stroke takes the colour off the checkpoints it crosses.
+		string heldId = pointId == Canvas.eBrushMode.ERASE.ToString() ? null : pointId;
 		bool changed = false;
 		Vector2 from = m_Space.InverseTransformPoint(start);
 		Vector2 segment = (Vector2)m_Space.InverseTransformPoint(end) - from;
 		for(int i = 0; i < m_Checkpoints.Count; i++)
 		{
 			float along = segment.sqrMagnitude > 0f ? Mathf.Clamp01(Vector2.Dot(m_Checkpoints[i] - from, segment) / segment.sqrMagnitude) : 0f;
-			if(Vector2.Distance(m_Checkpoints[i], from + segment * along) <= m_HitRadius && m_CheckpointIds[i] != pointId)
+			if(Vector2.Distance(m_Checkpoints[i], from + segment * along) <= m_HitRadius && m_CheckpointIds[i] != heldId)
 			{
-				m_CheckpointIds[i] = pointId;
+				m_CheckpointIds[i] = heldId;
 				changed = true;
 			}
 		}

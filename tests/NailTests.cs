@@ -214,6 +214,10 @@ public class NailTests : GameTest
 		evaluation.ForcedEvaluationCheckpointPointID = "Gold";
 		evaluation.TestHits(new Vector3(-30f, 2f), new Vector3(30f, 2f), "Red");
 		Assert.Equal(new System.Collections.Generic.KeyValuePair<string, float>("Gold", red), evaluation.GetHighestPointValue());
+
+		evaluation.ForcedEvaluationCheckpointPointID = string.Empty;
+		evaluation.TestHits(new Vector3(-30f, 2f), new Vector3(30f, 2f), "ERASE");
+		Assert.Null(evaluation.GetHighestPointValue().Key);
 	}
 
 	[Fact]

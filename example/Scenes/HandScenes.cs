@@ -115,6 +115,7 @@ public static class HandScenes
 	{
 		GameObject child = new GameObject(name);
 		child.transform.parent = parent;
+		child.transform.localPosition = Vector3.zero;
 		return child;
 	}
 
