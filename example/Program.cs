@@ -11,6 +11,11 @@ public static class Program
 
 	public static void Main(string[] args)
 	{
+		// The device has no camera unless the host is started with --camera.
+		if (Array.IndexOf(args, "--camera") >= 0)
+		{
+			WebCamTexture.devices = new[] { new WebCamDevice("Back", false) };
+		}
 		GameHost.Boot();
 		Console.WriteLine(HELP);
 		string line;

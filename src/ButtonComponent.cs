@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// A touchable that acts as a button: it notifies ButtonDown when pressed, then ButtonUp and
 /// ButtonFire when released over itself, or ButtonCancel when released elsewhere or cancelled.

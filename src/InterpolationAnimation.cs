@@ -9,7 +9,6 @@ public static class InterpolationAnimation
 	{
 		Linear,
 		Quad,
-		Cubic,
 	}
 
 	/// <summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// The polish layer: its canvas takes colours and glitter, and the mask canvas keeps the glitter
 /// out of the gaps between nails.

@@ -7,7 +7,7 @@ using UnityEngine;
 /// Checkpoints are kept in the renderer's local space, so they follow the nail when it moves.
 /// Observers are told the colour id after each stroke that changed a checkpoint.
 /// </summary>
-public class NorleRiaCanvasEvaluation : MonoBehaviour, ISubject
+public class NorleRiaCanvasEvaluation : SubjectObserver
 {
 	/// <summary>
 	/// Checkpoints per side of the mask; a 64 texel mask gives one every 4 texels.
@@ -18,12 +18,6 @@ public class NorleRiaCanvasEvaluation : MonoBehaviour, ISubject
 	private List<string> m_CheckpointIds = new List<string>();
 	private float m_HitRadius;
 	private Transform m_Space;
-	private BaseSubject m_Subject;
-
-	private BaseSubject Subject
-	{
-		get { return m_Subject ?? (m_Subject = new BaseSubject(this)); }
-	}
 
 	/// <summary>
 	/// When set, every hit is scored under this id instead of the stroke's colour id.
@@ -121,20 +115,5 @@ public class NorleRiaCanvasEvaluation : MonoBehaviour, ISubject
 			}
 		}
 		return highest;
-	}
-
-	public void RegisterObserver(IObserver observer)
-	{
-		Subject.RegisterObserver(observer);
-	}
-
-	public void UnregisterObserver(IObserver observer)
-	{
-		Subject.UnregisterObserver(observer);
-	}
-
-	public void NotifyObservers(object args)
-	{
-		Subject.NotifyObservers(args);
 	}
 }

@@ -5,16 +5,10 @@ using UnityEngine;
 /// </summary>
 public class TouchEvent
 {
-	public int fingerId;
-	public TouchPhase phase;
 	public Vector2 position;
-	public Vector2 deltaPosition;
 
 	public TouchEvent(Touch touch)
 	{
-		fingerId = touch.fingerId;
-		phase = touch.phase;
 		position = touch.position;
-		deltaPosition = touch.deltaPosition;
 	}
 }

@@ -72,7 +72,7 @@ public class TouchManager : SingletonComponent<TouchManager>
 		{
 			if (touch.Value != null)
 			{
-				touch.Value.OnTouchCanceled(new TouchEvent(new Touch { fingerId = touch.Key, phase = TouchPhase.Canceled }));
+				touch.Value.OnTouchCanceled(new TouchEvent(new Touch()));
 			}
 		}
 	}

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// A component the TouchManager hands touches to when its collider is the first one under a
 /// beginning touch. It keeps the touch (moves, end, cancel) when OnTouchBegan returns true.

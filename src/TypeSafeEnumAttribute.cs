@@ -6,10 +6,7 @@ using System;
 [AttributeUsage(AttributeTargets.Field)]
 public class TypeSafeEnumAttribute : Attribute
 {
-	public readonly Type m_EnumType;
-
 	public TypeSafeEnumAttribute(Type enumType)
 	{
-		m_EnumType = enumType;
 	}
 }

@@ -5,29 +5,28 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
 	string m_Type;
-	string m_Name;
 	bool m_IsLocal;
 	float m_Time;
 	float m_Elapsed;
 	Vector3 m_From;
 	Vector3 m_To;
 
-	/// <summary>Moves to "position" in "time" seconds ("islocal": in the parent's space); "name" names the tween.</summary>
+	/// <summary>Moves to "position" in "time" seconds ("islocal": in the parent's space).</summary>
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
 		bool isLocal = args.ContainsKey("islocal") && (bool)args["islocal"];
-		Launch(target, "move", args.ContainsKey("name") ? (string)args["name"] : null, isLocal,
+		Launch(target, "move", isLocal,
 			args.ContainsKey("time") ? System.Convert.ToSingle(args["time"]) : 1f,
 			isLocal ? target.transform.localPosition : target.transform.position, (Vector3)args["position"]);
 	}
 
 	public static void ScaleTo(GameObject target, Vector3 scale, float time)
 	{
-		Launch(target, "scale", null, true, time, target.transform.localScale, scale);
+		Launch(target, "scale", true, time, target.transform.localScale, scale);
 	}
 
 	/// <summary>A new tween replaces the one of the same kind already on the target.</summary>
-	static void Launch(GameObject target, string type, string name, bool isLocal, float time, Vector3 from, Vector3 to)
+	static void Launch(GameObject target, string type, bool isLocal, float time, Vector3 from, Vector3 to)
 	{
 		foreach (iTween old in target.GetComponents<iTween>())
 		{
@@ -38,7 +37,6 @@ public class iTween : MonoBehaviour
 		}
 		iTween t = target.AddComponent<iTween>();
 		t.m_Type = type;
-		t.m_Name = name;
 		t.m_IsLocal = isLocal;
 		t.m_Time = time;
 		t.m_From = from;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static SceneParts;
 
 /// <summary>
 /// The boot scene: the game's persistent objects, as the first scene of the build would hold them.
@@ -32,9 +33,7 @@ public static class BootScenes
 
 	private static GameObject AddCamera(GameObject parent, string name, float depth, int cullingMask)
 	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.transform.position = new Vector3(0f, 0f, -10f);
+		GameObject go = Child(name, parent.transform, 0f, 0f, -10f, 0);
 		Camera camera = go.AddComponent<Camera>();
 		camera.orthographic = true;
 		camera.orthographicSize = 5f;

@@ -1,5 +1,5 @@
-using System.Reflection;
 using UnityEngine;
+using static SceneParts;
 
 /// <summary>
 /// The hand flow, on the UI layer: choosing a photo or the model hand ("tap Photo", "tap Model"),
@@ -30,8 +30,8 @@ public static class HandFlowScenes
 		view.m_PhotoButtonRenderers = new[] { view.m_PhotoButton.gameObject.AddComponent<MeshRenderer>() };
 		view.m_PhotoButtonOriginalMaterial = view.m_PhotoButtonRenderers[0].material;
 		view.m_PhotoButtonInactiveMaterial = new Material(Shader.Find("Unlit/Greyscale"));
-		view.m_ModelHandAnchor = Child("ModelHandAnchor", view.transform, 3f, 0f).transform;
-		GameObject handTexture = Child("HandTexture", view.m_PhotoButton.transform, 0f, 0f);
+		view.m_ModelHandAnchor = Child("ModelHandAnchor", view.transform, 3f).transform;
+		GameObject handTexture = Child("HandTexture", view.m_PhotoButton.transform);
 		handTexture.AddComponent<MeshRenderer>();
 		SetField(view, "m_HandTexture", handTexture);
 		view.m_SubjectsList.AddRange(new MonoBehaviour[] { view.m_PhotoButton, view.m_ModelButton });
@@ -47,14 +47,12 @@ public static class HandFlowScenes
 		View view = MenuScenes.BuildPlainView("HandNailSelection", "ChooseHand", "GO_TO_PHOTO_OR_MODEL_SELECTION");
 		Button<PolishHandViewButton>("Polish", "GO_TO_NAIL_POLISH", view.transform, -5f, -3.5f);
 		FinalizeButton finalize = Button<FinalizeButton>("Finalize", "GO_TO_HAND_PAYOFF", view.transform, 5.5f, -3.5f);
-		finalize.m_IconSprite = finalize.gameObject.AddComponent<LandanoSprite>();
-		finalize.m_IconSprite.m_SpriteName = "DoneButton";
+		finalize.m_IconSprite = Sprite(finalize.gameObject, "DoneButton");
 		finalize.gameObject.AddComponent<PulseObject>();
-		Camera camera = Child("PictureCamera", view.transform, 0f, 0f).AddComponent<Camera>();
-		camera.transform.localPosition = new Vector3(0f, 0f, -10f);
+		Camera camera = Child("PictureCamera", view.transform, 0f, 0f, -10f).AddComponent<Camera>();
 		camera.cullingMask = ~(1 << BootScenes.UI_LAYER);
 		camera.enabled = false;
-		Transform centre = Child("StarCentre", view.transform, 0f, 0f).transform;
+		Transform centre = Child("StarCentre", view.transform).transform;
 		centre.localScale = new Vector3(2f, 2f, 1f);
 		SetField(finalize, "m_PictureCamera", camera);
 		SetField(finalize, "m_FirstFromAnchor", Child("StarStart", view.transform, 0f, -6.5f).transform);
@@ -107,50 +105,27 @@ public static class HandFlowScenes
 	public static StepPayoffPopup BuildStepPayoffPopup()
 	{
 		StepPayoffPopup view = new GameObject("StepPayoffPopup").AddComponent<StepPayoffPopup>();
-		view.m_AnimatedContainer = Child("PayoffHeart", view.transform, 0f, 0f).transform;
+		view.m_AnimatedContainer = Child("PayoffHeart", view.transform).transform;
 		view.m_initialScaleAnchor = Anchor("HeartInitial", view.transform, 0.1f);
 		view.m_maxScaleAnchor = Anchor("HeartMax", view.transform, 2f);
 		view.m_normalScaleAnchor = Anchor("HeartNormal", view.transform, 1.5f);
 		view.m_OffscreenAnchor = Child("HeartOffscreen", view.transform, 6f, 4.5f).transform;
 		view.m_PreviewWindowHeartScale = new Vector3(0.3f, 0.3f, 1f);
-		view.m_NorleRiaFace = Child("NorleRiaFace", view.m_AnimatedContainer, 0f, 0f).AddComponent<Animation>();
+		view.m_NorleRiaFace = Child("NorleRiaFace", view.m_AnimatedContainer).AddComponent<Animation>();
 		view.m_Animations = new[] { new AnimationClip { name = "FaceWink", length = 1f }, new AnimationClip { name = "FaceSmile", length = 1f } };
 		foreach (AnimationClip clip in view.m_Animations)
 		{
 			view.m_NorleRiaFace.AddClip(clip, clip.name);
 		}
-		view.m_ParticleSystem = Child("PayoffBurst", view.m_AnimatedContainer, 0f, 0f).AddComponent<ParticleSystem>();
+		view.m_ParticleSystem = Child("PayoffBurst", view.m_AnimatedContainer).AddComponent<ParticleSystem>();
 		view.m_PayoffAudio = Resources.Load<AudioClip>("Audio/SFX/NorleRia_Nails_Jingle_StepPayoff");
 		return view;
 	}
 
 	private static Transform Anchor(string name, Transform parent, float scale)
 	{
-		Transform anchor = Child(name, parent, 0f, 0f).transform;
+		Transform anchor = Child(name, parent).transform;
 		anchor.localScale = new Vector3(scale, scale, 1f);
 		return anchor;
-	}
-
-	private static T Button<T>(string name, string action, Transform parent, float x, float y) where T : UIButton
-	{
-		GameObject go = Child(name, parent, x, y);
-		go.AddComponent<BoxCollider>();
-		T button = go.AddComponent<T>();
-		button.m_ActionKey = action;
-		return button;
-	}
-
-	private static GameObject Child(string name, Transform parent, float x, float y)
-	{
-		GameObject child = new GameObject(name);
-		child.layer = BootScenes.UI_LAYER;
-		child.transform.parent = parent;
-		child.transform.localPosition = new Vector3(x, y, 0f);
-		return child;
-	}
-
-	private static void SetField(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 	}
 }

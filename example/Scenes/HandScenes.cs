@@ -1,4 +1,5 @@
 using UnityEngine;
+using static SceneParts;
 
 /// <summary>
 /// The hand prefabs HandController.LoadHand loads (model and photo hand): five nail anchors, each
@@ -22,9 +23,9 @@ public static class HandScenes
 	/// </summary>
 	public static HandController BuildHandController(Transform parent)
 	{
-		HandController controller = Child("HandController", parent).AddComponent<HandController>();
+		HandController controller = Child("HandController", parent, layer: 0).AddComponent<HandController>();
 		controller.m_HandContainer = controller.transform;
-		controller.m_HandZoomAnchor = Child("HandZoomAnchor", controller.transform).transform;
+		controller.m_HandZoomAnchor = Child("HandZoomAnchor", controller.transform, layer: 0).transform;
 		return controller;
 	}
 
@@ -32,8 +33,8 @@ public static class HandScenes
 	{
 		GameObject root = new GameObject(isPicture ? "PictureHand" : "ModelHand");
 		BaseHand hand = isPicture ? root.AddComponent<PictureHand>() : root.AddComponent<BaseHand>();
-		GameObject nails = Child("Nails", root.transform);
-		hand.m_UserHand = Child("UserHand", root.transform).AddComponent<MeshRenderer>();
+		GameObject nails = Child("Nails", root.transform, layer: 0);
+		hand.m_UserHand = Child("UserHand", root.transform, layer: 0).AddComponent<MeshRenderer>();
 		hand.m_UserHand.transform.localScale = new Vector3(8f, 6f, 1f);
 		hand.m_UserHand.gameObject.SetActive(false);
 
@@ -41,7 +42,7 @@ public static class HandScenes
 		{
 			PictureHand pictureHand = (PictureHand)hand;
 			pictureHand.m_ToFlipContainer = nails;
-			pictureHand.m_Outline = Child("Outline", root.transform);
+			pictureHand.m_Outline = Child("Outline", root.transform, layer: 0);
 			pictureHand.m_PictureContainer = hand.m_UserHand.gameObject;
 		}
 
@@ -50,8 +51,7 @@ public static class HandScenes
 		for(int i = 0; i < hand.m_NailAnchors.Length; i++)
 		{
 			GameEnums.eFingerType finger = (GameEnums.eFingerType)i;
-			hand.m_NailAnchors[i] = Child(finger + "_Anchor", nails.transform);
-			hand.m_NailAnchors[i].transform.localPosition = new Vector3((2 - i) * NAIL_SPACING, 0f, 0f);
+			hand.m_NailAnchors[i] = Child(finger + "_Anchor", nails.transform, (2 - i) * NAIL_SPACING, layer: 0);
 			BuildNail(finger, hand.m_NailAnchors[i].transform);
 		}
 		return root;
@@ -62,15 +62,15 @@ public static class HandScenes
 	/// </summary>
 	public static Nail BuildNail(GameEnums.eFingerType finger, Transform anchor)
 	{
-		Nail nail = Child(finger + "_Nail", anchor).AddComponent<Nail>();
-		nail.m_NailCompletionParticleSystem = Child("CompletionParticles", nail.transform).AddComponent<ParticleSystem>();
+		Nail nail = Child(finger + "_Nail", anchor, layer: 0).AddComponent<Nail>();
+		nail.m_NailCompletionParticleSystem = Child("CompletionParticles", nail.transform, layer: 0).AddComponent<ParticleSystem>();
 
 		NailShapesLayer shapes = Layer<NailShapesLayer>("Shapes", nail.transform, 0.03f);
 		shapes.m_Renderer = shapes.GetComponent<MeshRenderer>();
 		NailColorsLayer colors = Layer<NailColorsLayer>("Colors", nail.transform, 0.02f);
 		colors.m_PolishRenderer = colors.GetComponent<MeshRenderer>();
 
-		nail.m_NailGlitterLayer = Child("Glitter", nail.transform).AddComponent<NailGlitterLayer>();
+		nail.m_NailGlitterLayer = Child("Glitter", nail.transform, layer: 0).AddComponent<NailGlitterLayer>();
 		GlitterCanvas canvas = Layer<GlitterCanvas>("NailCanvas_" + finger, nail.m_NailGlitterLayer.transform, 0.01f);
 		canvas.gameObject.AddComponent<BoxCollider>();
 		canvas.m_Renderer = canvas.GetComponent<MeshRenderer>();
@@ -86,7 +86,7 @@ public static class HandScenes
 		canvas.m_LoopGlitterDrawAudio = Resources.Load<AudioClip>("Audio/SFX/Glitter_Loop");
 		canvas.m_EndGlitterDrawAudio = Resources.Load<AudioClip>("Audio/SFX/Glitter_End");
 		nail.m_NailGlitterLayer.m_Canvas = canvas;
-		TouchableCanvas mask = Child("GlitterMask", nail.m_NailGlitterLayer.transform).AddComponent<TouchableCanvas>();
+		TouchableCanvas mask = Child("GlitterMask", nail.m_NailGlitterLayer.transform, layer: 0).AddComponent<TouchableCanvas>();
 		mask.m_CanvasSize = CANVAS_SIZE;
 		mask.BrushTexture = canvas.BrushTexture;
 		nail.m_NailGlitterLayer.m_GlitterMaskCanvas = mask;
@@ -104,19 +104,10 @@ public static class HandScenes
 	/// </summary>
 	private static T Layer<T>(string name, Transform parent, float z) where T : Component
 	{
-		GameObject layer = Child(name, parent);
-		layer.transform.localPosition = new Vector3(0f, 0f, z);
+		GameObject layer = Child(name, parent, 0f, 0f, z, 0);
 		layer.transform.localScale = new Vector3(1f, 1.3f, 1f);
 		layer.AddComponent<MeshRenderer>();
 		return layer.AddComponent<T>();
-	}
-
-	private static GameObject Child(string name, Transform parent)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent;
-		child.transform.localPosition = Vector3.zero;
-		return child;
 	}
 
 	public static Texture2D RoundBrush(int size)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static SceneParts;
 
 /// <summary>
 /// The menu scenes on the UI layer, with the main menu's prefabs. Plain views hold the buttons a
@@ -59,16 +60,16 @@ public static class MenuScenes
 		view.m_AlbumButton = Button<ActionUIButton>("Album", "GO_TO_GALLERY", root, 4f, -4f);
 		view.m_SettingsButton = Button<UIButton>("Settings", null, root, 6f, -4f);
 		view.m_MedalInitialAnchor = Child("MedalInitialAnchor", root, -5.5f, -4f).transform;
-		view.m_MedalPayoffAnchor = Child("MedalPayoffAnchor", root, 0f, 0f).transform;
+		view.m_MedalPayoffAnchor = Child("MedalPayoffAnchor", root).transform;
 		view.m_MedalButton = Button<UIButton>("Medal", null, root, -5.5f, -4f);
 		view.m_Medal = view.m_MedalButton.gameObject.AddComponent<Medal>();
-		view.m_Medal.m_MedalSprite = Sprite(Child("MedalSprite", view.m_Medal.transform, 0f, 0f), "DESIGNER_TITLE_01");
+		view.m_Medal.m_MedalSprite = Sprite(Child("MedalSprite", view.m_Medal.transform), "DESIGNER_TITLE_01");
 		view.m_Medal.m_StarSprite = Sprite(Child("MedalStar", view.m_Medal.transform, 0f, 0.5f), "CuteStarSmall");
 		view.m_Medal.m_StarSprite.gameObject.SetActive(false);
 		view.m_Medal.m_PayoffAnimation = Animated(view.m_Medal.gameObject, 1f);
-		view.m_MedalAppearAnimation = Animated(Child("MedalAppear", root, 0f, 0f), 1f);
+		view.m_MedalAppearAnimation = Animated(Child("MedalAppear", root), 1f);
 		view.m_MedalAppearAnimation.gameObject.SetActive(false);
-		view.m_PayoffStarTransform = Sprite(Child("PayoffStar", root, 0f, 0f), "CuteStarBig").transform;
+		view.m_PayoffStarTransform = Sprite(Child("PayoffStar", root), "CuteStarBig").transform;
 		Animated(view.m_PayoffStarTransform.gameObject, 0.5f).gameObject.SetActive(false);
 		view.m_ConfettiMaker = Child("Confetti", root, 0f, 5f).AddComponent<ConfettiMaker>();
 		view.m_ConfettiMaker.gameObject.AddComponent<ParticleSystem>();
@@ -79,7 +80,7 @@ public static class MenuScenes
 		view.m_MatchThisStarsHolder = Child("MatchThisStars", root, -3f, 3.5f);
 		for (int i = 0; i < 5; i++)
 		{
-			Sprite(Child("Star0" + (i + 1), view.m_MatchThisStarsHolder.transform, 0.6f * i - 1.2f, 0f), "StarEmpty");
+			Sprite(Child("Star0" + (i + 1), view.m_MatchThisStarsHolder.transform, 0.6f * i - 1.2f), "StarEmpty");
 		}
 		// The panel sits 10 up in its container: a quarter scale puts it on the Match This button.
 		view.m_MatchThisContainer = Child("MatchThisContainer", root, -3f, -2f);
@@ -96,13 +97,13 @@ public static class MenuScenes
 	private static GameObject BuildMatchThisPanel()
 	{
 		HandScrollDataItem panel = new GameObject("MatchThisPanel").AddComponent<HandScrollDataItem>();
-		panel.m_HandSprite = Sprite(Child("Hand", panel.transform, 0f, 0f), "HandSkinTone01");
+		panel.m_HandSprite = Sprite(Child("Hand", panel.transform), "HandSkinTone01");
 		panel.m_SkinToneSprites = new[] { "HandSkinTone01", "HandSkinTone02", "HandSkinTone03", "HandSkinTone04" };
 		panel.m_NailAnchors = Child("NailAnchors", panel.transform, 0f, 2f);
 		panel.m_Anchors = new Transform[5];
 		for (int i = 0; i < 5; i++)
 		{
-			panel.m_Anchors[i] = Child((GameEnums.eFingerType)i + "_Anchor", panel.m_NailAnchors.transform, 1.6f * i - 3.2f, 0f).transform;
+			panel.m_Anchors[i] = Child((GameEnums.eFingerType)i + "_Anchor", panel.m_NailAnchors.transform, 1.6f * i - 3.2f).transform;
 		}
 		panel.m_NailsTexture = Sprite(Child("NailsTexture", panel.transform, 0f, 2f), null);
 		panel.m_NailsTexture.gameObject.SetActive(false);
@@ -116,14 +117,13 @@ public static class MenuScenes
 	public static GalleryFullView BuildGalleryFullView()
 	{
 		GalleryFullView view = new GameObject("GalleryFullView").AddComponent<GalleryFullView>();
-		view.m_RenderTextureCam = Child("RenderTextureCamera", view.transform, 0f, 0f).AddComponent<Camera>();
-		view.m_RenderTextureCam.transform.localPosition = new Vector3(0f, 0f, -10f);
+		view.m_RenderTextureCam = Child("RenderTextureCamera", view.transform, 0f, 0f, -10f).AddComponent<Camera>();
 		view.m_RenderTextureCam.enabled = false;
-		view.m_PhotoRenderer = Child("Photo", view.transform, 0f, 0f).AddComponent<MeshRenderer>();
+		view.m_PhotoRenderer = Child("Photo", view.transform).AddComponent<MeshRenderer>();
 		view.m_PhotoRenderer.transform.localScale = new Vector3(8f, 6f, 1f);
 		view.m_PhotoRenderer.material.mainTexture = new Texture2D(64, 48);
-		view.m_WatermarkContainer = Child("Watermark", view.transform, 0f, 0f);
-		view.m_UIContainer = Child("UI", view.transform, 0f, 0f);
+		view.m_WatermarkContainer = Child("Watermark", view.transform);
+		view.m_UIContainer = Child("UI", view.transform);
 		Transform ui = view.m_UIContainer.transform;
 		view.m_BackButton = Button<UIButton>("Back", null, ui, -5.5f, 4f);
 		view.m_DownloadButton = Button<UIButton>("Download", null, ui, 4f, -4f);
@@ -157,35 +157,10 @@ public static class MenuScenes
 		return view;
 	}
 
-	private static T Button<T>(string name, string action, Transform parent, float x, float y) where T : UIButton
-	{
-		GameObject go = Child(name, parent, x, y);
-		go.AddComponent<BoxCollider>();
-		T button = go.AddComponent<T>();
-		button.m_ActionKey = action;
-		return button;
-	}
-
 	private static Animation Animated(GameObject go, float length)
 	{
 		Animation animation = go.AddComponent<Animation>();
 		animation.clip = new AnimationClip { name = go.name, length = length };
 		return animation;
-	}
-
-	private static LandanoSprite Sprite(GameObject go, string spriteName)
-	{
-		LandanoSprite sprite = go.AddComponent<LandanoSprite>();
-		sprite.m_SpriteName = spriteName;
-		return sprite;
-	}
-
-	private static GameObject Child(string name, Transform parent, float x, float y)
-	{
-		GameObject child = new GameObject(name);
-		child.layer = BootScenes.UI_LAYER;
-		child.transform.SetParent(parent, false);
-		child.transform.localPosition = new Vector3(x, y, 0f);
-		return child;
 	}
 }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
+using static SceneParts;
 
 /// <summary>
 /// The nail polish view over the current nail of the hand: the colour tray of the free polishes
@@ -24,35 +24,36 @@ public static class PolishScenes
 		NailPolishView view = new GameObject("NailPolish").AddComponent<NailPolishView>();
 		Transform root = view.transform;
 
-		Transform corner = Child("ColourTrayCorner", root, new Vector3(-6.67f, -5f, 0f)).transform;
+		Transform corner = Child("ColourTrayCorner", root, -6.67f, -5f).transform;
 		LockableScrollData data = ScrollScenes.BuildColourData<LockableScrollData>(corner, colourIds);
 		data.m_Sorting = LockableScrollData.eSorting.BY_NAME;
 		view.m_DraggableScrollController = ScrollScenes.BuildTray("ColourTray", corner, data, 4f, true);
-		Child("ColourItemManager", root, Vector3.zero).AddComponent<SubjectItemManager>();
-		typeof(NailPolishView).GetField("m_ScrollData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, data);
+		Child("ColourItemManager", root).AddComponent<SubjectItemManager>();
+		SetField(view, "m_ScrollData", data);
 
 		// The view opens once its brush panel has grown in.
-		UIPanel panel = Child("BrushPanel", root, new Vector3(6f, 0f, 0f)).AddComponent<UIPanel>();
+		UIPanel panel = Child("BrushPanel", root, 6f).AddComponent<UIPanel>();
 		view.m_UIPanels = new[] { panel };
 		BrushSizeButton small = BrushButton("SmallBrush", panel.transform, 2f, 16, 0.75f);
 		BrushSizeButton medium = BrushButton("MediumBrush", panel.transform, 0.5f, 32, 1.5f);
 		view.m_SmallBrushSizeButton = small;
 		view.m_MediumBrushSizeButton = medium;
 		view.m_InitialBrushSizeButton = medium;
-		view.m_EraserButton = Button<UIButton>("Eraser", panel.transform, new Vector3(0f, -1f, 0f), "ButtonBrush");
+		view.m_EraserButton = Button<UIButton>("Eraser", null, panel.transform, 0f, -1f);
+		Sprite(view.m_EraserButton.gameObject, "ButtonBrush");
 		view.m_EraserBrushTexture = HandScenes.RoundBrush(48);
 		view.m_SelectableButtons = new UIButton[] { small, medium, view.m_EraserButton };
-		Button<ActionUIButton>("NextButton", root, new Vector3(6f, -3.8f, 0f), "ButtonNext").m_ActionKey = "GO_TO_HAND_NAIL_SELECTION";
+		Sprite(Button<ActionUIButton>("NextButton", "GO_TO_HAND_NAIL_SELECTION", root, 6f, -3.8f).gameObject, "ButtonNext");
 
 		// What shows over the nail is on the main camera's layer, where the nail is.
 		Vector3 nail = PersistantObjectManager.Instance.HandController.CurrentNailInstance.m_NailGlitterLayer.m_Canvas.transform.position;
-		view.m_ColorBrushVisual = Sprite(Child("ColorBrush", root, new Vector3(0f, 0f, -1f), 0), "BrushColor").transform;
-		view.m_EraserBrushVisual = Sprite(Child("EraserBrush", root, new Vector3(0f, 0f, -1f), 0), "BrushEraser").transform;
+		view.m_ColorBrushVisual = Sprite(Child("ColorBrush", root, 0f, 0f, -1f, 0), "BrushColor").transform;
+		view.m_EraserBrushVisual = Sprite(Child("EraserBrush", root, 0f, 0f, -1f, 0), "BrushEraser").transform;
 		view.m_SpritesToTint = new[] { view.m_ColorBrushVisual.GetComponent<LandanoSprite>(), small.GetComponent<LandanoSprite>(), medium.GetComponent<LandanoSprite>() };
-		view.m_GlitterLayers = new Renderer[] { Child("GlitterSparkles", root, nail + new Vector3(0f, 0f, -0.5f), 0).AddComponent<MeshRenderer>() };
-		view.m_NailGlowHint = Child("NailGlowHint", root, nail + new Vector3(0f, 0f, -0.6f), 0).AddComponent<PulseAlpha>();
+		view.m_GlitterLayers = new Renderer[] { Child("GlitterSparkles", root, nail.x, nail.y, nail.z - 0.5f, 0).AddComponent<MeshRenderer>() };
+		view.m_NailGlowHint = Child("NailGlowHint", root, nail.x, nail.y, nail.z - 0.6f, 0).AddComponent<PulseAlpha>();
 		view.m_NailGlowHint.gameObject.AddComponent<MeshRenderer>().material.color = new Color(1f, 1f, 1f, 0f);
-		view.m_NailCanvasCollider = Button<UIButton>("NailCanvasCollider", root, nail + new Vector3(0f, -1f, 0.5f), null, 0);
+		view.m_NailCanvasCollider = Button<UIButton>("NailCanvasCollider", null, root, nail.x, nail.y - 1f, nail.z + 0.5f, 0);
 		view.m_NailCanvasCollider.transform.localScale = new Vector3(1.4f, 2f, 1f);
 
 		// The view arms the reminder and next-button timers itself.
@@ -68,37 +69,11 @@ public static class PolishScenes
 
 	private static BrushSizeButton BrushButton(string name, Transform parent, float y, int size, float glitterScale)
 	{
-		BrushSizeButton button = Button<BrushSizeButton>(name, parent, new Vector3(0f, y, 0f), "ButtonBrush");
+		BrushSizeButton button = Button<BrushSizeButton>(name, null, parent, 0f, y);
+		Sprite(button.gameObject, "ButtonBrush");
 		button.m_ColorBrushTexture = HandScenes.RoundBrush(size);
 		button.m_GlitterBrushTexture = HandScenes.RoundBrush(size);
 		button.m_GlitterBrushScale = glitterScale;
 		return button;
-	}
-
-	private static T Button<T>(string name, Transform parent, Vector3 position, string spriteName, int layer = BootScenes.UI_LAYER) where T : UIButton
-	{
-		GameObject go = Child(name, parent, position, layer);
-		go.AddComponent<BoxCollider>();
-		if(spriteName != null)
-		{
-			Sprite(go, spriteName);
-		}
-		return go.AddComponent<T>();
-	}
-
-	private static LandanoSprite Sprite(GameObject go, string spriteName)
-	{
-		LandanoSprite sprite = go.AddComponent<LandanoSprite>();
-		sprite.m_SpriteName = spriteName;
-		return sprite;
-	}
-
-	private static GameObject Child(string name, Transform parent, Vector3 position, int layer = BootScenes.UI_LAYER)
-	{
-		GameObject child = new GameObject(name);
-		child.layer = layer;
-		child.transform.parent = parent;
-		child.transform.localPosition = position;
-		return child;
 	}
 }

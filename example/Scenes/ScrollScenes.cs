@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using static SceneParts;
 
 /// <summary>
 /// Trays as a view's scene holds them, on the UI layer: a circular tray of items round a pivot,
@@ -57,21 +58,5 @@ public static class ScrollScenes
 			}
 		}
 		return data;
-	}
-
-	private static LandanoSprite Sprite(GameObject go, string spriteName)
-	{
-		LandanoSprite sprite = go.AddComponent<LandanoSprite>();
-		sprite.m_SpriteName = spriteName;
-		return sprite;
-	}
-
-	private static GameObject Child(string name, Transform parent)
-	{
-		GameObject child = new GameObject(name);
-		child.layer = BootScenes.UI_LAYER;
-		child.transform.parent = parent;
-		child.transform.localPosition = Vector3.zero;
-		return child;
 	}
 }

@@ -1,15 +1,12 @@
-// Stand-in for the Unity engine: Animation, AnimationClip, AnimationState and ParticleSystem (timed, nothing drawn).
+// Stand-in for the Unity engine: Animation, AnimationClip, AnimationState and ParticleSystem (nothing drawn).
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
-
 	public sealed class AnimationClip : Object
 	{
 		public float length { get; set; }
-		public WrapMode wrapMode { get; set; }
 	}
 
 	public sealed class AnimationState
@@ -19,13 +16,10 @@ namespace UnityEngine
 
 		public AnimationClip clip { get; internal set; }
 		public string name { get; internal set; }
-		public float speed { get; set; } = 1f;
-		public float length { get { return clip.length; } }
-		public float time { get { return (Time.time - m_StartTime) * speed; } set { m_StartTime = Time.time - value / speed; } }
-		internal bool Running { get { return m_Playing && (clip.wrapMode == WrapMode.Loop || time < length); } }
+		internal bool Running { get { return m_Playing && Time.time - m_StartTime < clip.length; } }
 	}
 
-	/// <summary>Legacy animation: a clip plays for its length (forever when looping).</summary>
+	/// <summary>Legacy animation: a clip plays for its length.</summary>
 	public class Animation : Behaviour
 	{
 		readonly List<AnimationState> m_States = new List<AnimationState>();
@@ -73,29 +67,9 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		float m_StartTime;
-		bool m_Playing;
-		internal bool m_Emitting = true;
+		public bool isPlaying { get; private set; }
 
-		public float duration { get; set; } = 5f;
-		public bool loop { get; set; } = true;
-		public bool isPlaying { get { return m_Playing && (loop || Time.time - m_StartTime < duration); } }
-		public EmissionModule emission { get { return new EmissionModule(this); } }
-
-		public void Play()
-		{
-			m_Playing = true;
-			m_StartTime = Time.time;
-		}
-
-		public void Stop() { m_Playing = false; }
-		public void Clear() { }
-
-		public struct EmissionModule
-		{
-			readonly ParticleSystem m_System;
-			internal EmissionModule(ParticleSystem s) { m_System = s; }
-			public bool enabled { get { return m_System.m_Emitting; } set { m_System.m_Emitting = value; } }
-		}
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 	}
 }

@@ -4,30 +4,26 @@ namespace UnityEngine
 	public sealed class AudioClip : Object
 	{
 		public float length { get; private set; }
-		public int channels { get; private set; }
-		public int frequency { get; private set; }
-		public int samples { get { return (int)(length * frequency); } }
 
 		/// <summary>A silent clip lengthSamples / frequency seconds long.</summary>
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
+			return new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
 		}
 	}
 
 	public class AudioSource : Behaviour
 	{
 		float m_EndTime = float.NegativeInfinity;
-		bool m_Paused;
 
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public float volume { get; set; } = 1f;
 
-		/// <summary>True while the clip's length has not run out (always while looping); sound keeps real time, not Time.timeScale.</summary>
+		/// <summary>True while the clip's length has not run out (always while looping).</summary>
 		public bool isPlaying
 		{
-			get { return !m_Paused && clip != null && (loop ? m_EndTime > float.NegativeInfinity : Time.realtimeSinceStartup < m_EndTime); }
+			get { return clip != null && (loop ? m_EndTime > float.NegativeInfinity : Time.time < m_EndTime); }
 		}
 
 		public void Play()
@@ -37,12 +33,10 @@ namespace UnityEngine
 				return;
 			}
 			EngineHost.Print("[audio] play " + clip.name);
-			m_Paused = false;
-			m_EndTime = Time.realtimeSinceStartup + clip.length;
+			m_EndTime = Time.time + clip.length;
 		}
 
-		public void Stop() { m_EndTime = float.NegativeInfinity; m_Paused = false; }
-		public void Pause() { m_Paused = true; }
+		public void Stop() { m_EndTime = float.NegativeInfinity; }
 
 		public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
 

@@ -3,8 +3,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
 		public static Camera main
@@ -23,50 +21,33 @@ namespace UnityEngine
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public RenderTexture targetTexture { get; set; }
-		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
-		public int pixelWidth { get { return targetTexture != null ? targetTexture.width : (int)(Screen.width * rect.width); } }
-		public int pixelHeight { get { return targetTexture != null ? targetTexture.height : (int)(Screen.height * rect.height); } }
-		public Rect pixelRect { get { return new Rect(Screen.width * rect.x, Screen.height * rect.y, pixelWidth, pixelHeight); } }
-
-		float m_Aspect = -1f;
-
-		public float aspect
+		/// <summary>Pixels of the target texture, else of the screen.</summary>
+		Vector2 PixelSize
 		{
-			get { return m_Aspect > 0f ? m_Aspect : (float)pixelWidth / pixelHeight; }
-			set { m_Aspect = value; }
+			get { return targetTexture != null ? new Vector2(targetTexture.width, targetTexture.height) : new Vector2(Screen.width, Screen.height); }
 		}
 
-
-		/// <summary>Nothing is drawn; the target only takes the clear colour.</summary>
-		public void Render()
-		{
-			if (targetTexture != null)
-			{
-				targetTexture.m_Clear = clearFlags == CameraClearFlags.SolidColor ? backgroundColor : Color.clear;
-			}
-		}
+		/// <summary>Nothing is drawn.</summary>
+		public void Render() { }
 
 		/// <summary>x, y in pixels; z the distance in front of the camera.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
-			Rect r = pixelRect;
-			float h = orthographicSize, w = h * aspect;
-			var local = new Vector3(((p.x - r.x) / r.width * 2f - 1f) * w, ((p.y - r.y) / r.height * 2f - 1f) * h, p.z);
+			Vector2 s = PixelSize;
+			float h = orthographicSize, w = h * (s.x / s.y);
+			var local = new Vector3((p.x / s.x * 2f - 1f) * w, (p.y / s.y * 2f - 1f) * h, p.z);
 			return transform.position + transform.rotation * local;
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
-			Rect r = pixelRect;
-			float h = orthographicSize, w = h * aspect;
+			Vector2 s = PixelSize;
+			float h = orthographicSize, w = h * (s.x / s.y);
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-			return new Vector3(r.x + (local.x / w + 1f) * 0.5f * r.width, r.y + (local.y / h + 1f) * 0.5f * r.height, local.z);
+			return new Vector3((local.x / w + 1f) * 0.5f * s.x, (local.y / h + 1f) * 0.5f * s.y, local.z);
 		}
-
 
 		public Ray ScreenPointToRay(Vector3 p)
 		{

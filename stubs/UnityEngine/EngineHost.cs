@@ -89,10 +89,7 @@ namespace UnityEngine
 			PlayerPrefs.Load();
 			RenderTexture.active = null;
 			WebCamTexture.devices = new WebCamDevice[0];
-			Application.platform = RuntimePlatform.IPhonePlayer;
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			Application.systemLanguage = SystemLanguage.English;
-			SystemInfo.deviceModel = "iPad";
 			OpenGL.Reset();
 			Device.BillingStore.Reset();
 			Device.PhotoLibrary.Reset();

@@ -51,8 +51,6 @@ namespace UnityEngine
 		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy { get { return m_ActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public void SetActive(bool value)
 		{
 			if (m_ActiveSelf == value)
@@ -82,12 +80,9 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+				if (GetComponent(req.m_Type) == null)
 				{
-					if (needed != null && GetComponent(needed) == null)
-					{
-						AddComponent(needed);
-					}
+					AddComponent(req.m_Type);
 				}
 			}
 			var c = (Component)Activator.CreateInstance(type, true);
@@ -139,39 +134,6 @@ namespace UnityEngine
 				if (c != null)
 				{
 					return c;
-				}
-			}
-			return null;
-		}
-
-		#endregion
-
-		#region Find
-
-		/// <summary>An active object by name, or by path "a/b" from a root.</summary>
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in EngineHost.s_Objects.ToArray())
-			{
-				if (!go.activeInHierarchy)
-				{
-					continue;
-				}
-				if (name.Contains('/'))
-				{
-					string path = name.TrimStart('/');
-					if (go.transform.parent == null && path.StartsWith(go.name + "/"))
-					{
-						Transform t = go.transform.Find(path.Substring(go.name.Length + 1));
-						if (t != null && t.gameObject.activeInHierarchy)
-						{
-							return t.gameObject;
-						}
-					}
-				}
-				else if (go.name == name)
-				{
-					return go;
 				}
 			}
 			return null;

@@ -11,8 +11,6 @@ namespace UnityEngine
 		public int fingerId { get; set; }
 		public TouchPhase phase { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
 	}
 
 	public static class Input
@@ -21,9 +19,7 @@ namespace UnityEngine
 		static readonly Dictionary<int, Vector2> s_Held = new Dictionary<int, Vector2>();
 		static Touch[] s_Touches = new Touch[0];
 
-		public static int touchCount { get { return s_Touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
-		public static Touch GetTouch(int index) { return s_Touches[index]; }
 
 		internal static void Queue(int fingerId, TouchPhase phase, Vector2 position)
 		{
@@ -38,14 +34,12 @@ namespace UnityEngine
 			{
 				int i = s_Pending.FindIndex(t => t.fingerId == id);
 				Vector2 last;
-				bool held = s_Held.TryGetValue(id, out last);
+				s_Held.TryGetValue(id, out last);
 				Touch t = i >= 0 ? s_Pending[i] : new Touch { fingerId = id, phase = TouchPhase.Stationary, position = last };
 				if (i >= 0)
 				{
 					s_Pending.RemoveAt(i);
 				}
-				t.deltaPosition = held && t.phase != TouchPhase.Began ? t.position - last : Vector2.zero;
-				t.deltaTime = Time.deltaTime;
 				if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
 				{
 					s_Held.Remove(id);

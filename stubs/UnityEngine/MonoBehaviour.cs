@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: MonoBehaviour, coroutines and yield instructions.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -31,17 +30,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in EngineHost.s_Coroutines.ToArray())
-			{
-				if (c.m_Owner == this && c.m_Root == routine)
-				{
-					c.Stop();
-				}
-			}
-		}
-
 		public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
 	}
 
@@ -59,7 +47,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour m_Owner;
-		internal readonly IEnumerator m_Root;
 		readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		object m_Wait;
 		float m_ResumeTime;
@@ -69,7 +56,6 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			m_Owner = owner;
-			m_Root = routine;
 			m_Stack.Push(routine);
 		}
 

@@ -50,11 +50,6 @@ namespace UnityEngine
 			return (T)Clone(original, go => { go.transform.position = position; go.transform.rotation = rotation; });
 		}
 
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)Clone(original, go => { go.transform.SetParent(parent, false); go.transform.position = position; go.transform.rotation = rotation; });
-		}
-
 		static Object Clone(Object original, Action<GameObject> place)
 		{
 			if (IsNull(original))

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		/// <summary>Hit along the ray within maxDistance (world units).</summary>
 		public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
@@ -19,7 +18,7 @@ namespace UnityEngine
 			{
 				return false;
 			}
-			hit = new RaycastHit { collider = this, distance = d, point = ray.GetPoint(d) };
+			hit = new RaycastHit { collider = this, distance = d };
 			return true;
 		}
 
@@ -31,7 +30,7 @@ namespace UnityEngine
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
 
-		public override Bounds bounds { get { return Renderer.WorldBounds(transform, new Bounds(center, size)); } }
+		public Bounds bounds { get { return Renderer.WorldBounds(transform, new Bounds(center, size)); } }
 
 		/// <summary>The ray taken into the box's own space, where it is an axis-aligned box.</summary>
 		internal override bool LocalHit(Ray ray, out float distance)
@@ -89,11 +88,6 @@ namespace UnityEngine
 		/// <summary>Layers the project names beyond Unity's built-in ones get numbers from 8 up as asked for.</summary>
 		static readonly List<string> s_UserLayers = new List<string>();
 
-		public int value { get; set; }
-
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-
 		public static int NameToLayer(string layerName)
 		{
 			int i = Array.IndexOf(s_Names, layerName);
@@ -107,7 +101,5 @@ namespace UnityEngine
 			}
 			return 8 + s_UserLayers.IndexOf(layerName);
 		}
-
-		public static int GetMask(params string[] layerNames) { return layerNames.Aggregate(0, (m, n) => m | 1 << NameToLayer(n)); }
 	}
 }

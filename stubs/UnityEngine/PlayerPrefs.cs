@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: PlayerPrefs, kept in one file in EngineHost.DataPath.
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -10,25 +9,10 @@ namespace UnityEngine
 	{
 		const string FILE_NAME = "PlayerPrefs.txt";
 		static readonly Dictionary<string, string> s_Values = new Dictionary<string, string>();
-		static readonly CultureInfo s_Invariant = CultureInfo.InvariantCulture;
 
 		static PlayerPrefs() { Load(); }
 
 		public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { s_Values.Remove(key); Save(); }
-		public static void DeleteAll() { s_Values.Clear(); Save(); }
-
-		public static int GetInt(string key, int defaultValue = 0)
-		{
-			int v;
-			return s_Values.ContainsKey(key) && int.TryParse(s_Values[key], NumberStyles.Integer, s_Invariant, out v) ? v : defaultValue;
-		}
-
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			float v;
-			return s_Values.ContainsKey(key) && float.TryParse(s_Values[key], NumberStyles.Float, s_Invariant, out v) ? v : defaultValue;
-		}
 
 		public static string GetString(string key, string defaultValue = "")
 		{
@@ -36,8 +20,6 @@ namespace UnityEngine
 			return s_Values.TryGetValue(key, out v) ? v : defaultValue;
 		}
 
-		public static void SetInt(string key, int value) { SetString(key, value.ToString(s_Invariant)); }
-		public static void SetFloat(string key, float value) { SetString(key, value.ToString("R", s_Invariant)); }
 		public static void SetString(string key, string value) { s_Values[key] = value; Save(); }
 
 		/// <summary>Written at every change too, as the device's store keeps it; one "key=value" line each.</summary>

@@ -47,17 +47,11 @@ namespace UnityEngine
 
 		T Get<T>(string key, T fallback) { object v; return m_Properties.TryGetValue(key, out v) && v is T t ? t : fallback; }
 
-		public bool HasProperty(string name) { return name == "_Color" || name == "_MainTex" || m_Properties.ContainsKey(name); }
 		public void SetColor(string name, Color value) { m_Properties[name] = value; }
 		public Color GetColor(string name) { return Get(name, Color.clear); }
 		public void SetTexture(string name, Texture value) { m_Properties[name] = value; }
 		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
-		public void SetFloat(string name, float value) { m_Properties[name] = value; }
-		public float GetFloat(string name) { return Get(name, 0f); }
-		public void SetVector(string name, Vector4 value) { m_Properties[name] = value; }
-		public Vector4 GetVector(string name) { return Get(name, Vector4.zero); }
 		public void SetTextureScale(string name, Vector2 value) { m_Properties[name + "_ST.scale"] = value; }
-		public Vector2 GetTextureScale(string name) { return Get(name + "_ST.scale", new Vector2(1f, 1f)); }
 		public void SetTextureOffset(string name, Vector2 value) { m_Properties[name + "_ST.offset"] = value; }
 		public Vector2 GetTextureOffset(string name) { return Get(name + "_ST.offset", Vector2.zero); }
 	}
@@ -67,15 +61,6 @@ namespace UnityEngine
 		/// <summary>A renderer starts with a plain material, as a scene's would have one.</summary>
 		Material[] m_Shared = { new Material(Shader.Find("Standard")) { name = "Default-Material" } };
 		internal bool m_Instanced;
-
-		public bool enabled { get; set; } = true;
-
-		public Material sharedMaterial
-		{
-			get { return m_Shared.Length > 0 ? m_Shared[0] : null; }
-			set { m_Shared = new[] { value }; m_Instanced = false; }
-		}
-
 
 		/// <summary>As Unity: the first read makes this renderer its own copies of the shared materials.</summary>
 		public Material[] materials
@@ -122,26 +107,20 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
 	[RequireComponent(typeof(MeshRenderer))]
 	public class TextMesh : Component
 	{
 		public string text { get; set; } = "";
-		public Color color { get; set; } = Color.white;
 		public int fontSize { get; set; }
 		public float characterSize { get; set; } = 1f;
-		public TextAnchor anchor { get; set; }
 
-		/// <summary>An estimate: a line is 0.1 x characterSize x font size high, a character half as wide.</summary>
+		/// <summary>An estimate, anchored upper left: a line is 0.1 x characterSize x font size high, a character half as wide.</summary>
 		internal Bounds LocalBounds()
 		{
 			string[] lines = (text ?? "").Split('\n');
 			float lineHeight = 0.1f * characterSize * (fontSize > 0 ? fontSize : 16);
 			float w = lines.Max(l => l.Length) * lineHeight * 0.5f, h = lines.Length * lineHeight;
-			int col = (int)anchor % 3, row = (int)anchor / 3;
-			var center = new Vector3(w * (0.5f - col * 0.5f), -h * (0.5f - row * 0.5f), 0f);
-			return new Bounds(center, new Vector3(w, h, 0f));
+			return new Bounds(new Vector3(w * 0.5f, -h * 0.5f, 0f), new Vector3(w, h, 0f));
 		}
 	}
 
@@ -159,7 +138,6 @@ namespace UnityEngine
 			set { System.Array.Resize(ref m_Positions, value); }
 		}
 
-		public void SetVertexCount(int count) { positionCount = count; }
 		public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
 		public Vector3 GetPosition(int index) { return m_Positions[index]; }
 	}

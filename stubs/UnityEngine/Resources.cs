@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 
 		public string text { get { return Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF'); } }
-		public byte[] bytes { get { return m_Bytes; } }
 		public override string ToString() { return text; }
 	}
 
@@ -98,16 +97,6 @@ namespace UnityEngine
 				return new Material(Shader.Find("Standard"));
 			}
 			return null;
-		}
-
-		public static T[] LoadAll<T>(string path) where T : Object
-		{
-			string dir = Path.Combine(Folder, path);
-			if (!Directory.Exists(dir))
-			{
-				return new T[0];
-			}
-			return Directory.GetFiles(dir).Select(f => Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(f)).Replace('\\', '/'))).Where(o => o != null).ToArray();
 		}
 
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }

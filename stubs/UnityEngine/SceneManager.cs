@@ -20,7 +20,6 @@ namespace UnityEngine.SceneManagement
 		}
 
 		public string name { get; }
-		public int handle { get { return m_Handle; } }
 		public bool isLoaded { get { return SceneManager.s_Loaded.Contains(this); } }
 
 		public GameObject[] GetRootGameObjects()
@@ -93,12 +92,6 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
-		public static AsyncOperation UnloadSceneAsync(string sceneName)
-		{
-			UnloadScene(sceneName);
-			return new AsyncOperation();
-		}
-
 		/// <summary>The scene is unloaded at once; its objects live on to the end of the frame, as an asynchronous unload finishes later.</summary>
 		public static AsyncOperation UnloadSceneAsync(Scene scene)
 		{
@@ -154,8 +147,5 @@ namespace UnityEngine.SceneManagement
 namespace UnityEngine
 {
 	/// <summary>Loads here finish at once.</summary>
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-	}
+	public class AsyncOperation : YieldInstruction { }
 }

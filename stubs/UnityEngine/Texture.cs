@@ -1,20 +1,17 @@
 // Stand-in for the Unity engine: Texture, Texture2D (real pixels), RenderTexture.
-using System;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14 }
-	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum RenderTextureFormat { Default = 7 }
 	public enum TextureWrapMode { Repeat, Clamp }
-	public enum FilterMode { Point, Bilinear, Trilinear }
 
 	public class Texture : Object
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
 		public TextureWrapMode wrapMode { get; set; }
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 	}
 
 	public class Texture2D : Texture
@@ -56,12 +53,12 @@ namespace UnityEngine
 			return (int)Mathf.Repeat(y, height) * width + (int)Mathf.Repeat(x, width);
 		}
 
-		/// <summary>What the format keeps: no alpha in RGB24/RGB565 (reads 1), 8-bit channels.</summary>
+		/// <summary>What the format keeps: no alpha in RGB24 (reads 1), 8-bit channels.</summary>
 		Color Store(Color c)
 		{
 			Color32 b = c;
 			Color s = b;
-			if (format == TextureFormat.RGB24 || format == TextureFormat.RGB565)
+			if (format == TextureFormat.RGB24)
 			{
 				s.a = 1f;
 			}
@@ -78,16 +75,6 @@ namespace UnityEngine
 		}
 
 		public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
-
-		public Color[] GetPixels(int x, int y, int w, int h)
-		{
-			var block = new Color[w * h];
-			for (int j = 0; j < h; j++)
-			{
-				Array.Copy(m_Pixels, (y + j) * width + x, block, j * w, w);
-			}
-			return block;
-		}
 
 		public void SetPixels(Color[] colors) { SetPixels(0, 0, width, height, colors); }
 
@@ -106,13 +93,12 @@ namespace UnityEngine
 		public void SetPixels32(Color32[] colors) { SetPixels(colors.Select(c => (Color)c).ToArray()); }
 
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
 		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
-		/// <summary>Copies from RenderTexture.active, which holds what its camera last cleared to.</summary>
+		/// <summary>Copies from RenderTexture.active, clear as nothing is drawn; black without one.</summary>
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
-			Color c = RenderTexture.active != null ? RenderTexture.active.m_Clear : Color.black;
+			Color c = RenderTexture.active != null ? Color.clear : Color.black;
 			for (int j = 0; j < (int)source.height; j++)
 			{
 				for (int i = 0; i < (int)source.width; i++)
@@ -121,7 +107,6 @@ namespace UnityEngine
 				}
 			}
 		}
-
 
 		public byte[] EncodeToPNG() { return Png.Encode(width, height, GetPixels32()); }
 
@@ -138,27 +123,17 @@ namespace UnityEngine
 			SetPixels32(pixels);
 			return true;
 		}
-
 	}
 
 	public class RenderTexture : Texture
 	{
-		internal Color m_Clear = Color.clear;
-
-		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
-
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
 		{
 			this.width = width;
 			this.height = height;
-			this.depth = depth;
-			this.format = format;
 		}
 
 		public static RenderTexture active { get; set; }
-		public int depth { get; set; }
-		public RenderTextureFormat format { get; set; }
-		public bool Create() { return true; }
 		public void Release() { }
 	}
 }

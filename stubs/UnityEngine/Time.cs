@@ -5,27 +5,19 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float timeScale { get; set; } = 1f;
 
 		internal static void Advance(float dt)
 		{
 			frameCount++;
-			unscaledDeltaTime = dt;
-			deltaTime = dt * timeScale;
-			unscaledTime += dt;
-			realtimeSinceStartup += dt;
-			time += deltaTime;
+			deltaTime = dt;
+			time += dt;
 		}
 
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
+			time = deltaTime = 0f;
 			frameCount = 0;
-			timeScale = 1f;
 		}
 	}
 

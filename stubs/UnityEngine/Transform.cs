@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform m_Parent;
@@ -24,10 +22,8 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
-		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
 		/// <summary>worldPositionStays keeps world position, rotation and (as far as it can) scale.</summary>
 		public void SetParent(Transform newParent, bool worldPositionStays)
@@ -75,7 +71,6 @@ namespace UnityEngine
 			return t;
 		}
 
-
 		#endregion
 
 		#region World space
@@ -92,12 +87,6 @@ namespace UnityEngine
 			set { localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 localEulerAngles
 		{
 			get { return localRotation.eulerAngles; }
@@ -106,9 +95,7 @@ namespace UnityEngine
 
 		public Vector3 lossyScale { get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); } }
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -118,7 +105,6 @@ namespace UnityEngine
 			}
 			return p;
 		}
-
 
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
@@ -130,45 +116,6 @@ namespace UnityEngine
 			Vector3 q = Quaternion.Inverse(localRotation) * (p - localPosition);
 			return new Vector3(Div(q.x, s.x), Div(q.y, s.y), Div(q.z, s.z));
 		}
-
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-		#endregion
-
-		#region Moves
-
-		public void Translate(Vector3 v, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(v) : v;
-		}
-
-
-		public void Rotate(Vector3 euler, Space relativeTo = Space.Self)
-		{
-			Quaternion q = Quaternion.Euler(euler);
-			if (relativeTo == Space.Self)
-			{
-				localRotation = localRotation * q;
-			}
-			else
-			{
-				rotation = q * rotation;
-			}
-		}
-
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
-
-		public void LookAt(Vector3 target, Vector3 worldUp)
-		{
-			if (target != position)
-			{
-				rotation = Quaternion.LookRotation(target - position, worldUp);
-			}
-		}
-
-		public void LookAt(Vector3 target) { LookAt(target, Vector3.up); }
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 
 		#endregion
 	}

@@ -9,20 +9,13 @@ namespace TelraTia.Advertisements
 	/// Shows an ad through one ad service: the first of the sorted ads; the caller learns whether
 	/// it showed.
 	/// </summary>
-	public class AdHandler<T> where T : AdHandler<T>, new()
+	public class AdHandler<T> : Singleton<T> where T : AdHandler<T>, new()
 	{
-		private static T s_Instance;
-
 		protected AdConfig.AdEntry m_AdBeingProcessed;
 		protected bool m_AdSuccess;
 
 		private Action<bool> m_Callback;
 		private bool m_TestMode;
-
-		public static T Instance
-		{
-			get { return s_Instance ?? (s_Instance = new T()); }
-		}
 
 		public void ManageAd(IOrderedEnumerable<AdConfig.AdEntry> sortedAds, Action<bool> callback, bool testMode)
 		{
