@@ -301,6 +301,8 @@ public class HandFlowTests : GameTest
 		Assert.False(challenges.HasActivityPayoffPlayed(GameEnums.eFingerType.THUMB, GameEnums.eNailViewActivity.POLISH));
 
 		EngineHost.Reset();
+		HandScenes.Register();
+		HandFlowScenes.Register();
 		challenges = ChallengeManager.Instance;
 		Assert.Equal(Challenge.eCompletionState.ADVANCED, challenges.MatchThisChallenges[1].CompletionState);
 		Assert.Equal(2, challenges.NumberOfStarsEarned);

@@ -80,6 +80,8 @@ namespace UnityEngine
 			s_Coroutines.Clear();
 			s_DestroyQueue.Clear();
 			s_PendingWake.Clear();
+			s_Scenes.Clear();
+			s_Resources.Clear();
 			s_WakeHold = s_AssetDepth = 0;
 			Time.Reset();
 			Input.Reset();
