@@ -19,7 +19,6 @@ using Xunit;
 public class DeepLinkTests : GameTest
 {
 	private const string EXAMPLE_URL = "[url] https://example.org";
-	private static readonly string[] NUMBER_WORDS = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };
 
 	private string[] Urls()
 	{
@@ -34,13 +33,6 @@ public class DeepLinkTests : GameTest
 	private static View Current
 	{
 		get { return FlowManager.Instance.CurrentView; }
-	}
-
-	private static void AnswerAgeGate(bool right)
-	{
-		AgeGate gate = (AgeGate)Current;
-		int[] numbers = gate.m_Question.text.Split(' ', '.').Select(word => Array.IndexOf(NUMBER_WORDS, word)).Where(n => n >= 0).ToArray();
-		gate.Answer(right ? (numbers[0] * numbers[1]).ToString() : "0");
 	}
 
 	/// <summary>

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using Analytics;
+using TelraTia.AgeGates;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +21,33 @@ public abstract class GameTest : IDisposable
 		Directory.CreateDirectory(EngineHost.DataPath);
 		EngineHost.Reset();
 		EngineHost.Output = m_Output;
+	}
+
+	/// <summary>
+	/// Answers the age gate that is the current view, as a grown-up reading its question would, or wrongly.
+	/// </summary>
+	protected static void AnswerAgeGate(bool right)
+	{
+		string[] words = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };
+		AgeGate gate = (AgeGate)FlowManager.Instance.CurrentView;
+		int[] numbers = gate.m_Question.text.Split(' ', '.').Select(word => Array.IndexOf(words, word)).Where(n => n >= 0).ToArray();
+		gate.Answer(right ? (numbers[0] * numbers[1]).ToString() : "0");
+	}
+
+	/// <summary>
+	/// Whether an analytics event of that name was logged, with those parameter values.
+	/// </summary>
+	protected static bool Logged(string name, params string[] values)
+	{
+		return AnalyticsService.Events.Any(e => e.Name == name && values.All(e.Parameters.ContainsValue));
+	}
+
+	/// <summary>
+	/// What the preview window's icon for the activity was last told.
+	/// </summary>
+	protected static ProgressFeedbackIcon.FeedbackData Feedback(GameEnums.eNailViewActivity activity)
+	{
+		return PersistantObjectManager.Instance.PreviewWindow.m_FeedbackIcons.First(icon => icon.m_Activity == activity).Feedback;
 	}
 
 	public virtual void Dispose()

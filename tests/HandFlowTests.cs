@@ -41,11 +41,6 @@ public class HandFlowTests : GameTest
 		return GameHost.Find(name).GetComponent<T>();
 	}
 
-	private static bool Logged(string eventName)
-	{
-		return AnalyticsService.Events.Any(logged => logged.Name == eventName);
-	}
-
 	private static object HomeResult()
 	{
 		return AnalyticsService.Events.Last(logged => logged.Name == "MainMenuHome_Button_Tap").Parameters["Result"];

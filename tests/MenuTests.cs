@@ -13,7 +13,6 @@ using Xunit;
 /// </summary>
 public class MenuTests : GameTest
 {
-	private static readonly string[] NUMBER_WORDS = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };
 
 	/// <summary>
 	/// The welcome and explanation lines last 3 s each; the game has launched on the intro.
@@ -39,16 +38,7 @@ public class MenuTests : GameTest
 
 	private static void Tap(string name) => GameHost.Tap(GameHost.Find(name));
 
-	private static bool Logged(string name, params string[] values) => AnalyticsService.Events.Any(e => e.Name == name && values.All(e.Parameters.ContainsValue));
-
 	private int Lines(string line) => m_Output.ToString().Split('\n').Count(l => l.TrimEnd() == line);
-
-	private static void AnswerAgeGate(bool right)
-	{
-		AgeGate gate = (AgeGate)Current;
-		int[] numbers = gate.m_Question.text.Split(' ', '.').Select(word => Array.IndexOf(NUMBER_WORDS, word)).Where(n => n >= 0).ToArray();
-		gate.Answer(right ? (numbers[0] * numbers[1]).ToString() : "0");
-	}
 
 	private static string[] Stars(MainMenuView menu) => menu.m_MatchThisStarsHolder.GetComponentsInChildren<LandanoSprite>().Select(star => star.SpriteName).ToArray();
 

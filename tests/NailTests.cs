@@ -42,11 +42,6 @@ public class NailTests : GameTest
 		preview.m_FeedbackIcons = preview.GetComponentsInChildren<ProgressFeedbackIcon>();
 	}
 
-	private static ProgressFeedbackIcon.FeedbackData Feedback(GameEnums.eNailViewActivity activity)
-	{
-		return PersistantObjectManager.Instance.PreviewWindow.m_FeedbackIcons.First(icon => icon.m_Activity == activity).Feedback;
-	}
-
 	// A nail 64 units wide at the origin (screen 480-544 x 352-416): a 64 pixel glitter canvas and
 	// its mask canvas, a shapes and a highlight layer, reset and given the Nail03 shape.
 	private static Nail BuildNail()

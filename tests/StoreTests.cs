@@ -48,14 +48,6 @@ public class StoreTests : GameTest
 		return (T)FlowManager.Instance.CurrentView;
 	}
 
-	private static void AnswerRight()
-	{
-		AgeGate gate = (AgeGate)FlowManager.Instance.CurrentView;
-		string[] words = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };
-		int[] numbers = gate.m_Question.text.Split(' ', '.').Select(word => Array.IndexOf(words, word)).Where(n => n >= 0).ToArray();
-		gate.Answer((numbers[0] * numbers[1]).ToString());
-	}
-
 	private static void Buy(string product)
 	{
 		BillingStore.MarkBought(product);
@@ -157,13 +149,13 @@ public class StoreTests : GameTest
 		gate.Answer("1");
 		Assert.Equal(new object[] { "FAILED", AgeGate.eResult.FAILED, 0 }, new[] { view.Parameters["ACTION"], view.Parameters["RESULT"], succeeded });
 		builder.ShowAgeGate();
-		AnswerRight();
+		AnswerAgeGate(true);
 		Assert.Equal(1, succeeded);
 
 		Assert.False(Open<AgeGate>("GO_TO_AGE_GATE").m_LeavingMessage.activeSelf);
 		FlowManager.Instance.TriggerAction("CLOSE");
 		FlowManager.Instance.TriggerAction("GO_TO_AGE_GATE", new Dictionary<string, object> { { "PARAMETER", 7 } });
-		AnswerRight();
+		AnswerAgeGate(true);
 		Assert.Equal(new object[] { "AGE_GATE_POPUP", "SUCCESS", AgeGate.eResult.SUCCESS, 7, 1 },
 			new[] { view.Parameters["FROM"], view.Parameters["ACTION"], view.Parameters["RESULT"], view.Parameters["PARAMETER"], succeeded });
 	}
@@ -177,7 +169,7 @@ public class StoreTests : GameTest
 		Assert.True(buy.IsAgeGateEnabled);
 		buy.OnButtonFire();
 		Assert.DoesNotContain("[store]", m_Output.ToString());
-		AnswerRight();
+		AnswerAgeGate(true);
 		Assert.Contains("[store] buy UnlockAll: not paid", m_Output.ToString());
 		Assert.Equal("STORE", FlowManager.Instance.CurrentView.Key);
 
