@@ -20,7 +20,7 @@ public static class GameHost
 		foreach (Type type in typeof(GameHost).Assembly.GetTypes())
 		{
 			MethodInfo register = type.GetMethod("Register", BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes);
-			if (type != typeof(GameHost) && register != null)
+			if (register != null)
 			{
 				register.Invoke(null, null);
 			}
@@ -43,7 +43,7 @@ public static class GameHost
 
 	public static IEnumerable<GameObject> ActiveObjects()
 	{
-		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.activeInHierarchy);
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject);
 	}
 
 	public static GameObject Find(string name)
@@ -56,7 +56,7 @@ public static class GameHost
 	{
 		BoxCollider box = target.GetComponent<BoxCollider>();
 		Vector3 centre = (box != null ? box.bounds.center : target.transform.position) + worldOffset;
-		Camera camera = UnityEngine.Object.FindObjectsOfType<Camera>().Where(c => c.enabled && (c.cullingMask & (1 << target.layer)) != 0)
+		Camera camera = Camera.allCameras.Where(c => (c.cullingMask & (1 << target.layer)) != 0)
 			.OrderByDescending(c => c.depth).FirstOrDefault() ?? Camera.main;
 		return camera.WorldToScreenPoint(centre);
 	}

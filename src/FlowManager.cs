@@ -16,9 +16,9 @@ public class FlowManager : SingletonComponent<FlowManager>
 {
 	public const string CLOSE_ACTION = "CLOSE";
 	public const string START_ACTION = "START";
+	public const string FROM_KEY = "FROM";
 
 	private const string FLOW_TABLE_PATH = "Flow";
-	private const string FROM_KEY = "FROM";
 	private const string POPUP_FLAG = "POPUP";
 
 	private class FlowEntry

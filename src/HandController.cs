@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -44,11 +43,10 @@ public class HandController : MonoBehaviour
 		GameObject hand = Instantiate(Resources.Load(HAND_PREFAB_PATH + handType) as GameObject, m_HandContainer);
 		HandInstance = hand.GetComponent<BaseHand>();
 
-		Array fingerTypes = Enum.GetValues(typeof(GameEnums.eFingerType));
 		for(int i = 0; i < HandInstance.m_NailAnchors.Length; i++)
 		{
 			Nail nail = HandInstance.m_NailAnchors[i].GetComponentInChildren<Nail>(true);
-			NailInstance[(GameEnums.eFingerType)fingerTypes.GetValue(i)] = nail;
+			NailInstance[(GameEnums.eFingerType)i] = nail;
 
 			foreach(BaseNailLayer layer in nail.GetComponentsInChildren<BaseNailLayer>(true))
 			{
@@ -96,7 +94,7 @@ public class HandController : MonoBehaviour
 	/// </summary>
 	public void ResetNailIndex()
 	{
-		CurrentNailType = (GameEnums.eFingerType)Enum.GetValues(typeof(GameEnums.eFingerType)).GetValue(0);
+		CurrentNailType = GameEnums.eFingerType.THUMB;
 	}
 
 	/// <summary>

@@ -6,8 +6,8 @@ using TelraTia.Telemetry;
 using UnityEngine;
 
 /// <summary>
-/// The store: its products (Resources/Products.json), the ones the player owns (kept in
-/// PlayerPrefs), and purchases and restores through the device's billing store.
+/// The store: its products (Resources/Products.json), the ones the player owns (kept by the
+/// SaveManager), and purchases and restores through the device's billing store.
 /// </summary>
 public class InAppStore : SingletonComponent<InAppStore>
 {
@@ -32,7 +32,7 @@ public class InAppStore : SingletonComponent<InAppStore>
 	private void Awake()
 	{
 		Products = JsonSerializer.Deserialize<List<InAppStoreProduct>>(Resources.Load<TextAsset>(PRODUCTS_RESOURCE).text);
-		m_UnlockedProducts = new HashSet<string>(PlayerPrefs.GetString(UNLOCKED_PRODUCTS_KEY).Split(',', StringSplitOptions.RemoveEmptyEntries));
+		m_UnlockedProducts = new HashSet<string>(SaveManager.Instance.Load(UNLOCKED_PRODUCTS_KEY, string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries));
 		TelemetryLocationInfo.StoreLocation = StoreCountry;
 	}
 
@@ -110,6 +110,6 @@ public class InAppStore : SingletonComponent<InAppStore>
 	private void Unlock(List<string> productNames)
 	{
 		m_UnlockedProducts.UnionWith(productNames);
-		PlayerPrefs.SetString(UNLOCKED_PRODUCTS_KEY, string.Join(",", m_UnlockedProducts));
+		SaveManager.Instance.Save(UNLOCKED_PRODUCTS_KEY, string.Join(",", m_UnlockedProducts));
 	}
 }

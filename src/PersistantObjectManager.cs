@@ -17,7 +17,6 @@ public class PersistantObjectManager : SingletonComponent<PersistantObjectManage
 	/// </summary>
 	public const string PREVIEW_NAILS_PATH = "Prefabs/Challenges/PreviewWindows/Nails/";
 
-	public HandController m_HandController;
 	private TransitionController m_TransitionController;
 	private readonly List<GameObject> m_ScrollItemAssets = new List<GameObject>();
 
@@ -29,11 +28,7 @@ public class PersistantObjectManager : SingletonComponent<PersistantObjectManage
 	/// </summary>
 	public PreviewWindow PreviewWindow { get; set; }
 
-	public HandController HandController
-	{
-		get { return m_HandController; }
-		set { m_HandController = value; }
-	}
+	public HandController HandController { get; set; }
 
 	/// <summary>
 	/// Runs on this object, so transitions outlive the views that start them.
@@ -56,9 +51,9 @@ public class PersistantObjectManager : SingletonComponent<PersistantObjectManage
 	/// </summary>
 	public void LoadControllers()
 	{
-		if(m_HandController == null)
+		if(HandController == null)
 		{
-			m_HandController = Instantiate(Resources.Load(CONTROLLERS_PREFAB_PATH) as GameObject, transform).GetComponent<HandController>();
+			HandController = Instantiate(Resources.Load(CONTROLLERS_PREFAB_PATH) as GameObject, transform).GetComponent<HandController>();
 		}
 	}
 
@@ -70,9 +65,9 @@ public class PersistantObjectManager : SingletonComponent<PersistantObjectManage
 	public void LoadGameUI()
 	{
 		LoadControllers();
-		if(m_HandController.HandInstance == null)
+		if(HandController.HandInstance == null)
 		{
-			m_HandController.LoadHand(HandMode);
+			HandController.LoadHand(HandMode);
 		}
 		if(!SceneManager.GetSceneByName(GAME_UI_SCENE).isLoaded)
 		{
@@ -86,9 +81,9 @@ public class PersistantObjectManager : SingletonComponent<PersistantObjectManage
 	public void UnloadGameUI(bool unloadHand)
 	{
 		SceneManager.UnloadScene(GAME_UI_SCENE);
-		if(unloadHand && m_HandController != null && m_HandController.HandInstance != null)
+		if(unloadHand && HandController != null && HandController.HandInstance != null)
 		{
-			Destroy(m_HandController.HandInstance.gameObject);
+			Destroy(HandController.HandInstance.gameObject);
 		}
 	}
 

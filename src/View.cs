@@ -10,8 +10,6 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class View : Observer
 {
-	private const string FROM_KEY = "FROM";
-
 	/// <summary>
 	/// The parameters of the last load, opening or focus gain.
 	/// </summary>
@@ -30,7 +28,7 @@ public class View : Observer
 	public virtual void OnViewLoaded(Dictionary<string, object> parameters)
 	{
 		m_Parameters = parameters;
-		FromViewKey = parameters.ContainsKey(FROM_KEY) ? parameters[FROM_KEY].ToString() : string.Empty;
+		FromViewKey = parameters.ContainsKey(FlowManager.FROM_KEY) ? parameters[FlowManager.FROM_KEY].ToString() : string.Empty;
 	}
 
 	/// <summary>

@@ -13,9 +13,9 @@ public static class HandFlowScenes
 	public static void Register()
 	{
 		EngineHost.RegisterScene("PhotoOrModelSelection", () => BuildPhotoOrModelSelection());
-		EngineHost.RegisterScene("PhotoView", () => MenuScenes.BuildPlainView("PhotoView", "ChooseHand", "GO_TO_PHOTO_OR_MODEL_SELECTION", "TakePhoto", "GO_TO_PLACE_NAILS"));
-		EngineHost.RegisterScene("PlaceNails", () => MenuScenes.BuildPlainView("PlaceNails", "NailsPlaced", "GO_TO_HAND_PAYOFF"));
-		EngineHost.RegisterScene("HandPayoff", () => MenuScenes.BuildPlainView("HandPayoff", "Paint", "GO_TO_HAND_NAIL_SELECTION", "Home", "GO_TO_MAIN_MENU"));
+		MenuScenes.Plain("PhotoView", "ChooseHand", "GO_TO_PHOTO_OR_MODEL_SELECTION", "TakePhoto", "GO_TO_PLACE_NAILS");
+		MenuScenes.Plain("PlaceNails", "NailsPlaced", "GO_TO_HAND_PAYOFF");
+		MenuScenes.Plain("HandPayoff", "Paint", "GO_TO_HAND_NAIL_SELECTION", "Home", "GO_TO_MAIN_MENU");
 		EngineHost.RegisterScene("HandNailSelection", () => BuildHandNailSelection());
 		EngineHost.RegisterScene(PersistantObjectManager.GAME_UI_SCENE, () => BuildGameUI());
 		EngineHost.RegisterScene("StepPayoffPopup", () => BuildStepPayoffPopup());
@@ -52,8 +52,7 @@ public static class HandFlowScenes
 		Camera camera = Child("PictureCamera", view.transform, 0f, 0f, -10f).AddComponent<Camera>();
 		camera.cullingMask = ~(1 << BootScenes.UI_LAYER);
 		camera.enabled = false;
-		Transform centre = Child("StarCentre", view.transform).transform;
-		centre.localScale = new Vector3(2f, 2f, 1f);
+		Transform centre = Anchor("StarCentre", view.transform, 2f);
 		SetField(finalize, "m_PictureCamera", camera);
 		SetField(finalize, "m_FirstFromAnchor", Child("StarStart", view.transform, 0f, -6.5f).transform);
 		SetField(finalize, "m_FirstToAnchor", centre);

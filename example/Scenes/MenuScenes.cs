@@ -29,7 +29,10 @@ public static class MenuScenes
 		EngineHost.RegisterResource(MORE_APPS_BUTTON_PATH, () => Button<MoreAppsUIButton>("MoreApps", null, null, 5.5f, 4f).gameObject);
 	}
 
-	private static void Plain(string name, params string[] buttonsAndActions)
+	/// <summary>
+	/// Registers a plain view's scene, named as the view.
+	/// </summary>
+	public static void Plain(string name, params string[] buttonsAndActions)
 	{
 		EngineHost.RegisterScene(name, () => BuildPlainView(name, buttonsAndActions));
 	}

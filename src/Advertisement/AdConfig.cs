@@ -29,10 +29,10 @@ namespace Advertisement
 			public string[] TimedLocations = new string[0];
 			public object[] Parameters = new object[0];
 			/// <summary>
-			/// The ads by location, as parsed; each converts to an AdEntry.
+			/// The ads by location.
 			/// </summary>
 			[JsonPropertyName("Locations")]
-			public Dictionary<string, object> Ads = new Dictionary<string, object>();
+			public Dictionary<string, AdEntry> Ads = new Dictionary<string, AdEntry>();
 		}
 
 		public class AdEntry

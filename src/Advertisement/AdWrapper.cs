@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using TelraTia.AdvertisementHelperModule;
 using UnityEngine;
 
 namespace Advertisement
@@ -45,8 +44,7 @@ namespace Advertisement
 		/// </summary>
 		public void ShowInterstitial(string location, Action<bool> callback)
 		{
-			IOrderedEnumerable<AdConfig.AdEntry> sortedAds = ActiveConfig.Ads.Values.Select(ad => ad.ConvertTo<AdConfig.AdEntry>())
-				.Where(ad => ad.Enabled && ad.Location == location).OrderBy(ad => ad.Priority);
+			IOrderedEnumerable<AdConfig.AdEntry> sortedAds = ActiveConfig.Ads.Values.Where(ad => ad.Enabled && ad.Location == location).OrderBy(ad => ad.Priority);
 			if (ActiveConfig.Enabled && sortedAds.Any())
 			{
 				HandleAd(sortedAds, callback);

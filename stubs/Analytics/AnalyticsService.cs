@@ -16,7 +16,7 @@ namespace Analytics
 		{
 			var copy = new Dictionary<string, string>(parameters);
 			Events.Add(new AnalyticsEvent(eventName, copy));
-			EngineHost.Output.WriteLine("[analytics] " + eventName + string.Concat(copy.Select(p => " " + p.Key + "=" + p.Value)));
+			EngineHost.Print("[analytics] " + eventName + string.Concat(copy.Select(p => " " + p.Key + "=" + p.Value)));
 		}
 	}
 }

@@ -24,7 +24,7 @@ namespace Device
 		public static bool Purchase(string productId)
 		{
 			bool paid = s_Bought.Contains(productId);
-			EngineHost.Output.WriteLine("[store] buy " + productId + (paid ? ": paid" : ": not paid"));
+			EngineHost.Print("[store] buy " + productId + (paid ? ": paid" : ": not paid"));
 			return paid;
 		}
 

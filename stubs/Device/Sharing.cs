@@ -28,7 +28,7 @@ namespace Device
 			if (answer == ShareAnswer.Done)
 			{
 				Saved.Add(new KeyValuePair<string, byte[]>(album, png));
-				EngineHost.Output.WriteLine("[photos] saved to " + album);
+				EngineHost.Print("[photos] saved to " + album);
 			}
 			onDone(answer);
 		}
@@ -50,7 +50,7 @@ namespace Device
 
 		public static void Compose(string receivers, string subject, Action<ShareAnswer> onDone)
 		{
-			EngineHost.Output.WriteLine("[mail] to " + receivers + ": " + subject);
+			EngineHost.Print("[mail] to " + receivers + ": " + subject);
 			onDone(NextAnswer);
 		}
 

@@ -13,7 +13,7 @@ namespace UnityEngine
 		/// <summary>Enabled cameras on active objects.</summary>
 		public static Camera[] allCameras
 		{
-			get { return EngineHost.s_Objects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Camera>()).Where(c => c.enabled).ToArray(); }
+			get { return FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); }
 		}
 
 		public bool orthographic { get; set; } = true;

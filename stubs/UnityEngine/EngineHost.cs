@@ -46,14 +46,10 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour b in Behaviours().Where(Runs))
 			{
-				for (Type t = b.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				MethodInfo m = Method(b.GetType(), "OnApplicationPause", typeof(bool));
+				if (m != null)
 				{
-					MethodInfo m = t.GetMethod("OnApplicationPause", AnyInstance | BindingFlags.DeclaredOnly, null, new[] { typeof(bool) }, null);
-					if (m != null)
-					{
-						m.Invoke(b, new object[] { paused });
-						break;
-					}
+					m.Invoke(b, new object[] { paused });
 				}
 			}
 		}
@@ -135,9 +131,10 @@ namespace UnityEngine
 					c.Advance();
 				}
 			}
-			foreach (KeyValuePair<Object, float> d in s_DestroyQueue.Where(d => d.Value <= Time.time).ToArray())
+			KeyValuePair<Object, float>[] due = s_DestroyQueue.Where(d => d.Value <= Time.time).ToArray();
+			s_DestroyQueue.RemoveAll(d => d.Value <= Time.time);
+			foreach (KeyValuePair<Object, float> d in due)
 			{
-				s_DestroyQueue.Remove(d);
 				if (d.Key)
 				{
 					d.Key.DestroyNow();
@@ -147,7 +144,7 @@ namespace UnityEngine
 
 		static MonoBehaviour[] Behaviours()
 		{
-			return s_Objects.ToArray().SelectMany(go => go.m_Components.OfType<MonoBehaviour>()).ToArray();
+			return s_Objects.SelectMany(go => go.m_Components.OfType<MonoBehaviour>()).ToArray();
 		}
 
 		static bool Runs(MonoBehaviour b) { return !b.m_Destroyed && b.m_Awoken && b.isActiveAndEnabled; }
@@ -197,14 +194,15 @@ namespace UnityEngine
 			}
 		}
 
-		static MethodInfo Method(Type type, string name)
+		/// <summary>The message declared nearest the script's own type (one signature a name), cached.</summary>
+		static MethodInfo Method(Type type, string name, params Type[] parameters)
 		{
 			MethodInfo m;
 			if (!s_Methods.TryGetValue((type, name), out m))
 			{
 				for (Type t = type; m == null && t != typeof(MonoBehaviour); t = t.BaseType)
 				{
-					m = t.GetMethod(name, AnyInstance | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+					m = t.GetMethod(name, AnyInstance | BindingFlags.DeclaredOnly, null, parameters, null);
 				}
 				s_Methods[(type, name)] = m;
 			}

@@ -118,7 +118,7 @@ namespace UnityEngine
 				return;
 			}
 			found.AddRange(GetComponents(type));
-			foreach (Transform child in transform.m_Children.ToArray())
+			foreach (Transform child in transform.m_Children)
 			{
 				child.gameObject.CollectInChildren(type, includeInactive, found);
 			}

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
@@ -10,7 +9,6 @@ namespace UnityEngine
 {
 	internal static class GameObjectCloner
 	{
-
 		/// <summary>Copies source and its children; map gets original -> copy for every object and component.</summary>
 		internal static GameObject Copy(GameObject source, Dictionary<Object, Object> map, Action<GameObject> place)
 		{
@@ -19,7 +17,7 @@ namespace UnityEngine
 			{
 				GameObject root = CopyObjects(source, null, map);
 				root.name = source.name + "(Clone)";
-				foreach (KeyValuePair<Object, Object> pair in map.ToArray())
+				foreach (KeyValuePair<Object, Object> pair in map)
 				{
 					if (pair.Key is Component from && !(from is Transform))
 					{

@@ -114,7 +114,7 @@ namespace UnityEngine
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			var found = new List<Object>();
-			foreach (GameObject go in EngineHost.s_Objects.ToArray())
+			foreach (GameObject go in EngineHost.s_Objects)
 			{
 				if (!go.activeInHierarchy)
 				{

@@ -63,19 +63,12 @@ namespace UnityEngine
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			var hits = new List<RaycastHit>();
-			foreach (GameObject go in EngineHost.s_Objects.ToArray())
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
 			{
-				if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0)
+				RaycastHit hit;
+				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.Raycast(ray, out hit, maxDistance))
 				{
-					continue;
-				}
-				foreach (Collider c in go.GetComponents<Collider>())
-				{
-					RaycastHit hit;
-					if (c.enabled && c.Raycast(ray, out hit, maxDistance))
-					{
-						hits.Add(hit);
-					}
+					hits.Add(hit);
 				}
 			}
 			return hits.OrderBy(h => h.distance).ToArray();

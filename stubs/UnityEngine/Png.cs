@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the PNG coding behind Texture2D.EncodeToPNG / LoadImage (8-bit RGB and RGBA).
 using System;
+using System.Buffers.Binary;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
@@ -36,15 +37,15 @@ namespace UnityEngine
 					for (int x = 0; x < w; x++)
 					{
 						Color32 c = pixels[y * w + x];
-						z.Write(new[] { c.r, c.g, c.b, c.a }, 0, 4);
+						z.Write([c.r, c.g, c.b, c.a]);
 					}
 				}
 			}
 			var png = new MemoryStream();
 			png.Write(s_Signature, 0, 8);
 			var header = new byte[13];
-			BigEndian(header, 0, (uint)w);
-			BigEndian(header, 4, (uint)h);
+			BinaryPrimitives.WriteUInt32BigEndian(header, (uint)w);
+			BinaryPrimitives.WriteUInt32BigEndian(header.AsSpan(4), (uint)h);
 			header[8] = 8;
 			header[9] = 6;
 			Chunk(png, "IHDR", header);
@@ -64,12 +65,12 @@ namespace UnityEngine
 			var idat = new MemoryStream();
 			for (int p = 8; p + 8 <= data.Length;)
 			{
-				int len = (int)ReadBigEndian(data, p);
+				int len = (int)BinaryPrimitives.ReadUInt32BigEndian(data.AsSpan(p));
 				string type = Encoding.ASCII.GetString(data, p + 4, 4);
 				if (type == "IHDR")
 				{
-					w = (int)ReadBigEndian(data, p + 8);
-					h = (int)ReadBigEndian(data, p + 12);
+					w = (int)BinaryPrimitives.ReadUInt32BigEndian(data.AsSpan(p + 8));
+					h = (int)BinaryPrimitives.ReadUInt32BigEndian(data.AsSpan(p + 12));
 					colorType = data[p + 17];
 					if (data[p + 16] != 8 || (colorType != 2 && colorType != 6) || data[p + 20] != 0)
 					{
@@ -122,7 +123,7 @@ namespace UnityEngine
 		static void Chunk(Stream s, string type, byte[] body)
 		{
 			var head = new byte[8];
-			BigEndian(head, 0, (uint)body.Length);
+			BinaryPrimitives.WriteUInt32BigEndian(head, (uint)body.Length);
 			Encoding.ASCII.GetBytes(type, 0, 4, head, 4);
 			s.Write(head, 0, 8);
 			s.Write(body, 0, body.Length);
@@ -132,18 +133,8 @@ namespace UnityEngine
 				crc = s_Crc[(crc ^ (i < 8 ? head[i] : body[i - 8])) & 0xFF] ^ (crc >> 8);
 			}
 			var tail = new byte[4];
-			BigEndian(tail, 0, crc ^ 0xFFFFFFFFu);
+			BinaryPrimitives.WriteUInt32BigEndian(tail, crc ^ 0xFFFFFFFFu);
 			s.Write(tail, 0, 4);
 		}
-
-		static void BigEndian(byte[] b, int o, uint v)
-		{
-			b[o] = (byte)(v >> 24);
-			b[o + 1] = (byte)(v >> 16);
-			b[o + 2] = (byte)(v >> 8);
-			b[o + 3] = (byte)v;
-		}
-
-		static uint ReadBigEndian(byte[] b, int o) { return (uint)(b[o] << 24 | b[o + 1] << 16 | b[o + 2] << 8 | b[o + 3]); }
 	}
 }

@@ -95,10 +95,10 @@ namespace UnityEngine
 
 		internal static Bounds WorldBounds(Transform t, Bounds local)
 		{
-			var b = new Bounds(t.TransformPoint(local.min), Vector3.zero);
+			Vector3 mn = local.min, mx = local.max;
+			var b = new Bounds(t.TransformPoint(mn), Vector3.zero);
 			for (int i = 1; i < 8; i++)
 			{
-				Vector3 mn = local.min, mx = local.max;
 				b.Encapsulate(t.TransformPoint(new Vector3((i & 1) != 0 ? mx.x : mn.x, (i & 2) != 0 ? mx.y : mn.y, (i & 4) != 0 ? mx.z : mn.z)));
 			}
 			return b;

@@ -70,9 +70,8 @@ namespace UnityEngine
 					EngineHost.s_AssetDepth--;
 				}
 			}
-			string file = Directory.Exists(Path.GetDirectoryName(Path.Combine(Folder, path)))
-				? Directory.GetFiles(Path.GetDirectoryName(Path.Combine(Folder, path)), Path.GetFileName(path) + ".*").FirstOrDefault()
-				: null;
+			string folder = Path.GetDirectoryName(Path.Combine(Folder, path));
+			string file = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
 			string ext = file == null ? "" : Path.GetExtension(file).ToLowerInvariant();
 			if (file != null && s_TextExtensions.Contains(ext) && type.IsAssignableFrom(typeof(TextAsset)))
 			{
