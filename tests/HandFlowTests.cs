@@ -70,7 +70,7 @@ public class HandFlowTests : GameTest
 			GlitterCanvas canvas = (GlitterCanvas)nail.m_NailGlitterLayer.m_Canvas;
 			canvas.m_Evaluation.GenerateReadableTextureCheckpoints(canvas.m_Renderer, BaseNailLayer.MASK_SHADER_PROPERTY, true, true);
 			Bounds bounds = canvas.m_Renderer.bounds;
-			for (float y = bounds.min.y; y <= bounds.max.y; y += 0.05f)
+			for (float y = bounds.min.y; y <= bounds.max.y; y += 1f)
 			{
 				canvas.m_Evaluation.TestHits(new Vector3(bounds.min.x, y, 0f), new Vector3(bounds.max.x, y, 0f), colourId);
 			}
@@ -90,8 +90,8 @@ public class HandFlowTests : GameTest
 		// 16:9 takes offsets 25% longer: 1.5 becomes 1.875.
 		home.OnButtonFire();
 		EngineHost.Run(1.1f);
-		AssertNear(okStart + new Vector3(1.875f, 0f, 0f), ok.transform.position);
-		AssertNear(cancelStart + new Vector3(0f, -1.875f, 0f), cancel.transform.position);
+		AssertNear(okStart + new Vector3(143.75f, 0f, 0f), ok.transform.position);
+		AssertNear(cancelStart + new Vector3(0f, -143.75f, 0f), cancel.transform.position);
 		Assert.True(ok.m_IsEnabled && cancel.m_IsEnabled && !home.m_IsEnabled);
 
 		cancel.OnButtonFire();
@@ -204,6 +204,7 @@ public class HandFlowTests : GameTest
 		canvas.m_Evaluation.GenerateReadableTextureCheckpoints(canvas.m_Renderer, BaseNailLayer.MASK_SHADER_PROPERTY, true, true);
 		polish.OnButtonFire();
 		Assert.True(filled());
+		Assert.Equal("Pink", canvas.m_Evaluation.GetHighestPointValue().Key);
 		Assert.Equal(3, fired);
 		EngineHost.Step();
 		Assert.Equal(4, fired);
@@ -229,7 +230,7 @@ public class HandFlowTests : GameTest
 		Assert.Same(popup, FlowManager.Instance.CurrentView);
 
 		EngineHost.Run(1f);
-		AssertNear(new Vector3(6f, 4.5f, 0f), heart.position);
+		AssertNear(new Vector3(460f, 345f, 0f), heart.position);
 		AssertNear(popup.m_PreviewWindowHeartScale, heart.localScale);
 		Assert.Equal("MAIN_MENU", FlowManager.Instance.CurrentView.Key);
 	}

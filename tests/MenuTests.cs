@@ -57,7 +57,7 @@ public class MenuTests : GameTest
 		Assert.Equal(new[] { "CuteStarSmall", "CuteStarSmall", "StarActive", "StarEmpty", "StarEmpty" }, Stars(menu));
 		Assert.Equal("DESIGNER_TITLE_03", menu.m_Medal.m_MedalSprite.SpriteName);
 		Assert.False(menu.m_StoreButton.gameObject.activeSelf);
-		Assert.Equal(new[] { -28f, -26f }, new[] { menu.m_AlbumButton.transform.localPosition.x, menu.m_SettingsButton.transform.localPosition.x });
+		Assert.Equal(new[] { 275f, 428f }, new[] { menu.m_AlbumButton.transform.localPosition.x, menu.m_SettingsButton.transform.localPosition.x });
 		Assert.Equal(1, Lines("[swrve] event interstitial_launch"));
 		Assert.NotNull(GameHost.Find("MoreAppsButtonMainMenu(Clone)"));
 

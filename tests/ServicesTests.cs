@@ -61,12 +61,14 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void UserLocaleTakesTheStoreCountryOnlyWhenItIsTwoCapitals()
+	public void SwrveAndUserLocaleTakeTheStoreCountryOnlyWhenItIsTwoCapitals()
 	{
 		try
 		{
-			TelemetryLocationInfo.StoreLocation = "JP";
-			Assert.Equal("JP", UserLocale.CountryCode);
+			// The store wakes in the boot scene, before Swrve starts with the account's country.
+			Device.BillingStore.Country = "JP";
+			GameHost.Boot();
+			Assert.Equal("JP", SwrveComponent.Instance.SDK.Country);
 			foreach (string invalid in new[] { "jp", "JPN", "" })
 			{
 				TelemetryLocationInfo.StoreLocation = invalid;

@@ -25,6 +25,8 @@ public static class BootScenes
 		Object.DontDestroyOnLoad(touches.gameObject);
 		FlowManager flow = new GameObject("FlowManager").AddComponent<FlowManager>();
 		Object.DontDestroyOnLoad(flow.gameObject);
+		// The store is awake before Swrve starts, so Swrve takes the store account's country.
+		Object.DontDestroyOnLoad(new GameObject("InAppStore").AddComponent<InAppStore>().gameObject);
 		GameObject swrve = new GameObject("Swrve");
 		swrve.AddComponent<SwrveComponent>();
 		swrve.AddComponent<TelraTia.Telemetry.Services.SwrveTelemetryService>();
@@ -36,7 +38,8 @@ public static class BootScenes
 		GameObject go = Child(name, parent.transform, 0f, 0f, -10f, 0);
 		Camera camera = go.AddComponent<Camera>();
 		camera.orthographic = true;
-		camera.orthographicSize = 5f;
+		// One world unit is one screen pixel.
+		camera.orthographicSize = Screen.height * 0.5f;
 		camera.depth = depth;
 		camera.cullingMask = cullingMask;
 		return go;

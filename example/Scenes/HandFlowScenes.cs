@@ -25,12 +25,12 @@ public static class HandFlowScenes
 	public static PhotoOrModelSelectionView BuildPhotoOrModelSelection()
 	{
 		PhotoOrModelSelectionView view = new GameObject("PhotoOrModelSelection").AddComponent<PhotoOrModelSelectionView>();
-		view.m_PhotoButton = Button<UIButton>("Photo", null, view.transform, -3f, 0f);
-		view.m_ModelButton = Button<UIButton>("Model", null, view.transform, 3f, 0f);
+		view.m_PhotoButton = Button<UIButton>("Photo", null, view.transform, -230f, 0f);
+		view.m_ModelButton = Button<UIButton>("Model", null, view.transform, 230f, 0f);
 		view.m_PhotoButtonRenderers = new[] { view.m_PhotoButton.gameObject.AddComponent<MeshRenderer>() };
 		view.m_PhotoButtonOriginalMaterial = view.m_PhotoButtonRenderers[0].material;
 		view.m_PhotoButtonInactiveMaterial = new Material(Shader.Find("Unlit/Greyscale"));
-		view.m_ModelHandAnchor = Child("ModelHandAnchor", view.transform, 3f).transform;
+		view.m_ModelHandAnchor = Child("ModelHandAnchor", view.transform, 230f).transform;
 		GameObject handTexture = Child("HandTexture", view.m_PhotoButton.transform);
 		handTexture.AddComponent<MeshRenderer>();
 		SetField(view, "m_HandTexture", handTexture);
@@ -45,8 +45,8 @@ public static class HandFlowScenes
 	public static View BuildHandNailSelection()
 	{
 		View view = MenuScenes.BuildPlainView("HandNailSelection", "ChooseHand", "GO_TO_PHOTO_OR_MODEL_SELECTION");
-		Button<PolishHandViewButton>("Polish", "GO_TO_NAIL_POLISH", view.transform, -5f, -3.5f);
-		FinalizeButton finalize = Button<FinalizeButton>("Finalize", "GO_TO_HAND_PAYOFF", view.transform, 5.5f, -3.5f);
+		Button<PolishHandViewButton>("Polish", "GO_TO_NAIL_POLISH", view.transform, -384f, -270f);
+		FinalizeButton finalize = Button<FinalizeButton>("Finalize", "GO_TO_HAND_PAYOFF", view.transform, 420f, -270f);
 		finalize.m_IconSprite = Sprite(finalize.gameObject, "DoneButton");
 		finalize.gameObject.AddComponent<PulseObject>();
 		Camera camera = Child("PictureCamera", view.transform, 0f, 0f, -10f).AddComponent<Camera>();
@@ -54,10 +54,10 @@ public static class HandFlowScenes
 		camera.enabled = false;
 		Transform centre = Anchor("StarCentre", view.transform, 2f);
 		SetField(finalize, "m_PictureCamera", camera);
-		SetField(finalize, "m_FirstFromAnchor", Child("StarStart", view.transform, 0f, -6.5f).transform);
+		SetField(finalize, "m_FirstFromAnchor", Child("StarStart", view.transform, 0f, -500f).transform);
 		SetField(finalize, "m_FirstToAnchor", centre);
 		SetField(finalize, "m_SecondFromAnchor", centre);
-		SetField(finalize, "m_SecondToAnchor", Child("StarEnd", view.transform, 5.5f, -3.5f).transform);
+		SetField(finalize, "m_SecondToAnchor", Child("StarEnd", view.transform, 420f, -270f).transform);
 		SetField(finalize, "m_FirstAnimationDuration", 0.5f);
 		SetField(finalize, "m_SecondAnimationDuration", 0.5f);
 		SetField(finalize, "m_PauseBetweenAnimations", 0.3f);
@@ -70,28 +70,28 @@ public static class HandFlowScenes
 	public static GameObject BuildGameUI()
 	{
 		GameObject root = new GameObject("GameUI");
-		HomeButton home = Button<HomeButton>("HomeButton", null, root.transform, -6f, 4.3f);
-		OkButton ok = Button<OkButton>("OkButton", null, root.transform, -6f, 4.3f);
-		CancelButton cancel = Button<CancelButton>("CancelButton", null, root.transform, -6f, 4.3f);
+		HomeButton home = Button<HomeButton>("HomeButton", null, root.transform, -460f, 330f);
+		OkButton ok = Button<OkButton>("OkButton", null, root.transform, -460f, 330f);
+		CancelButton cancel = Button<CancelButton>("CancelButton", null, root.transform, -460f, 330f);
 		foreach (HomeButton button in new[] { home, ok, cancel })
 		{
 			button.m_OkButton = ok;
 			button.m_CancelButton = cancel;
 			button.m_HomeButton = home;
-			button.m_OkButtonOffset = new Vector3(1.5f, 0f, 0f);
-			button.m_CancelButtonOffset = new Vector3(0f, -1.5f, 0f);
+			button.m_OkButtonOffset = new Vector3(115f, 0f, 0f);
+			button.m_CancelButtonOffset = new Vector3(0f, -115f, 0f);
 			button.m_IsEnabled = button == home;
 			button.transform.localPosition += new Vector3(0f, 0f, button == home ? 0f : 0.5f);
 		}
 
-		PreviewWindow preview = Child("PreviewWindow", root.transform, 5.5f, 3.8f).AddComponent<PreviewWindow>();
+		PreviewWindow preview = Child("PreviewWindow", root.transform, 420f, 290f).AddComponent<PreviewWindow>();
 		preview.m_WindowButton = Button<UIButton>("PreviewButton", null, preview.transform, 0f, 0f);
-		preview.m_MaximizedWindow = Child("PreviewMaximized", preview.transform, -5.5f, -3.8f);
+		preview.m_MaximizedWindow = Child("PreviewMaximized", preview.transform, -420f, -290f);
 		preview.m_MaximizedWindow.SetActive(false);
 		preview.m_FeedbackIcons = new ProgressFeedbackIcon[System.Enum.GetValues(typeof(GameEnums.eNailViewActivity)).Length];
 		for (int i = 0; i < preview.m_FeedbackIcons.Length; i++)
 		{
-			preview.m_FeedbackIcons[i] = Child((GameEnums.eNailViewActivity)i + "_Icon", preview.transform, 0f, -1f).AddComponent<ProgressFeedbackIcon>();
+			preview.m_FeedbackIcons[i] = Child((GameEnums.eNailViewActivity)i + "_Icon", preview.transform, 0f, -77f).AddComponent<ProgressFeedbackIcon>();
 			preview.m_FeedbackIcons[i].m_Activity = (GameEnums.eNailViewActivity)i;
 		}
 		return root;
@@ -108,7 +108,7 @@ public static class HandFlowScenes
 		view.m_initialScaleAnchor = Anchor("HeartInitial", view.transform, 0.1f);
 		view.m_maxScaleAnchor = Anchor("HeartMax", view.transform, 2f);
 		view.m_normalScaleAnchor = Anchor("HeartNormal", view.transform, 1.5f);
-		view.m_OffscreenAnchor = Child("HeartOffscreen", view.transform, 6f, 4.5f).transform;
+		view.m_OffscreenAnchor = Child("HeartOffscreen", view.transform, 460f, 345f).transform;
 		view.m_PreviewWindowHeartScale = new Vector3(0.3f, 0.3f, 1f);
 		view.m_NorleRiaFace = Child("NorleRiaFace", view.m_AnimatedContainer).AddComponent<Animation>();
 		view.m_Animations = new[] { new AnimationClip { name = "FaceWink", length = 1f }, new AnimationClip { name = "FaceSmile", length = 1f } };

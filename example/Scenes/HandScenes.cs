@@ -10,7 +10,7 @@ using static SceneParts;
 public static class HandScenes
 {
 	public const int CANVAS_SIZE = 128;
-	private const float NAIL_SPACING = 1.4f;
+	private const float NAIL_SPACING = 160f;
 
 	public static void Register()
 	{
@@ -35,7 +35,7 @@ public static class HandScenes
 		BaseHand hand = isPicture ? root.AddComponent<PictureHand>() : root.AddComponent<BaseHand>();
 		GameObject nails = Child("Nails", root.transform, layer: 0);
 		hand.m_UserHand = Child("UserHand", root.transform, layer: 0).AddComponent<MeshRenderer>();
-		hand.m_UserHand.transform.localScale = new Vector3(8f, 6f, 1f);
+		hand.m_UserHand.transform.localScale = new Vector3(640f, 480f, 1f);
 		hand.m_UserHand.gameObject.SetActive(false);
 
 		if(isPicture)
@@ -100,12 +100,13 @@ public static class HandScenes
 	}
 
 	/// <summary>
-	/// A nail-sized quad with its renderer, a little in front of or behind the others by z.
+	/// A nail-sized quad with its renderer, a little in front of or behind the others by z: as
+	/// many pixels across as the canvas texture, so a canvas pixel is a world unit.
 	/// </summary>
 	private static T Layer<T>(string name, Transform parent, float z) where T : Component
 	{
 		GameObject layer = Child(name, parent, 0f, 0f, z, 0);
-		layer.transform.localScale = new Vector3(1f, 1.3f, 1f);
+		layer.transform.localScale = new Vector3(CANVAS_SIZE, CANVAS_SIZE, 1f);
 		layer.AddComponent<MeshRenderer>();
 		return layer.AddComponent<T>();
 	}

@@ -24,26 +24,26 @@ public static class PolishScenes
 		NailPolishView view = new GameObject("NailPolish").AddComponent<NailPolishView>();
 		Transform root = view.transform;
 
-		Transform corner = Child("ColourTrayCorner", root, -6.67f, -5f).transform;
+		Transform corner = Child("ColourTrayCorner", root, -Screen.width * 0.5f, -Screen.height * 0.5f).transform;
 		LockableScrollData data = ScrollScenes.BuildColourData<LockableScrollData>(corner, colourIds);
 		data.m_Sorting = LockableScrollData.eSorting.BY_NAME;
-		view.m_DraggableScrollController = ScrollScenes.BuildTray("ColourTray", corner, data, 4f, true);
+		view.m_DraggableScrollController = ScrollScenes.BuildTray("ColourTray", corner, data, 300f, true);
 		Child("ColourItemManager", root).AddComponent<SubjectItemManager>();
 		SetField(view, "m_ScrollData", data);
 
 		// The view opens once its brush panel has grown in.
-		UIPanel panel = Child("BrushPanel", root, 6f).AddComponent<UIPanel>();
+		UIPanel panel = Child("BrushPanel", root, 460f).AddComponent<UIPanel>();
 		view.m_UIPanels = new[] { panel };
-		BrushSizeButton small = BrushButton("SmallBrush", panel.transform, 2f, 16, 0.75f);
-		BrushSizeButton medium = BrushButton("MediumBrush", panel.transform, 0.5f, 32, 1.5f);
+		BrushSizeButton small = BrushButton("SmallBrush", panel.transform, 154f, 16, 0.75f);
+		BrushSizeButton medium = BrushButton("MediumBrush", panel.transform, 38f, 32, 1.5f);
 		view.m_SmallBrushSizeButton = small;
 		view.m_MediumBrushSizeButton = medium;
 		view.m_InitialBrushSizeButton = medium;
-		view.m_EraserButton = Button<UIButton>("Eraser", null, panel.transform, 0f, -1f);
+		view.m_EraserButton = Button<UIButton>("Eraser", null, panel.transform, 0f, -77f);
 		Sprite(view.m_EraserButton.gameObject, "ButtonBrush");
 		view.m_EraserBrushTexture = HandScenes.RoundBrush(48);
 		view.m_SelectableButtons = new UIButton[] { small, medium, view.m_EraserButton };
-		Sprite(Button<ActionUIButton>("NextButton", "GO_TO_HAND_NAIL_SELECTION", root, 6f, -3.8f).gameObject, "ButtonNext");
+		Sprite(Button<ActionUIButton>("NextButton", "GO_TO_HAND_NAIL_SELECTION", root, 460f, -290f).gameObject, "ButtonNext");
 
 		// What shows over the nail is on the main camera's layer, where the nail is.
 		Vector3 nail = PersistantObjectManager.Instance.HandController.CurrentNailInstance.m_NailGlitterLayer.m_Canvas.transform.position;
@@ -53,7 +53,7 @@ public static class PolishScenes
 		view.m_GlitterLayers = new Renderer[] { Child("GlitterSparkles", root, nail.x, nail.y, nail.z - 0.5f, 0).AddComponent<MeshRenderer>() };
 		view.m_NailGlowHint = Child("NailGlowHint", root, nail.x, nail.y, nail.z - 0.6f, 0).AddComponent<PulseAlpha>();
 		view.m_NailGlowHint.gameObject.AddComponent<MeshRenderer>().material.color = new Color(1f, 1f, 1f, 0f);
-		view.m_NailCanvasCollider = Button<UIButton>("NailCanvasCollider", null, root, nail.x, nail.y - 1f, nail.z + 0.5f, 0);
+		view.m_NailCanvasCollider = Button<UIButton>("NailCanvasCollider", null, root, nail.x, nail.y - 77f, nail.z + 0.5f, 0);
 		view.m_NailCanvasCollider.transform.localScale = new Vector3(1.4f, 2f, 1f);
 
 		// The view arms the reminder and next-button timers itself.

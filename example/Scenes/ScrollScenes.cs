@@ -6,7 +6,7 @@ using static SceneParts;
 /// Trays as a view's scene holds them, on the UI layer: a circular tray of items round a pivot,
 /// turned by dragging its touch area (e.g. "drag ColourTrayArea"), an item chosen by tapping it
 /// (e.g. "tap RedBottle"). The polish view's colour tray fans out of the screen's bottom-left corner:
-/// its parent sits at the corner of the GUI camera's view, (-6.67, -5), with a radius of 4.
+/// its parent sits at the corner of the GUI camera's view, (-512, -384), with a radius of 300.
 /// </summary>
 public static class ScrollScenes
 {
