@@ -257,7 +257,8 @@ public class FinalizeButton : UIButton
 			yield return new WaitForEndOfFrame();
 
 			// The snapshot is fixed at 400x350 pixels, whatever the screen size.
-			PersistantObjectManager.Instance.HandPicture = ImageManager.RenderToTexture(m_PictureCamera, 400, 350, TextureFormat.RGB24, RenderTextureFormat.Default, null, true, false, null, 0);
+			PersistantObjectManager.Instance.HandPicture = ImageManager.RenderToTexture(m_PictureCamera, 400, 350, TextureFormat.RGB24, RenderTextureFormat.Default, null, true, true, null, 0);
+			GalleryItemManager.Instance.AddToGallery(PersistantObjectManager.Instance.HandPicture);
 
 			// Disable the camera since we only need it for the image.
 			m_PictureCamera.enabled = false;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 
 /// <summary>
 /// The album's photos: the PNG files of the gallery folder, in the order of their names.
@@ -13,12 +14,32 @@ public class GalleryItemManager : Singleton<GalleryItemManager>
 	}
 
 	/// <summary>
+	/// The paths of the album's photos, oldest first.
+	/// </summary>
+	public string[] Photos
+	{
+		get
+		{
+			return Directory.Exists(GalleryPath)
+				? Directory.GetFiles(GalleryPath, "*.png").OrderBy(path => path, StringComparer.Ordinal).ToArray() : new string[0];
+		}
+	}
+
+	/// <summary>
+	/// Saves the photo as the album's newest, named after the time it is saved.
+	/// </summary>
+	public void AddToGallery(Texture2D photo)
+	{
+		Directory.CreateDirectory(GalleryPath);
+		File.WriteAllBytes(Path.Combine(GalleryPath, "Photo" + DateTime.UtcNow.Ticks + ".png"), photo.EncodeToPNG());
+	}
+
+	/// <summary>
 	/// Deletes the photo at this index of the album, if the album has it.
 	/// </summary>
 	public void RemoveFromGallery(int index)
 	{
-		string photo = Directory.Exists(GalleryPath)
-			? Directory.GetFiles(GalleryPath, "*.png").OrderBy(path => path, StringComparer.Ordinal).ElementAtOrDefault(index) : null;
+		string photo = Photos.ElementAtOrDefault(index);
 		if (photo != null)
 		{
 			File.Delete(photo);

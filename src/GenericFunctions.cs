@@ -20,9 +20,13 @@ public static class GenericFunctions
 		FlowManager.Instance.TriggerAction("GO_TO_MAIN_MENU");
 	}
 
+	/// <summary>
+	/// Back to the album the current view belongs to: the parents' from the parents' full view,
+	/// else the kids'.
+	/// </summary>
 	public static void GoToGallery()
 	{
-		FlowManager.Instance.TriggerAction("GO_TO_GALLERY");
+		FlowManager.Instance.TriggerAction(FlowManager.Instance.CurrentView.Key == "PARENTS_GALLERY_FULL_VIEW" ? "GO_TO_PARENTS_GALLERY" : "GO_TO_GALLERY");
 	}
 
 	/// <summary>

@@ -133,6 +133,8 @@ public class HandFlowTests : GameTest
 		Open("GO_TO_HAND_NAIL_SELECTION");
 		Find<FinalizeButton>("Finalize").OnButtonFire();
 		Assert.True(Logged("FreeStylefreestyle_Hand_Complete_Repeat"));
+		EngineHost.Step();
+		Assert.Equal(2, GalleryItemManager.Instance.Photos.Length);
 	}
 
 	[Fact]

@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The main menu, the album photo view and the rate-this-app popup, from the game's launch.
+/// The main menu, the albums with their photo view and the rate-this-app popup, from the game's launch.
 /// </summary>
 public class MenuTests : GameTest
 {
@@ -177,19 +177,20 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void AlbumPhotoIsWatermarkedSavedAsTheLibraryAnswersAndDeletedAfterYes()
+	public void AlbumOpensTheChosenPhotoWatermarkedSavedAsTheLibraryAnswersDeletedAfterYesAndBackToItsAlbum()
 	{
+		// An empty album has nothing to open; the parents' album opens the chosen photo.
+		Open("GO_TO_GALLERY");
+		Assert.Null(GameHost.Find("Photo1"));
 		Directory.CreateDirectory(GalleryItemManager.GalleryPath);
 		string[] files = { Path.Combine(GalleryItemManager.GalleryPath, "Photo0.png"), Path.Combine(GalleryItemManager.GalleryPath, "Photo1.png") };
-		Texture2D photo = new Texture2D(32, 24);
-		foreach (string file in files)
-		{
-			File.WriteAllBytes(file, photo.EncodeToPNG());
-		}
-		FlowManager.Instance.TriggerAction("GO_TO_PARENTS_GALLERY_FULL_VIEW", new Dictionary<string, object> { { "HIGH_RES_PHOTO_KEY", photo }, { "ITEM_INDEX_KEY", 1 } });
+		File.WriteAllBytes(files[0], new Texture2D(16, 12).EncodeToPNG());
+		File.WriteAllBytes(files[1], new Texture2D(32, 24).EncodeToPNG());
+		Open("GO_TO_PARENTS_GALLERY");
+		Tap("Photo2");
 		GalleryFullView view = (GalleryFullView)Current;
 		EngineHost.Step();
-		Assert.Same(photo, view.m_PhotoRenderer.material.mainTexture);
+		Assert.Equal(32, view.m_PhotoRenderer.material.mainTexture.width);
 		Assert.Equal(1, SaveManager.Instance.AlbumPhotoViewCount);
 		Assert.True(view.m_UIContainer.activeSelf && !view.m_WatermarkContainer.activeSelf);
 
@@ -216,10 +217,17 @@ public class MenuTests : GameTest
 		Tap("Yes");
 		Assert.True(Logged("Album_Delete", "Succeed"));
 		Assert.True(File.Exists(files[0]) && !File.Exists(files[1]));
-		Assert.Equal("GALLERY", Current.Key);
+		Assert.Equal("PARENTS_GALLERY", Current.Key);
+		Assert.Null(GameHost.Find("Photo2"));
+		Tap("Photo1");
+		Tap("Back");
+		Assert.Equal("PARENTS_GALLERY", Current.Key);
 
-		Open("GO_TO_GALLERY_FULL_VIEW");
-		Assert.Equal(1, SaveManager.Instance.AlbumPhotoViewCount);
+		Open("GO_TO_GALLERY");
+		Tap("Photo1");
+		Tap("Back");
+		Assert.Equal(2, SaveManager.Instance.AlbumPhotoViewCount);
+		Assert.Equal("GALLERY", Current.Key);
 		Open("GO_TO_MAIN_MENU");
 		Assert.Equal(0, SaveManager.Instance.AlbumPhotoViewCount);
 	}

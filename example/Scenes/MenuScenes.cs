@@ -15,8 +15,8 @@ public static class MenuScenes
 		Plain("Intro", "Continue", "GO_TO_MAIN_MENU");
 		Plain("DesignerCertificate", "CertificateClose", FlowManager.CLOSE_ACTION);
 		Plain("Settings", "ParentsAlbum", "GO_TO_PARENTS_GALLERY", "Home", "GO_TO_MAIN_MENU");
-		Plain("Gallery", "Photo", "GO_TO_GALLERY_FULL_VIEW", "Home", "GO_TO_MAIN_MENU");
-		Plain("ParentsGallery", "Photo", "GO_TO_PARENTS_GALLERY_FULL_VIEW", "Home", "GO_TO_MAIN_MENU");
+		EngineHost.RegisterScene("Gallery", () => BuildGallery("Gallery"));
+		EngineHost.RegisterScene("ParentsGallery", () => BuildGallery("ParentsGallery"));
 		EngineHost.RegisterScene("MainMenu", () => BuildMainMenu());
 		EngineHost.RegisterScene("GalleryFullView", () => BuildGalleryFullView());
 		EngineHost.RegisterScene("DeletePhotoConfirmationPopup", () => BuildDeleteConfirmation());
@@ -114,6 +114,23 @@ public static class MenuScenes
 		panel.m_NailsTexture.gameObject.SetActive(false);
 		StoreScenes.AddChallengeLock(panel);
 		return panel.gameObject;
+	}
+
+	/// <summary>
+	/// An album: the hidden photo button the view copies for each photo, four 200x175 photos a row,
+	/// and the way home.
+	/// </summary>
+	public static GalleryView BuildGallery(string name)
+	{
+		GalleryView view = new GameObject(name).AddComponent<GalleryView>();
+		view.m_PhotoTemplate = Button<UIButton>("Photo", null, view.transform, -345f, 150f);
+		view.m_PhotoTemplate.GetComponent<BoxCollider>().size = new Vector3(200f, 175f, 1f);
+		view.m_PhotoTemplate.gameObject.AddComponent<MeshRenderer>();
+		view.m_Columns = 4;
+		view.m_ColumnSpacing = new Vector3(230f, 0f, 0f);
+		view.m_RowSpacing = new Vector3(0f, -205f, 0f);
+		view.m_SubjectsList.Add(Button<ActionUIButton>("Home", "GO_TO_MAIN_MENU", view.transform, -420f, 310f));
+		return view;
 	}
 
 	/// <summary>
