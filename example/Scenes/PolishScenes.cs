@@ -1,9 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using static SceneParts;
 
 /// <summary>
-/// The nail polish view over the current nail of the hand: the colour tray of the free polishes
+/// The nail polish view over the current nail of the hand: the colour tray of all the polishes
 /// in the bottom-left corner ("tap Pink", "drag ColourTrayArea"), the small and medium brush
 /// sizes and the eraser on a panel at the right ("tap SmallBrush", "tap Eraser"), the next button
 /// back to the hand view ("tap NextButton"). The nail is painted on its own canvas ("drag
@@ -12,11 +13,14 @@ using static SceneParts;
 /// </summary>
 public static class PolishScenes
 {
-	public static readonly string[] FREE_COLOURS = { "White", "Black", "Gray", "Red", "Pink", "LightPink", "Purple", "Blue", "LightBlue", "Green", "Yellow", "Orange", "RedGlitter", "PinkGlitter" };
+	/// <summary>
+	/// Every polish of the game's colours: each colour and its glitter.
+	/// </summary>
+	public static readonly IEnumerable<string> COLOURS = GameConstants.GAME_COLORS.Keys.SelectMany(id => new[] { id, id + "Glitter" });
 
 	public static void Register()
 	{
-		EngineHost.RegisterScene("NailPolish", () => BuildNailPolish(FREE_COLOURS));
+		EngineHost.RegisterScene("NailPolish", () => BuildNailPolish(COLOURS));
 	}
 
 	public static NailPolishView BuildNailPolish(IEnumerable<string> colourIds)
@@ -26,7 +30,7 @@ public static class PolishScenes
 
 		Transform corner = Child("ColourTrayCorner", root, -Screen.width * 0.5f, -Screen.height * 0.5f).transform;
 		LockableScrollData data = ScrollScenes.BuildColourData<LockableScrollData>(corner, colourIds);
-		data.m_Sorting = LockableScrollData.eSorting.BY_NAME;
+		data.m_DeleteLockedItems = true;
 		view.m_DraggableScrollController = ScrollScenes.BuildTray("ColourTray", corner, data, 300f, true);
 		Child("ColourItemManager", root).AddComponent<SubjectItemManager>();
 		SetField(view, "m_ScrollData", data);
