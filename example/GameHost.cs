@@ -85,7 +85,7 @@ public static class GameHost
 		}
 	}
 
-	/// <summary>What is on screen: the active objects that show a sprite or a text or take touches, with their position.</summary>
+	/// <summary>What is on screen: the active objects that show a sprite or a text or take touches, with their position; a painted canvas with the colour at its centre.</summary>
 	public static string Show()
 	{
 		StringBuilder builder = new StringBuilder();
@@ -102,6 +102,9 @@ public static class GameHost
 			if (sprite != null) builder.Append(" sprite=").Append(sprite.SpriteName);
 			if (text != null) builder.Append(" text=\"").Append(text.text).Append('"');
 			if (touchable != null) builder.Append(touchable is UIButton ? " [button]" : " [touch]");
+			Texture2D paint = touchable is Canvas ? ((Canvas)touchable).CanvasTexture : null;
+			Color centre = paint != null ? paint.GetPixel(paint.width / 2, paint.height / 2) : Color.clear;
+			if (centre.a > 0f) builder.AppendFormat(" paint={0},{1},{2}", Mathf.RoundToInt(centre.r * 255f), Mathf.RoundToInt(centre.g * 255f), Mathf.RoundToInt(centre.b * 255f));
 			Vector3 p = go.transform.position;
 			builder.AppendFormat(" at ({0:0.##}, {1:0.##})", p.x, p.y).AppendLine();
 		}

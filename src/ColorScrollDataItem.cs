@@ -23,11 +23,17 @@ public class ColorScrollDataItem : DraggableScrollDataItem
 	[HideInInspector]
 	public Color m_ShaderOutlineColor = Color.black;
 
-	/// <summary>
-	/// Glitter items share the palette of their base colour: "RedGlitter" looks up "Red". Unknown
-	/// ids keep the default white, gray and black.
-	/// </summary>
 	protected void Start()
+	{
+		ApplyPalette();
+	}
+
+	/// <summary>
+	/// Takes the colours of the item's id and tints its sprites with them; a view picking the item
+	/// before it has started calls this itself. Glitter items share the palette of their base
+	/// colour: "RedGlitter" looks up "Red". Unknown ids keep the default white, gray and black.
+	/// </summary>
+	public void ApplyPalette()
 	{
 		string id = m_ItemId;
 

@@ -105,6 +105,11 @@ public class GlitterCanvas: NailCanvas {
 
 	public override bool OnTouchBegan(TouchEvent evt)
 	{
+		if(!IsEnabled)
+		{
+			return false;
+		}
+
 		//save the first touch position to make sure the first stroke will show up
 		Vector3 touchGuiPosition = new Vector3(evt.position.x, evt.position.y, 0.0f);
 		Vector3 touchWorldPosition = CameraManager.Instance.MainCamera.ScreenToWorldPoint(touchGuiPosition);

@@ -473,6 +473,9 @@ public class NailPolishView : NailView
 	/// <param name="colorDataItem">Color data item.</param>
 	private void OnColorSelected(ColorScrollDataItem colorDataItem, bool feedbackUpdate = true)
 	{
+		// The default colour is picked while its tray item may not have started yet.
+		colorDataItem.ApplyPalette();
+
 		// Set the brush opacity and texture to the the last brush selected
 		if(m_Canvas.m_BrushMode == Canvas.eBrushMode.ERASE)
 		{

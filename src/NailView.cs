@@ -7,13 +7,18 @@ using System;
 public class NailView : InactivityView
 {
 	public CircularScrollItemController m_DraggableScrollController;
+	/// <summary>
+	/// Back to the hand view; it pulses once the NEXT_BUTTON timer has run out, until the player
+	/// acts again.
+	/// </summary>
+	public UIButton m_NextButton;
 
 	/// <summary>
 	/// Whether the nail has no work of this activity yet, so the tray scrolls onto its default item.
 	/// </summary>
 	protected bool m_IsFirstTimeActivity = true;
 	/// <summary>
-	/// Set when an inactivity timer runs out.
+	/// Set when an inactivity timer runs out, until the player acts.
 	/// </summary>
 	protected bool m_IsInactive = false;
 
@@ -47,6 +52,12 @@ public class NailView : InactivityView
 
 		if(!(subject is InactivityTimerData))
 		{
+			if(m_IsInactive)
+			{
+				// The player acts again.
+				m_IsInactive = false;
+				m_NextButton.GetComponent<PulseObject>().enabled = false;
+			}
 			OnNotifyInactivityBehaviour(subject, args);
 		}
 	}
@@ -55,6 +66,10 @@ public class NailView : InactivityView
 	{
 		base.InactivityBehaviour(timerName);
 		m_IsInactive = true;
+		if(timerName.Equals((string)InactivityTimerName.NEXT_BUTTON))
+		{
+			m_NextButton.GetComponent<PulseObject>().enabled = true;
+		}
 	}
 
 	/// <summary>

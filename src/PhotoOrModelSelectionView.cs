@@ -178,6 +178,9 @@ public class PhotoOrModelSelectionView : View, IObserver
 				{
 					Telemetry.FreeStylefreestyle_Hand_Select(PersistantObjectManager.Instance.HandMode.ToString());
 				}
+				// Load the Model Hand in place of any hand loaded before
+				PersistantObjectManager.Instance.LoadControllers();
+				PersistantObjectManager.Instance.HandController.LoadHand(PersistantObjectManager.Instance.HandMode);
 				// We want to go to HandPayoff
 				FlowManager.Instance.TriggerAction("GO_TO_HAND_PAYOFF");
 			}

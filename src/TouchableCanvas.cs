@@ -10,9 +10,9 @@ public class TouchableCanvas : Canvas
 	private Vector2 m_LastCanvasPosition;
 
 	/// <summary>
-	/// Whether touches paint.
+	/// Whether touches paint; off until the nail polish view turns it on for the nail it works on.
 	/// </summary>
-	public bool IsEnabled { get; set; } = true;
+	public bool IsEnabled { get; set; }
 
 	/// <summary>
 	/// True while a finger paints; the brush visual shows only then.

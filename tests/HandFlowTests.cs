@@ -117,7 +117,6 @@ public class HandFlowTests : GameTest
 		HandController hands = LoadGame();
 		Open("GO_TO_HAND_NAIL_SELECTION");
 		FinalizeButton finalize = Find<FinalizeButton>("Finalize");
-		finalize.UpdateButton();
 		Assert.Equal("DoneButtonFreeStyle", finalize.m_IconSprite.SpriteName);
 		hands.HandInstance.AddBrushUsed("BrushBig");
 
@@ -146,7 +145,6 @@ public class HandFlowTests : GameTest
 		HandController hands = LoadGame();
 		Open("GO_TO_HAND_NAIL_SELECTION");
 		FinalizeButton finalize = Find<FinalizeButton>("Finalize");
-		finalize.UpdateButton();
 		Assert.Equal("DoneButton", finalize.m_IconSprite.SpriteName);
 
 		finalize.OnButtonFire();
@@ -155,10 +153,9 @@ public class HandFlowTests : GameTest
 		Assert.True(Logged("MatchThismatchthis_Challenge_Complete_Free") && Logged("MatchThismatchthis_Challenge1_Timer_End"));
 
 		Paint(hands, challenge.GetNailPolish(GameEnums.eFingerType.THUMB));
+		PersistantObjectManager.Instance.PreviewWindow.m_MaximizedWindow.SetActive(true);
 		Open("GO_TO_HAND_NAIL_SELECTION");
 		finalize = Find<FinalizeButton>("Finalize");
-		PersistantObjectManager.Instance.PreviewWindow.m_MaximizedWindow.SetActive(true);
-		finalize.UpdateButton();
 		Assert.Equal("CuteStar", finalize.m_IconSprite.SpriteName);
 		EngineHost.Run(1f);
 		Assert.False(finalize.GetComponent<BoxCollider>().enabled);
@@ -276,6 +273,10 @@ public class HandFlowTests : GameTest
 		SaveManager.Instance.Save("NAIL_TRANSFORM_" + GameEnums.eFingerType.THUMB, "0,0,0");
 		((PhotoOrModelSelectionView)Open("GO_TO_PHOTO_OR_MODEL_SELECTION")).m_PhotoButton.OnButtonFire();
 		Assert.Equal("PLACE_NAILS", FlowManager.Instance.CurrentView.Key);
+
+		// Choosing the model hand after the photo loads the model hand.
+		((PhotoOrModelSelectionView)Open("GO_TO_PHOTO_OR_MODEL_SELECTION")).m_ModelButton.OnButtonFire();
+		Assert.IsType<BaseHand>(PersistantObjectManager.Instance.HandController.HandInstance);
 
 		// The camera is there but the player has not let the game use it.
 		WebCamTexture.devices = new WebCamDevice[0];

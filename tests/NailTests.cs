@@ -141,6 +141,7 @@ public class NailTests : GameTest
 		canvas.BrushColor = Color.red;
 		canvas.m_BrushPixelStep = GlitterCanvas.BRUSH_PIXEL_STEP_COLORS;
 		canvas.m_LoopDrawAudio = AudioClip.Create("LoopDraw", 0, 1, 44100, false);
+		canvas.IsEnabled = true;
 		Func<bool> looping = () => AudioManager.Instance.GetComponents<AudioSource>().Any(source => source.clip == canvas.m_LoopDrawAudio && source.isPlaying);
 		EngineHost.Step();
 

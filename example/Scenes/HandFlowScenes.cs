@@ -39,14 +39,16 @@ public static class HandFlowScenes
 	}
 
 	/// <summary>
-	/// The hand view: back to choosing a hand, polish the current nail, finish the hand. The finish
-	/// button, as the cute star, comes up from below the screen to the centre, then into its place.
+	/// The hand view: back to choosing a hand, a nail chosen by tapping it ("tap NailCollider_INDEX"),
+	/// polish the current nail, finish the hand. The finish button, as the cute star, comes up from
+	/// below the screen to the centre, then into its place.
 	/// </summary>
-	public static View BuildHandNailSelection()
+	public static HandNailSelectionView BuildHandNailSelection()
 	{
-		View view = MenuScenes.BuildPlainView("HandNailSelection", "ChooseHand", "GO_TO_PHOTO_OR_MODEL_SELECTION");
+		HandNailSelectionView view = new GameObject("HandNailSelection").AddComponent<HandNailSelectionView>();
+		view.m_SubjectsList.Add(Button<ActionUIButton>("ChooseHand", "GO_TO_PHOTO_OR_MODEL_SELECTION", view.transform, -115f, -270f));
 		Button<PolishHandViewButton>("Polish", "GO_TO_NAIL_POLISH", view.transform, -384f, -270f);
-		FinalizeButton finalize = Button<FinalizeButton>("Finalize", "GO_TO_HAND_PAYOFF", view.transform, 420f, -270f);
+		FinalizeButton finalize = view.m_FinalizeButton = Button<FinalizeButton>("Finalize", "GO_TO_HAND_PAYOFF", view.transform, 420f, -270f);
 		finalize.m_IconSprite = Sprite(finalize.gameObject, "DoneButton");
 		finalize.gameObject.AddComponent<PulseObject>();
 		Camera camera = Child("PictureCamera", view.transform, 0f, 0f, -10f).AddComponent<Camera>();

@@ -5,7 +5,8 @@ using static SceneParts;
 /// The hand prefabs HandController.LoadHand loads (model and photo hand): five nail anchors, each
 /// holding a nail with its layers - shape, colours, the polish and glitter canvas (scored, with
 /// its glitter mask), patterns and highlight. A nail's canvas is named by its finger, e.g.
-/// "NailCanvas_THUMB", so "drag NailCanvas_THUMB" paints it.
+/// "NailCanvas_THUMB", so "drag NailCanvas_THUMB" paints it. The nail's collider in front of it,
+/// on while the hand view picks a nail, is "NailCollider_THUMB".
 /// </summary>
 public static class HandScenes
 {
@@ -67,6 +68,10 @@ public static class HandScenes
 
 		NailShapesLayer shapes = Layer<NailShapesLayer>("Shapes", nail.transform, 0.03f);
 		shapes.m_Renderer = shapes.GetComponent<MeshRenderer>();
+		shapes.m_CollidersContainer = Child("NailCollider_" + finger, shapes.transform, 0f, 0f, -0.1f, 0);
+		shapes.m_CollidersContainer.AddComponent<BoxCollider>();
+		shapes.m_CollidersContainer.AddComponent<UIButton>();
+		shapes.m_CollidersContainer.SetActive(false);
 		NailColorsLayer colors = Layer<NailColorsLayer>("Colors", nail.transform, 0.02f);
 		colors.m_PolishRenderer = colors.GetComponent<MeshRenderer>();
 

@@ -43,7 +43,9 @@ public static class PolishScenes
 		Sprite(view.m_EraserButton.gameObject, "ButtonBrush");
 		view.m_EraserBrushTexture = HandScenes.RoundBrush(48);
 		view.m_SelectableButtons = new UIButton[] { small, medium, view.m_EraserButton };
-		Sprite(Button<ActionUIButton>("NextButton", "GO_TO_HAND_NAIL_SELECTION", root, 460f, -290f).gameObject, "ButtonNext");
+		view.m_NextButton = Button<ActionUIButton>("NextButton", "GO_TO_HAND_NAIL_SELECTION", root, 460f, -290f);
+		Sprite(view.m_NextButton.gameObject, "ButtonNext");
+		view.m_NextButton.gameObject.AddComponent<PulseObject>().enabled = false;
 
 		// What shows over the nail is on the main camera's layer, where the nail is.
 		Vector3 nail = PersistantObjectManager.Instance.HandController.CurrentNailInstance.m_NailGlitterLayer.m_Canvas.transform.position;
