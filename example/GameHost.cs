@@ -70,17 +70,17 @@ public static class GameHost
 		EngineHost.Step(FRAME);
 	}
 
-	/// <summary>Drags across an object through its centre, from one side of its collider to the other, in steps.</summary>
+	/// <summary>Drags across an object through its centre where it starts, from one side of its collider to the other, in steps.</summary>
 	public static void Drag(GameObject target, float dx, float dy, int steps = 10)
 	{
 		BoxCollider box = target.GetComponent<BoxCollider>();
 		Vector3 half = box != null ? box.bounds.extents : Vector3.one * 0.5f;
-		Vector3 from = new Vector3(-dx * half.x, -dy * half.y, 0f);
-		Vector3 to = new Vector3(dx * half.x, dy * half.y, 0f);
+		Vector2 from = ScreenPoint(target, new Vector3(-dx * half.x, -dy * half.y, 0f));
+		Vector2 to = ScreenPoint(target, new Vector3(dx * half.x, dy * half.y, 0f));
 		for (int i = 0; i <= steps; i++)
 		{
 			TouchPhase phase = i == 0 ? TouchPhase.Began : (i == steps ? TouchPhase.Ended : TouchPhase.Moved);
-			EngineHost.Touch(0, phase, ScreenPoint(target, Vector3.Lerp(from, to, (float)i / steps)));
+			EngineHost.Touch(0, phase, Vector2.Lerp(from, to, (float)i / steps));
 			EngineHost.Step(FRAME);
 		}
 	}

@@ -51,6 +51,16 @@ public static class ImageManager
 		return texture;
 	}
 
+	/// <summary>
+	/// Saves the image as a PNG file folder/fileName, making the folder when there is none.
+	/// </summary>
+	public static void SaveTextureToDisk(Texture2D texture, string folder, string fileName)
+	{
+		string path = Path.Combine(Application.persistentDataPath, folder);
+		Directory.CreateDirectory(path);
+		File.WriteAllBytes(Path.Combine(path, fileName), texture.EncodeToPNG());
+	}
+
 	public static void DeleteFileFromDisk(string folder, string fileName)
 	{
 		File.Delete(Path.Combine(Application.persistentDataPath, folder, fileName));

@@ -282,12 +282,11 @@ public class PhotoOrModelSelectionView : View, IObserver
 	
 	
 	/// <summary>
-	/// The saved flag and the picture hand must be flipped together, or a later comparison against
-	/// OUTLINE_IS_LEFT would flip it back.
+	/// PictureHand.FlipHand turns HandData.IsLeft together with the nails, so the hand faces the way
+	/// OUTLINE_IS_LEFT says.
 	/// </summary>
 	private void FlipHand()
 	{
-		PersistantObjectManager.Instance.HandController.HandData.IsLeft = !PersistantObjectManager.Instance.HandController.HandData.IsLeft;
 		(PersistantObjectManager.Instance.HandController.HandInstance as PictureHand).FlipHand();
 	}
 

@@ -285,6 +285,58 @@ public class HandFlowTests : GameTest
 	}
 
 	[Fact]
+	public void TakingThePhotoKeepsAndSavesTheCamerasPictureWithTheOutlinesFlipsThenPlacesNails()
+	{
+		WebCamTexture.devices = new[] { new WebCamDevice("Back", false) };
+		((PhotoOrModelSelectionView)Open("GO_TO_PHOTO_OR_MODEL_SELECTION")).m_PhotoButton.OnButtonFire();
+		EngineHost.Step();
+		PhotoView view = (PhotoView)FlowManager.Instance.CurrentView;
+		PictureHand hand = (PictureHand)PersistantObjectManager.Instance.HandController.HandInstance;
+		Assert.True(hand.m_Outline.activeInHierarchy);
+		Assert.Equal(new Vector3(Screen.width, Screen.height, 1f), hand.m_UserHand.transform.lossyScale);
+
+		view.m_FlipHandButton.OnButtonFire();
+		view.m_FriendHandButton.OnButtonFire();
+		view.m_TakePhotoButton.OnButtonFire();
+		Texture2D saved = ImageManager.LoadTextureFromDisk(GameConstants.TEXTURES_SAVE_PATH, "HandPhoto.png");
+		Assert.Equal(hand.m_PictureTaken.GetPixels(), saved.GetPixels());
+		Assert.NotEqual(saved.GetPixel(0, 0), saved.GetPixel(200, 100));
+		Assert.False(SaveManager.Instance.Load("OUTLINE_IS_LEFT", true));
+		Assert.True(SaveManager.Instance.Load("OUTLINE_IS_FRIEND_HAND", false));
+		Assert.Equal("PLACE_NAILS", FlowManager.Instance.CurrentView.Key);
+		Assert.Same(hand.m_PictureTaken, hand.m_UserHand.material.mainTexture);
+	}
+
+	[Fact]
+	public void PlacedNailsAreSavedAndASavedRightHandComesBackFacingRightWithThem()
+	{
+		WebCamTexture.devices = new[] { new WebCamDevice("Back", false) };
+		ImageManager.SaveTextureToDisk(new Texture2D(4, 4), GameConstants.TEXTURES_SAVE_PATH, "HandPhoto.png");
+		SaveManager.Instance.Save("OUTLINE_IS_LEFT", false);
+		SaveManager.Instance.Save(PlaceNailsView.NAIL_TRANSFORM_KEY + GameEnums.eFingerType.THUMB, "-300,40,0");
+		((PhotoOrModelSelectionView)Open("GO_TO_PHOTO_OR_MODEL_SELECTION")).m_PhotoButton.OnButtonFire();
+		EngineHost.Step();
+		HandController hands = PersistantObjectManager.Instance.HandController;
+		Transform index = hands.HandInstance.m_NailAnchors[(int)GameEnums.eFingerType.INDEX].transform;
+		Assert.False(hands.HandData.IsLeft);
+		Assert.Equal(new Vector3(-300f, 40f, 0f), hands.HandInstance.m_NailAnchors[0].transform.localPosition);
+		Assert.True(index.localPosition.x < 0f && index.gameObject.activeInHierarchy);
+
+		Vector3 start = index.position;
+		new GameObject("Touches").AddComponent<TouchManager>();
+		Camera gui = new GameObject(CameraManager.GUI_CAMERA_NAME).AddComponent<Camera>();
+		gui.depth = 1f;
+		gui.cullingMask = 1 << BootScenes.UI_LAYER;
+		Camera.main.transform.parent = gui.transform.parent = CameraManager.Instance.transform;
+		GameHost.Drag(index.gameObject, 40f, 60f);
+		AssertNear(start + new Vector3(40f, 60f, 0f), index.position);
+		((PlaceNailsView)FlowManager.Instance.CurrentView).m_DoneButton.OnButtonFire();
+		Assert.Equal(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1},{2}", index.localPosition.x, index.localPosition.y, index.localPosition.z),
+			SaveManager.Instance.Load(PlaceNailsView.NAIL_TRANSFORM_KEY + GameEnums.eFingerType.INDEX, string.Empty));
+		Assert.Equal("HAND_PAYOFF", FlowManager.Instance.CurrentView.Key);
+	}
+
+	[Fact]
 	public void ChallengesKeepTheirStateBetweenRunsStarsGiveTitlesAndPayoffsPlayOnce()
 	{
 		ChallengeManager challenges = ChallengeManager.Instance;

@@ -3,7 +3,7 @@ using static SceneParts;
 
 /// <summary>
 /// The hand flow, on the UI layer: choosing a photo or the model hand ("tap Photo", "tap Model"),
-/// the photo view, placing nails and the hand payoff as plain views, the hand view with its
+/// the photo view, placing nails, the hand payoff as a plain view, the hand view with its
 /// polish and finish buttons ("tap Polish", "tap Finalize"), the game UI over the hand views
 /// (home button opening ok and cancel, preview window) and the step payoff popup. The hand
 /// controller prefab is the one of HandScenes.
@@ -13,8 +13,8 @@ public static class HandFlowScenes
 	public static void Register()
 	{
 		EngineHost.RegisterScene("PhotoOrModelSelection", () => BuildPhotoOrModelSelection());
-		MenuScenes.Plain("PhotoView", "ChooseHand", "GO_TO_PHOTO_OR_MODEL_SELECTION", "TakePhoto", "GO_TO_PLACE_NAILS");
-		MenuScenes.Plain("PlaceNails", "NailsPlaced", "GO_TO_HAND_PAYOFF");
+		EngineHost.RegisterScene("PhotoView", () => BuildPhotoView());
+		EngineHost.RegisterScene("PlaceNails", () => BuildPlaceNails());
 		MenuScenes.Plain("HandPayoff", "Paint", "GO_TO_HAND_NAIL_SELECTION", "Home", "GO_TO_MAIN_MENU");
 		EngineHost.RegisterScene("HandNailSelection", () => BuildHandNailSelection());
 		EngineHost.RegisterScene(PersistantObjectManager.GAME_UI_SCENE, () => BuildGameUI());
@@ -35,6 +35,35 @@ public static class HandFlowScenes
 		handTexture.AddComponent<MeshRenderer>();
 		SetField(view, "m_HandTexture", handTexture);
 		view.m_SubjectsList.AddRange(new MonoBehaviour[] { view.m_PhotoButton, view.m_ModelButton });
+		return view;
+	}
+
+	/// <summary>
+	/// The camera's picture shows on the photo hand: back to choosing a hand, flip the outline to
+	/// the other hand or to a friend's hand, take the photo.
+	/// </summary>
+	public static PhotoView BuildPhotoView()
+	{
+		PhotoView view = new GameObject("PhotoView").AddComponent<PhotoView>();
+		Button<ActionUIButton>("ChooseHand", "GO_TO_PHOTO_OR_MODEL_SELECTION", view.transform, -384f, -270f);
+		view.m_FlipHandButton = Button<UIButton>("FlipHand", null, view.transform, -128f, -270f);
+		view.m_FriendHandButton = Button<UIButton>("FriendHand", null, view.transform, 128f, -270f);
+		view.m_TakePhotoButton = Button<UIButton>("TakePhoto", null, view.transform, 384f, -270f);
+		view.m_SubjectsList.AddRange(new MonoBehaviour[] { view.m_FlipHandButton, view.m_FriendHandButton, view.m_TakePhotoButton });
+		return view;
+	}
+
+	/// <summary>
+	/// A screen-wide touch area behind the done button moves the nails ("drag THUMB_Nail dx dy").
+	/// </summary>
+	public static PlaceNailsView BuildPlaceNails()
+	{
+		PlaceNailsView view = new GameObject("PlaceNails").AddComponent<PlaceNailsView>();
+		view.m_DoneButton = Button<UIButton>("NailsPlaced", null, view.transform, 384f, -270f);
+		view.m_SubjectsList.Add(view.m_DoneButton);
+		GameObject area = Child("NailPlacementArea", view.transform, 0f, 0f, 1f);
+		area.AddComponent<BoxCollider>().size = new Vector3(Screen.width, Screen.height, 1f);
+		area.AddComponent<NailPlacementArea>();
 		return view;
 	}
 

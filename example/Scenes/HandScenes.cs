@@ -42,8 +42,12 @@ public static class HandScenes
 		{
 			PictureHand pictureHand = (PictureHand)hand;
 			pictureHand.m_ToFlipContainer = nails;
-			pictureHand.m_Outline = Child("Outline", root.transform, layer: 0);
-			pictureHand.m_PictureContainer = hand.m_UserHand.gameObject;
+			pictureHand.m_Outline = Child("Outline", nails.transform, layer: 0);
+			// The picture container holds the photo at screen size, a little behind the nails.
+			pictureHand.m_PictureContainer = Child("PictureContainer", root.transform, 0f, 0f, 1f, 0);
+			pictureHand.m_PictureContainer.transform.localScale = new Vector3(Screen.width, Screen.height, 1f);
+			hand.m_UserHand.transform.SetParent(pictureHand.m_PictureContainer.transform, false);
+			hand.m_UserHand.transform.localScale = Vector3.one;
 		}
 
 		// A left hand has its thumb on the right (positive x), as PictureHand.FlipHand expects.
