@@ -30,8 +30,7 @@ public class GalleryItemManager : Singleton<GalleryItemManager>
 	/// </summary>
 	public void AddToGallery(Texture2D photo)
 	{
-		Directory.CreateDirectory(GalleryPath);
-		File.WriteAllBytes(Path.Combine(GalleryPath, "Photo" + DateTime.UtcNow.Ticks + ".png"), photo.EncodeToPNG());
+		ImageManager.SaveTextureToDisk(photo, GalleryPath, "Photo" + DateTime.UtcNow.Ticks + ".png");
 	}
 
 	/// <summary>
