@@ -25,7 +25,11 @@ public class AudioManager : SingletonComponent<AudioManager>
 
 	private void Awake()
 	{
-		m_MusicSource = gameObject.AddComponent<AudioSource>();
+		// The music has its own object, where its stereo filter runs.
+		GameObject music = new GameObject("Music");
+		music.transform.parent = transform;
+		m_MusicSource = music.AddComponent<AudioSource>();
+		music.AddComponent<SimulatedStereoAudio>();
 		m_MusicSource.loop = true;
 		m_JingleSource = gameObject.AddComponent<AudioSource>();
 		m_SFXSource = gameObject.AddComponent<AudioSource>();

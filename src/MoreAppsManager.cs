@@ -1,8 +1,10 @@
+using CrossPromotion;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Shows the cross-promotion (more apps) button in a scene and takes it away.
+/// Shows the cross-promotion (more apps) button in a scene and takes it away; a tap on it opens the
+/// more-apps page.
 /// </summary>
 public class MoreAppsManager : SingletonComponent<MoreAppsManager>
 {
@@ -20,6 +22,7 @@ public class MoreAppsManager : SingletonComponent<MoreAppsManager>
 		{
 			m_Button = (GameObject)Instantiate(Resources.Load(prefabPath, typeof(GameObject)));
 			m_Button.transform.SetParent(SceneManager.GetSceneByName(sceneName).GetRootGameObjects()[0].transform, false);
+			m_Button.GetComponent<UIButton>().ButtonFiredResponse += CrossPromotionService.ShowMoreApps;
 		}
 	}
 

@@ -17,22 +17,23 @@ public class VOController : SingletonComponent<VOController>
 		public string m_VOKey;
 		/// <summary>Waits for the lines before it instead of replacing them.</summary>
 		public bool m_Queue;
-		/// <summary>Plays at most once while this controller lives.</summary>
-		public bool m_OncePerSession;
-		/// <summary>Silence before it starts.</summary>
-		public float m_InitialDelay;
+		/// <summary>Limits repeats: the line is skipped until m_ReplayDelay seconds after it last started, or, when
+		/// that is 0, for the rest of the session (while this controller lives).</summary>
+		public bool m_LimitRepeats;
+		public float m_ReplayDelay;
 		/// <summary>Told the clip's path when it starts.</summary>
 		public Action<string> m_QueuedVOPlayed;
 		/// <summary>Silence after it, on top of DelayBetweenVOs.</summary>
 		public float m_DelayAfter;
 		public Action m_QueuedVOEnded;
 
-		public sVOInfo(string voKey, bool queue = false, bool oncePerSession = false, float initialDelay = 0f, Action<string> queuedVOPlayed = null, float delayAfter = 0f)
+		/// <summary>initialDelay, as the callers name it, is the replay delay.</summary>
+		public sVOInfo(string voKey, bool queue = false, bool limitRepeats = false, float initialDelay = 0f, Action<string> queuedVOPlayed = null, float delayAfter = 0f)
 		{
 			m_VOKey = voKey;
 			m_Queue = queue;
-			m_OncePerSession = oncePerSession;
-			m_InitialDelay = initialDelay;
+			m_LimitRepeats = limitRepeats;
+			m_ReplayDelay = initialDelay;
 			m_QueuedVOPlayed = queuedVOPlayed;
 			m_DelayAfter = delayAfter;
 			m_QueuedVOEnded = null;
@@ -44,7 +45,8 @@ public class VOController : SingletonComponent<VOController>
 	internal readonly Dictionary<string, bool> m_SingleSessionVOs = VOConstants.SINGLE_SESSION_VO_KEYS.ToDictionary(key => key, key => false);
 
 	private readonly List<sVOInfo> m_Queue = new List<sVOInfo>();
-	private readonly HashSet<string> m_PlayedOncePerSession = new HashSet<string>();
+	/// <summary>When each repeat-limited line last started.</summary>
+	private readonly Dictionary<string, float> m_LimitedVOStarts = new Dictionary<string, float>();
 	private AudioSource m_Source;
 	private Coroutine m_QueueCoroutine;
 	private bool m_IsQueueRunning;
@@ -68,7 +70,7 @@ public class VOController : SingletonComponent<VOController>
 	/// </summary>
 	public void PlayVO(sVOInfo info, Action queuedVOEnded = null)
 	{
-		if (info.m_OncePerSession && m_PlayedOncePerSession.Contains(info.m_VOKey))
+		if (!MayPlay(info))
 		{
 			return;
 		}
@@ -93,13 +95,13 @@ public class VOController : SingletonComponent<VOController>
 	/// The lines in order, delayBetweenVOs apart; queuedVOPlayed runs as each starts, queuedVOEnded
 	/// when the last has finished.
 	/// </summary>
-	public void PlayVOSequence(string[] voKeys, bool queue = false, bool oncePerSession = false, float delayBetweenVOs = 0f, float initialDelay = 0f,
+	public void PlayVOSequence(string[] voKeys, bool queue = false, bool limitRepeats = false, float delayBetweenVOs = 0f, float replayDelay = 0f,
 	                           Action<string> queuedVOPlayed = null, Action queuedVOEnded = null)
 	{
 		for (int i = 0; i < voKeys.Length; i++)
 		{
 			bool isLast = i == voKeys.Length - 1;
-			PlayVO(new sVOInfo(voKeys[i], queue || i > 0, oncePerSession, i == 0 ? initialDelay : 0f, queuedVOPlayed, isLast ? 0f : delayBetweenVOs),
+			PlayVO(new sVOInfo(voKeys[i], queue || i > 0, limitRepeats, replayDelay, queuedVOPlayed, isLast ? 0f : delayBetweenVOs),
 			       isLast ? queuedVOEnded : null);
 		}
 	}
@@ -139,6 +141,13 @@ public class VOController : SingletonComponent<VOController>
 		}
 	}
 
+	private bool MayPlay(sVOInfo info)
+	{
+		float started;
+		return !info.m_LimitRepeats || !m_LimitedVOStarts.TryGetValue(info.m_VOKey, out started)
+			|| (info.m_ReplayDelay > 0f && Time.time - started >= info.m_ReplayDelay);
+	}
+
 	private IEnumerator PlayQueue()
 	{
 		m_IsQueueRunning = true;
@@ -146,13 +155,13 @@ public class VOController : SingletonComponent<VOController>
 		{
 			sVOInfo info = m_Queue[0];
 			m_Queue.RemoveAt(0);
-			if (info.m_InitialDelay > 0f)
-			{
-				yield return new WaitForSeconds(info.m_InitialDelay);
-			}
-			if (info.m_OncePerSession && !m_PlayedOncePerSession.Add(info.m_VOKey))
+			if (!MayPlay(info))
 			{
 				continue;
+			}
+			if (info.m_LimitRepeats)
+			{
+				m_LimitedVOStarts[info.m_VOKey] = Time.time;
 			}
 
 			string path = VOConstants.VO_FOLDER + info.m_VOKey;

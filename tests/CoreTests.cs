@@ -272,18 +272,20 @@ public class CoreTests : GameTest
 	}
 
 	[Fact]
-	public void SimulatedStereoAudioDelaysTheOddChannelOneBlock()
+	public void SimulatedStereoAudioOnTheMusicDelaysTheOddChannelOneBlock()
 	{
-		SimulatedStereoAudio audio = new GameObject("Audio").AddComponent<SimulatedStereoAudio>();
+		// The playing music's first (silent) block has gone through its filter.
+		AudioManager.Instance.PlayMenuMusic();
+		EngineHost.Step();
+		SimulatedStereoAudio audio = AudioManager.Instance.GetComponentInChildren<SimulatedStereoAudio>();
 		MethodInfo read = typeof(SimulatedStereoAudio).GetMethod("OnAudioFilterRead", BindingFlags.Instance | BindingFlags.NonPublic);
-		float[][] blocks = { new[] { 1f, 2f, 3f, 4f }, new[] { 5f, 6f, 7f, 8f }, new[] { 9f, 10f, 11f, 12f } };
+		float[][] blocks = { new[] { 1f, 2f, 3f, 4f }, new[] { 5f, 6f, 7f, 8f } };
 		foreach (float[] block in blocks)
 		{
 			read.Invoke(audio, new object[] { block, 2 });
 		}
-		Assert.Equal(new[] { 1f, 2f, 3f, 4f }, blocks[0]);
-		Assert.Equal(new[] { 5f, 0f, 7f, 0f }, blocks[1]);
-		Assert.Equal(new[] { 9f, 6f, 11f, 8f }, blocks[2]);
+		Assert.Equal(new[] { 1f, 0f, 3f, 0f }, blocks[0]);
+		Assert.Equal(new[] { 5f, 2f, 7f, 4f }, blocks[1]);
 	}
 
 	[Fact]

@@ -20,8 +20,7 @@ public class HandFlowTests : GameTest
 
 	public HandFlowTests()
 	{
-		Camera camera = new GameObject(CameraManager.MAIN_CAMERA_NAME).AddComponent<Camera>();
-		camera.tag = "MainCamera";
+		BootScenes.Build();
 		HandScenes.Register();
 		HandFlowScenes.Register();
 		EngineHost.RegisterScene("HandFlowTestView", () => new GameObject("HandFlowTestView").AddComponent<ParametersView>());
@@ -245,6 +244,9 @@ public class HandFlowTests : GameTest
 		view.m_ModelButton.OnButtonFire();
 		Assert.Equal(GameEnums.eHandType.MODEL, PersistantObjectManager.Instance.HandMode);
 		Assert.Equal("HAND_PAYOFF", FlowManager.Instance.CurrentView.Key);
+		GameObject flash = ((HandPayoffView)FlowManager.Instance.CurrentView).m_PayoffFlash.gameObject;
+		EngineHost.Run(1f);
+		Assert.False(flash.activeSelf);
 		Assert.NotNull(GameHost.Find("HomeButton"));
 		Assert.NotNull(PersistantObjectManager.Instance.HandController.HandInstance);
 	}
@@ -298,6 +300,7 @@ public class HandFlowTests : GameTest
 		EngineHost.Reset();
 		HandScenes.Register();
 		HandFlowScenes.Register();
+		BootScenes.Build();
 		challenges = ChallengeManager.Instance;
 		Assert.Equal(Challenge.eCompletionState.ADVANCED, challenges.MatchThisChallenges[1].CompletionState);
 		Assert.Equal(2, challenges.NumberOfStarsEarned);

@@ -59,7 +59,8 @@ public class MenuTests : GameTest
 		Assert.False(menu.m_StoreButton.gameObject.activeSelf);
 		Assert.Equal(new[] { -28f, -26f }, new[] { menu.m_AlbumButton.transform.localPosition.x, menu.m_SettingsButton.transform.localPosition.x });
 		Assert.Equal(1, Lines("[swrve] event interstitial_launch"));
-		Assert.NotNull(GameHost.Find("MoreAppsButtonMainMenu(Clone)"));
+		Tap("MoreAppsButtonMainMenu(Clone)");
+		Assert.Equal(1, Lines("[cross-promotion] more apps page"));
 
 		// Lines 1 s apart, 5 s more after the first explanation: the choose-activity prompt is held
 		// until the last ends at 20 s, then waits its 10 s.
@@ -144,7 +145,6 @@ public class MenuTests : GameTest
 		Open("GO_TO_HAND_PAYOFF");
 		Open("GO_TO_MAIN_MENU");
 		Assert.Equal("RATE_THIS_APP_POPUP", Current.Key);
-		EngineHost.Run(30.1f);
 		Assert.Equal(1, Lines("[audio] play MainMenu_Return"));
 		RateThisAppManager.Instance.HandleRateItPressed();
 		Open("GO_TO_HAND_PAYOFF");
@@ -236,9 +236,9 @@ public class MenuTests : GameTest
 		Assert.Equal(0, Lines(url));
 		AnswerAgeGate(true);
 		Assert.True(Lines(url) == 1 && Logged("RateThisApprateapppopup_Rate"));
+		// The rating page leaves the game; the popup closes when the player comes back.
 		Assert.Same(popup, Current);
-		EngineHost.ApplicationPause(true);
-		EngineHost.ApplicationPause(false);
+		EngineHost.Step();
 		Assert.Equal("MAIN_MENU", Current.Key);
 
 		GameConstants.AGE_GATE_ENABLED = false;

@@ -16,7 +16,6 @@ public class ServicesTests : GameTest
 	public ServicesTests()
 	{
 		EngineHost.RegisterScene("ServicesMenu", () => new GameObject("Menu").AddComponent<View>());
-		EngineHost.RegisterResource("Audio/VO/ServicesTest_Long", () => AudioClip.Create("ServicesTest_Long", 44100, 1, 44100, false));
 	}
 
 	private int Count(string line)
@@ -96,32 +95,36 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void VOQueueWaitsItsTurnAndOncePerSessionLinesPlayOnce()
+	public void VOQueueWaitsItsTurnAndLimitedLinesWaitTheirReplayDelay()
 	{
 		VOController vo = VOController.Instance;
 		vo.DelayBetweenVOs = 0.5f;
 		List<string> started = new List<string>();
 		bool ended = false;
 
+		// Placeholder lines last a silent second.
 		vo.PlayVO(new VOController.sVOInfo("ServicesTest_Long"));
 		vo.PlayVO(new VOController.sVOInfo("Store_Welcome02", true, false, queuedVOPlayed: started.Add), () => ended = true);
 		EngineHost.Run(1.2f);
 		Assert.Equal(1, Count("[audio] play ServicesTest_Long"));
 		Assert.Empty(started);
 		Assert.True(vo.IsVOPlaying);
-		EngineHost.Run(0.5f);
+		EngineHost.Run(1.5f);
 		Assert.Equal(new[] { "Audio/VO/Store_Welcome02" }, started);
 		Assert.True(ended);
 		Assert.False(vo.IsVOPlaying);
 
-		// A line that does not queue cuts the one speaking and drops the queue.
+		// A line that does not queue cuts the one speaking and drops the queue; a limited line is
+		// skipped until its replay delay has passed, or for the session when that is 0.
 		vo.PlayVO(new VOController.sVOInfo("ServicesTest_Long"));
 		vo.PlayVO(new VOController.sVOInfo("Store_Welcome02", true));
-		vo.PlayVO(new VOController.sVOInfo("MainMenu_Return", false, true));
-		vo.PlayVO(new VOController.sVOInfo("MainMenu_Return", false, true));
-		EngineHost.Run(3f);
-		Assert.Equal(1, Count("[audio] play Store_Welcome02"));
-		Assert.Equal(1, Count("[audio] play MainMenu_Return"));
+		for (int i = 0; i < 3; i++)
+		{
+			vo.PlayVO(new VOController.sVOInfo("MainMenu_Return", false, true, 30f));
+			vo.PlayVO(new VOController.sVOInfo("MainMenu_Welcome01", true, true));
+			EngineHost.Run(20f);
+		}
+		Assert.Equal(new[] { 1, 2, 1 }, new[] { Count("[audio] play Store_Welcome02"), Count("[audio] play MainMenu_Return"), Count("[audio] play MainMenu_Welcome01") });
 
 		// A new session (a new controller) plays the once-per-session lines again.
 		VOConstants.SetSingleSessionVOAsPlayed("Store_Welcome01");

@@ -31,7 +31,7 @@ public static class BootScenes
 		Object.DontDestroyOnLoad(swrve);
 	}
 
-	private static GameObject AddCamera(GameObject parent, string name, float depth, int cullingMask)
+	public static GameObject AddCamera(GameObject parent, string name, float depth, int cullingMask)
 	{
 		GameObject go = Child(name, parent.transform, 0f, 0f, -10f, 0);
 		Camera camera = go.AddComponent<Camera>();

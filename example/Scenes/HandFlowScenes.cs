@@ -3,7 +3,7 @@ using static SceneParts;
 
 /// <summary>
 /// The hand flow, on the UI layer: choosing a photo or the model hand ("tap Photo", "tap Model"),
-/// the photo view, placing nails and the hand payoff as plain views, the hand view with its
+/// the photo view and placing nails as plain views, the hand payoff with its flash, the hand view with its
 /// polish and finish buttons ("tap Polish", "tap Finalize"), the game UI over the hand views
 /// (home button opening ok and cancel, preview window) and the step payoff popup. The hand
 /// controller prefab is the one of HandScenes.
@@ -15,7 +15,7 @@ public static class HandFlowScenes
 		EngineHost.RegisterScene("PhotoOrModelSelection", () => BuildPhotoOrModelSelection());
 		MenuScenes.Plain("PhotoView", "ChooseHand", "GO_TO_PHOTO_OR_MODEL_SELECTION", "TakePhoto", "GO_TO_PLACE_NAILS");
 		MenuScenes.Plain("PlaceNails", "NailsPlaced", "GO_TO_HAND_PAYOFF");
-		MenuScenes.Plain("HandPayoff", "Paint", "GO_TO_HAND_NAIL_SELECTION", "Home", "GO_TO_MAIN_MENU");
+		EngineHost.RegisterScene("HandPayoff", () => BuildHandPayoff());
 		EngineHost.RegisterScene("HandNailSelection", () => BuildHandNailSelection());
 		EngineHost.RegisterScene(PersistantObjectManager.GAME_UI_SCENE, () => BuildGameUI());
 		EngineHost.RegisterScene("StepPayoffPopup", () => BuildStepPayoffPopup());
@@ -35,6 +35,18 @@ public static class HandFlowScenes
 		handTexture.AddComponent<MeshRenderer>();
 		SetField(view, "m_HandTexture", handTexture);
 		view.m_SubjectsList.AddRange(new MonoBehaviour[] { view.m_PhotoButton, view.m_ModelButton });
+		return view;
+	}
+
+	/// <summary>
+	/// The hand payoff ("tap Paint" or "tap Home"), whose flash fades in and out over it as it opens.
+	/// </summary>
+	public static HandPayoffView BuildHandPayoff()
+	{
+		HandPayoffView view = MenuScenes.BuildPlainView<HandPayoffView>("HandPayoff", "Paint", "GO_TO_HAND_NAIL_SELECTION", "Home", "GO_TO_MAIN_MENU");
+		view.m_PayoffFlash = Sprite(Child("PayoffFlash", view.transform), "WhiteFlash").gameObject.AddComponent<PayoffFlash>();
+		view.m_PayoffFlash.m_PreFadeTime = 0.25f;
+		view.m_PayoffFlash.m_PostFadeTime = 0.5f;
 		return view;
 	}
 
@@ -70,6 +82,9 @@ public static class HandFlowScenes
 	public static GameObject BuildGameUI()
 	{
 		GameObject root = new GameObject("GameUI");
+		// The scene's own main camera shows the hand while the persistent one is off.
+		root.AddComponent<GameScene>();
+		BootScenes.AddCamera(root, "GameCamera", 0f, ~(1 << BootScenes.UI_LAYER)).tag = "MainCamera";
 		HomeButton home = Button<HomeButton>("HomeButton", null, root.transform, -6f, 4.3f);
 		OkButton ok = Button<OkButton>("OkButton", null, root.transform, -6f, 4.3f);
 		CancelButton cancel = Button<CancelButton>("CancelButton", null, root.transform, -6f, 4.3f);

@@ -42,7 +42,12 @@ public static class MenuScenes
 	/// </summary>
 	public static View BuildPlainView(string name, params string[] buttonsAndActions)
 	{
-		View view = new GameObject(name).AddComponent<View>();
+		return BuildPlainView<View>(name, buttonsAndActions);
+	}
+
+	public static T BuildPlainView<T>(string name, params string[] buttonsAndActions) where T : View
+	{
+		T view = new GameObject(name).AddComponent<T>();
 		for (int i = 0; i < buttonsAndActions.Length; i += 2)
 		{
 			view.m_SubjectsList.Add(Button<ActionUIButton>(buttonsAndActions[i], buttonsAndActions[i + 1], view.transform, 3f * i / 2 - 1.5f, -3.5f));

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: AudioClip and AudioSource (silent; what plays is printed).
+// Stand-in for the Unity engine: AudioClip and AudioSource (silent; what plays is printed; a playing source's samples go through its object's OnAudioFilterRead).
 namespace UnityEngine
 {
 	public sealed class AudioClip : Object
@@ -37,6 +37,20 @@ namespace UnityEngine
 		}
 
 		public void Stop() { m_EndTime = float.NegativeInfinity; }
+
+		/// <summary>The mixer: while playing, the frame's block of (silent) stereo samples goes through the filters on its object.</summary>
+		internal void Mix(float deltaTime)
+		{
+			if (!isPlaying || !isActiveAndEnabled)
+			{
+				return;
+			}
+			float[] data = new float[2 * Mathf.RoundToInt(deltaTime * 44100)];
+			foreach (MonoBehaviour filter in GetComponents<MonoBehaviour>())
+			{
+				EngineHost.Send(filter, "OnAudioFilterRead", data, 2);
+			}
+		}
 
 		public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
 

@@ -22,7 +22,12 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-		public static void OpenURL(string url) { EngineHost.Print("[url] " + url); }
+		/// <summary>The device opens the page and the game is left; the player comes back at the next frame.</summary>
+		public static void OpenURL(string url)
+		{
+			EngineHost.Print("[url] " + url);
+			EngineHost.LeaveAndComeBack();
+		}
 	}
 
 	public static class SystemInfo

@@ -26,6 +26,7 @@ namespace UnityEngine
 		/// <summary>While above 0 (a prefab builder runs) new objects are assets: not in the world, never woken.</summary>
 		internal static int s_AssetDepth;
 		static bool s_Resetting;
+		static bool s_ComingBack;
 
 		public static TextWriter Output { get; set; } = Console.Out;
 
@@ -44,14 +45,27 @@ namespace UnityEngine
 		/// <summary>The player leaves the game (true) or comes back to it (false): OnApplicationPause on every running script.</summary>
 		public static void ApplicationPause(bool paused)
 		{
-			foreach (MonoBehaviour b in Behaviours().Where(Runs))
+			foreach (MonoBehaviour b in Behaviours())
 			{
-				MethodInfo m = Method(b.GetType(), "OnApplicationPause", typeof(bool));
-				if (m != null)
-				{
-					m.Invoke(b, new object[] { paused });
-				}
+				Send(b, "OnApplicationPause", paused);
 			}
+		}
+
+		/// <summary>Calls a Unity message that takes arguments on a running script that declares it.</summary>
+		internal static void Send(MonoBehaviour b, string method, params object[] args)
+		{
+			MethodInfo m = Runs(b) ? Method(b.GetType(), method, args.Select(a => a.GetType()).ToArray()) : null;
+			if (m != null)
+			{
+				m.Invoke(b, args);
+			}
+		}
+
+		/// <summary>The game is left now and the player comes back to it at the start of the next frame.</summary>
+		internal static void LeaveAndComeBack()
+		{
+			ApplicationPause(true);
+			s_ComingBack = true;
 		}
 
 		public static void Reset()
@@ -79,6 +93,7 @@ namespace UnityEngine
 			s_Scenes.Clear();
 			s_Resources.Clear();
 			s_WakeHold = s_AssetDepth = 0;
+			s_ComingBack = false;
 			Time.Reset();
 			Input.Reset();
 			Screen.SetResolution(1024, 768, true);
@@ -105,6 +120,11 @@ namespace UnityEngine
 		public static void Step(float deltaTime = 1f / 30f)
 		{
 			Time.Advance(deltaTime);
+			if (s_ComingBack)
+			{
+				s_ComingBack = false;
+				ApplicationPause(false);
+			}
 			Input.BeginFrame();
 			MonoBehaviour[] live = Behaviours();
 			foreach (MonoBehaviour b in live)
@@ -124,6 +144,10 @@ namespace UnityEngine
 				}
 			}
 			RunPass(live, "LateUpdate");
+			foreach (AudioSource source in s_Objects.SelectMany(go => go.m_Components.OfType<AudioSource>()).ToArray())
+			{
+				source.Mix(deltaTime);
+			}
 			foreach (Coroutine c in s_Coroutines.Where(c => c.WaitsForEndOfFrame).ToArray())
 			{
 				if (!c.m_Done)

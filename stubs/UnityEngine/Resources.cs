@@ -89,7 +89,8 @@ namespace UnityEngine
 			}
 			if (type == typeof(AudioClip))
 			{
-				return AudioClip.Create(Path.GetFileName(path), 0, 1, 44100, false);
+				// A silent second, so lines and sounds take their turn.
+				return AudioClip.Create(Path.GetFileName(path), 44100, 1, 44100, false);
 			}
 			if (type == typeof(Material))
 			{
