@@ -40,6 +40,35 @@ public class HandScrollDataItem : ScrollDataItem
 		}
 	}
 
+	/// <summary>
+	/// Shows the challenge in the player's skin tone: the item takes its name, each anchor a
+	/// preview nail (the challenge's own for that finger if there is one) in the finger's polish.
+	/// </summary>
+	public void ShowChallenge(Challenge challenge)
+	{
+		m_ItemId = name = challenge.ChallengeName;
+		for (int i = 0; i < m_Anchors.Length; i++)
+		{
+			GameEnums.eFingerType fingerType = (GameEnums.eFingerType)i;
+			GameObject prefab = Resources.Load(PersistantObjectManager.PREVIEW_NAILS_PATH + name + fingerType) as GameObject;
+			if (prefab == null)
+			{
+				prefab = Resources.Load(PersistantObjectManager.PREVIEW_NAILS_PATH + fingerType) as GameObject;
+			}
+			Nail nail = ((GameObject)Instantiate(prefab)).GetComponent<Nail>();
+			nail.transform.parent = m_Anchors[i];
+			nail.transform.localPosition = Vector3.zero;
+			nail.transform.localRotation = Quaternion.identity;
+			nail.transform.localScale = new Vector3(0.1f, 0.1f, 1f);
+			challenge.ApplyChallengeOnNail(nail, null, fingerType);
+			foreach (Transform part in nail.GetComponentsInChildren<Transform>())
+			{
+				part.gameObject.layer = gameObject.layer;
+			}
+		}
+		SetSkinTone(SaveManager.Instance.SkinToneIndex);
+	}
+
 	public void SetSkinTone(int skinToneIndex)
 	{
 		m_HandSprite.SwitchSprite(m_SkinToneSprites[skinToneIndex]);

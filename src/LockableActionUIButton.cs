@@ -46,6 +46,18 @@ public class LockableActionUIButton : ActionUIButton
         this.m_ActionKey = actionKey;
     }//EOM
 
+    /// <summary>
+    /// The item the button is for, when a screen chooses it.
+    /// </summary>
+    public string ItemID
+    {
+        set
+        {
+            this.m_ItemID = value;
+            UpdateLock();
+        }
+    }//EOM
+
     public void UpdateLock()
     {
         if (this.m_Lock != null)

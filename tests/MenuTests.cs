@@ -177,6 +177,40 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void MatchThisShowsTheChallengesStarsAndTitlePlaysAnUnlockedOneAndSendsALockedOneToTheStore()
+	{
+		List<Challenge> challenges = ChallengeManager.Instance.MatchThisChallenges;
+		challenges[1].CompletionState = Challenge.eCompletionState.ADVANCED;
+		challenges[2].CompletionState = Challenge.eCompletionState.BASIC;
+		Tap("Continue");
+		Tap("MatchThis");
+		EngineHost.Step();
+		ChallengeSelectionView view = (ChallengeSelectionView)Current;
+		Assert.Equal(new[] { "StarEmpty", "CuteStarSmall", "StarActive", "StarEmpty", "StarEmpty" }, view.m_Stars.Select(star => star.SpriteName));
+		Assert.Equal("DESIGNER_TITLE_02", GameHost.Find("MedalSprite").GetComponent<LandanoSprite>().SpriteName);
+		Nail nail = GameHost.Find("MatchThis04").GetComponent<HandScrollDataItem>().m_Anchors[4].GetComponentInChildren<Nail>();
+		Assert.Equal("Blue", ((GlitterCanvas)nail.m_NailGlitterLayer.m_Canvas).m_ColorID);
+
+		// The store answers the purchase unpaid: the challenge stays locked.
+		Tap("MatchThis05");
+		Tap("Play");
+		Assert.Equal("STORE", Current.Key);
+		Tap("Buy");
+		AnswerAgeGate(true);
+		Tap("StoreClose");
+		Tap("Play");
+		Assert.Equal("STORE", Current.Key);
+		Tap("StoreClose");
+		Assert.True(GameHost.Find("PlayLock").activeSelf);
+		Assert.Null(ChallengeManager.Instance.CurrentChallenge);
+
+		Tap("MatchThis03");
+		Tap("Play");
+		Assert.Same(challenges[2], ChallengeManager.Instance.CurrentChallenge);
+		Assert.Equal("PHOTO_OR_MODEL_SELECTION", Current.Key);
+	}
+
+	[Fact]
 	public void AlbumOpensTheChosenPhotoWatermarkedSavedAsTheLibraryAnswersDeletedAfterYesAndBackToItsAlbum()
 	{
 		// An empty album has nothing to open; the parents' album opens the chosen photo.

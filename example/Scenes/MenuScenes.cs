@@ -60,7 +60,7 @@ public static class MenuScenes
 		MainMenuView view = new GameObject("MainMenu").AddComponent<MainMenuView>();
 		Transform root = view.transform;
 		view.m_InactivityTimerData = new[] { new InactivityView.InactivityTimerData { m_Name = InactivityTimerName.MAIN_MENU_CHOOSE_ACTIVITY_PROMPT_VO, m_Time = 10f } };
-		view.m_MatchThisButton = Button<ActionUIButton>("MatchThis", "GO_TO_PHOTO_OR_MODEL_SELECTION", root, -230f, 40f);
+		view.m_MatchThisButton = Button<ActionUIButton>("MatchThis", "GO_TO_CHALLENGE_SELECTION", root, -230f, 40f);
 		view.m_FreeStyleButton = Button<ActionUIButton>("FreeStyle", "GO_TO_PHOTO_OR_MODEL_SELECTION", root, 230f, 40f);
 		view.m_MatchThisButton.gameObject.AddComponent<PulseObject>();
 		view.m_FreeStyleButton.gameObject.AddComponent<PulseObject>();

@@ -11,15 +11,15 @@ using static SceneParts;
 public static class ScrollScenes
 {
 	/// <summary>
-	/// A tray under parent, whose origin is the pivot: the selected item rests at 45 degrees on
-	/// the circle, items 20 degrees apart, hidden beyond 60 degrees. Build it while its scene is
-	/// put together (or under an inactive object), so the tray wakes with its fields set.
+	/// A tray under parent, whose origin is the pivot: the selected item rests at angle (45 degrees
+	/// unless given) on the circle, items 20 degrees apart, hidden beyond 60 degrees. Build it while
+	/// its scene is put together (or under an inactive object), so the tray wakes with its fields set.
 	/// </summary>
-	public static CircularScrollItemController BuildTray(string name, Transform parent, ScrollData data, float radius, bool loopable)
+	public static CircularScrollItemController BuildTray(string name, Transform parent, ScrollData data, float radius, bool loopable, float angle = 45f)
 	{
 		GameObject pivot = Child(name + "Pivot", parent);
 		GameObject controllerObject = Child(name, parent);
-		controllerObject.transform.localPosition = new Vector3(radius, radius, 0f) * Mathf.Sqrt(0.5f);
+		controllerObject.transform.localPosition = Quaternion.Euler(0f, 0f, angle) * new Vector3(radius, 0f, 0f);
 
 		// The touch area covers the circle, centred on the pivot.
 		GameObject area = Child(name + "Area", controllerObject.transform);
