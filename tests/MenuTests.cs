@@ -102,6 +102,9 @@ public class MenuTests : GameTest
 
 		Open("GO_TO_MAIN_MENU");
 		Tap("Settings");
+		// The popup holds the screen: the album button beneath it takes no touch.
+		Tap("Album");
+		Assert.IsType<AgeGate>(Current);
 		AnswerAgeGate(false);
 		EngineHost.Step();
 		Assert.Equal("MAIN_MENU", Current.Key);
