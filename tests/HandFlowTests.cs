@@ -326,11 +326,6 @@ public class HandFlowTests : GameTest
 		Assert.True(index.localPosition.x < 0f && index.gameObject.activeInHierarchy);
 
 		Vector3 start = index.position;
-		new GameObject("Touches").AddComponent<TouchManager>();
-		Camera gui = new GameObject(CameraManager.GUI_CAMERA_NAME).AddComponent<Camera>();
-		gui.depth = 1f;
-		gui.cullingMask = 1 << BootScenes.UI_LAYER;
-		Camera.main.transform.parent = gui.transform.parent = CameraManager.Instance.transform;
 		GameHost.Drag(index.gameObject, 40f, 60f);
 		AssertNear(start + new Vector3(40f, 60f, 0f), index.position);
 		((PlaceNailsView)FlowManager.Instance.CurrentView).m_DoneButton.OnButtonFire();
