@@ -70,11 +70,22 @@ public static class GameHost
 		EngineHost.Step(FRAME);
 	}
 
-	/// <summary>Drags across an object through its centre where it starts, from one side of its collider to the other, in steps.</summary>
+	/// <summary>
+	/// Drags across an object through its centre where it starts, in steps, from just inside one
+	/// side of its collider to the other; without one, across what it and its children show.
+	/// </summary>
 	public static void Drag(GameObject target, float dx, float dy, int steps = 10)
 	{
 		BoxCollider box = target.GetComponent<BoxCollider>();
-		Vector3 half = box != null ? box.bounds.extents : Vector3.one * 0.5f;
+		Bounds bounds = box != null ? box.bounds : new Bounds(target.transform.position, Vector3.zero);
+		if (box == null)
+		{
+			foreach (Renderer renderer in target.GetComponentsInChildren<Renderer>())
+			{
+				bounds.Encapsulate(renderer.bounds);
+			}
+		}
+		Vector3 half = bounds.extents * 0.9f;
 		Vector2 from = ScreenPoint(target, new Vector3(-dx * half.x, -dy * half.y, 0f));
 		Vector2 to = ScreenPoint(target, new Vector3(dx * half.x, dy * half.y, 0f));
 		for (int i = 0; i <= steps; i++)

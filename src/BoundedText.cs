@@ -8,16 +8,18 @@ public class BoundedText : MonoBehaviour
 {
 	public float m_MaxWidth = 4f;
 
+	/// <summary>
+	/// The text's own character size, read at the first update, whether or not Awake has run.
+	/// </summary>
 	private float m_CharacterSize;
-
-	private void Awake()
-	{
-		m_CharacterSize = GetComponent<TextMesh>().characterSize;
-	}
 
 	public void UpdateText(string text)
 	{
 		TextMesh textMesh = GetComponent<TextMesh>();
+		if (m_CharacterSize == 0f)
+		{
+			m_CharacterSize = textMesh.characterSize;
+		}
 		textMesh.characterSize = m_CharacterSize;
 		textMesh.text = text;
 

@@ -42,6 +42,9 @@ public class HandController : MonoBehaviour
 
 		GameObject hand = Instantiate(Resources.Load(HAND_PREFAB_PATH + handType) as GameObject, m_HandContainer);
 		HandInstance = hand.GetComponent<BaseHand>();
+		// A new hand is laid out as a left hand, not a friend's, whatever the last one was.
+		HandData.IsLeft = true;
+		HandData.IsFriendHand = false;
 
 		for(int i = 0; i < HandInstance.m_NailAnchors.Length; i++)
 		{

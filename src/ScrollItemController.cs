@@ -46,13 +46,12 @@ public abstract class ScrollItemController : SubjectObserver
 	}
 
 	/// <summary>
-	/// The player tapped the tray: the item nearest the tap is highlighted and its container
-	/// handed to the observers.
+	/// The player tapped the tray: the container of the item nearest the tap is handed to the
+	/// observers.
 	/// </summary>
 	public void SelectItemAt(Vector3 worldPosition)
 	{
 		ItemContainer container = ItemContainers[GetNearestContainerIndex(worldPosition)].GetComponent<ItemContainer>();
-		ScrollData.HighlightItem(container.ScrollDataItem.m_ItemId);
 		NotifyObservers(container);
 	}
 

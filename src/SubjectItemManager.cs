@@ -1,6 +1,7 @@
 /// <summary>
-/// An item manager that hands its observers the ItemContainer of each item the player selects.
-/// An item whose pack is not owned is not selected: the tap leads to the store instead.
+/// An item manager that highlights each item the player selects and hands its observers the item's
+/// ItemContainer. An item whose pack is not owned is not selected: the tap leads to the store
+/// instead.
 /// </summary>
 public class SubjectItemManager : ItemManager
 {
@@ -12,8 +13,10 @@ public class SubjectItemManager : ItemManager
 
 		if (args is ItemContainer)
 		{
-			if (CustomLockableItem.IsItemUnlocked(((ItemContainer)args).ScrollDataItem.m_ItemId))
+			string itemId = ((ItemContainer)args).ScrollDataItem.m_ItemId;
+			if (CustomLockableItem.IsItemUnlocked(itemId))
 			{
+				((ScrollItemController)subject).ScrollData.HighlightItem(itemId);
 				NotifyObservers(args);
 			}
 			else

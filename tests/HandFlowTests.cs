@@ -317,8 +317,12 @@ public class HandFlowTests : GameTest
 		ImageManager.SaveTextureToDisk(new Texture2D(4, 4), GameConstants.TEXTURES_SAVE_PATH, "HandPhoto.png");
 		SaveManager.Instance.Save("OUTLINE_IS_LEFT", false);
 		SaveManager.Instance.Save(PlaceNailsView.NAIL_TRANSFORM_KEY + GameEnums.eFingerType.THUMB, "-300,40,0");
-		((PhotoOrModelSelectionView)Open("GO_TO_PHOTO_OR_MODEL_SELECTION")).m_PhotoButton.OnButtonFire();
-		EngineHost.Step();
+		// Each visit loads a new hand, laid out as a left one, which the saved flag turns right.
+		for (int visit = 0; visit < 2; visit++)
+		{
+			((PhotoOrModelSelectionView)Open("GO_TO_PHOTO_OR_MODEL_SELECTION")).m_PhotoButton.OnButtonFire();
+			EngineHost.Step();
+		}
 		HandController hands = PersistantObjectManager.Instance.HandController;
 		Transform index = hands.HandInstance.m_NailAnchors[(int)GameEnums.eFingerType.INDEX].transform;
 		Assert.False(hands.HandData.IsLeft);
@@ -326,8 +330,9 @@ public class HandFlowTests : GameTest
 		Assert.True(index.localPosition.x < 0f && index.gameObject.activeInHierarchy);
 
 		Vector3 start = index.position;
-		GameHost.Drag(index.gameObject, 40f, 60f);
-		AssertNear(start + new Vector3(40f, 60f, 0f), index.position);
+		// Half and a quarter of the drag across the nail, 0.9 of its 128 pixels.
+		GameHost.Drag(index.gameObject, 0.5f, 0.25f);
+		AssertNear(start + new Vector3(57.6f, 28.8f, 0f), index.position);
 		((PlaceNailsView)FlowManager.Instance.CurrentView).m_DoneButton.OnButtonFire();
 		Assert.Equal(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1},{2}", index.localPosition.x, index.localPosition.y, index.localPosition.z),
 			SaveManager.Instance.Load(PlaceNailsView.NAIL_TRANSFORM_KEY + GameEnums.eFingerType.INDEX, string.Empty));

@@ -138,6 +138,7 @@ public class MenuTests : GameTest
 		EngineHost.Run(1.5f);
 		Assert.False(menu.m_ConfettiMaker.GetComponent<ParticleSystem>().isPlaying);
 		Assert.Equal(menu.m_MedalPayoffAnchor.position, menu.m_Medal.transform.position);
+		Assert.InRange(menu.m_PlayerTitle.GetComponent<Renderer>().bounds.size.x, 1f, menu.m_PlayerTitle.m_MaxWidth);
 		Assert.Equal("DESIGNER_CERTIFICATE", Current.Key);
 
 		Tap("CertificateClose");

@@ -13,7 +13,7 @@ public static class MenuScenes
 	public static void Register()
 	{
 		Plain("Intro", "Continue", "GO_TO_MAIN_MENU");
-		Plain("DesignerCertificate", "CertificateClose", FlowManager.CLOSE_ACTION);
+		EngineHost.RegisterScene("DesignerCertificate", () => BuildCertificate());
 		Plain("Settings", "ParentsAlbum", "GO_TO_PARENTS_GALLERY", "Home", "GO_TO_MAIN_MENU");
 		EngineHost.RegisterScene("Gallery", () => BuildGallery("Gallery"));
 		EngineHost.RegisterScene("ParentsGallery", () => BuildGallery("ParentsGallery"));
@@ -55,6 +55,16 @@ public static class MenuScenes
 		return view;
 	}
 
+	/// <summary>
+	/// The certificate is a popup over the main menu, closed by its button.
+	/// </summary>
+	public static View BuildCertificate()
+	{
+		View view = Popup<View>("DesignerCertificate", -1f);
+		view.m_SubjectsList.Add(Button<ActionUIButton>("CertificateClose", FlowManager.CLOSE_ACTION, view.transform, 0f, -270f));
+		return view;
+	}
+
 	public static MainMenuView BuildMainMenu()
 	{
 		MainMenuView view = new GameObject("MainMenu").AddComponent<MainMenuView>();
@@ -84,8 +94,9 @@ public static class MenuScenes
 		view.m_ConfettiMaker = Child("Confetti", root, 0f, 384f).AddComponent<ConfettiMaker>();
 		view.m_ConfettiMaker.gameObject.AddComponent<ParticleSystem>();
 		GameObject title = Child("PlayerTitle", root, -345f, -345f);
-		title.AddComponent<MeshRenderer>();
+		AddText(title);
 		view.m_PlayerTitle = title.AddComponent<BoundedText>();
+		view.m_PlayerTitle.m_MaxWidth = 250f;
 
 		view.m_MatchThisStarsHolder = Child("MatchThisStars", root, -230f, 270f);
 		for (int i = 0; i < 5; i++)

@@ -24,6 +24,7 @@ namespace UnityEngine
 
 		public void SetMinMax(Vector3 mn, Vector3 mx) { extents = (mx - mn) * 0.5f; center = mn + extents; }
 		public void Encapsulate(Vector3 p) { SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
+		public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
 
 		/// <summary>Slab test; distance is along the ray's (unit) direction, 0 when the origin is inside.</summary>
 		public bool IntersectRay(Ray ray, out float distance)
