@@ -54,7 +54,10 @@ public class ChallengeSelectionItemManager : ItemManager
 		arrowPos.x = starObject.transform.localPosition.x;
 		
 		if (mode == eArrowMode.Snap)
+		{
+			iTween.StopByName(m_Arrow, ARROW_TWEEN_NAME);
 			m_Arrow.transform.localPosition = arrowPos;
+		}
 		else if (mode == eArrowMode.Tween)
 		{
 			Hashtable tweenParams = new Hashtable();

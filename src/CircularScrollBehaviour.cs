@@ -332,7 +332,8 @@ public class CircularScrollBehaviour : MomentumScrollBehaviour
         {
             // Velocity sign is flipped against the direction modifier so momentum continues the
             // drag's direction.
-            Vector3 velocity = new Vector3(m_PreviousPosition.x, -m_ScrollDirectionModifier * m_CurrentVelocity, m_PreviousPosition.z);
+            // Only the x sign turns the containers, so it carries the direction.
+            Vector3 velocity = new Vector3(m_ScrollDirectionModifier * m_CurrentVelocity, -m_ScrollDirectionModifier * m_CurrentVelocity, m_PreviousPosition.z);
             if (velocity.y < 0.0f)
             {
                 MoveUpwards(velocity);
@@ -463,7 +464,7 @@ public class CircularScrollBehaviour : MomentumScrollBehaviour
 
                     if (m_CircularScrollItemController.m_AimContainersToPivot)
                     {
-                        containerDirection = newPosition - m_CircularScrollItemController.m_PivotPoint.transform.position;
+                        containerDirection = (newPosition - m_CircularScrollItemController.m_PivotPoint.transform.position).normalized;
                         float angle = Mathf.Atan2(containerDirection.y - startpos.y, containerDirection.x - startpos.x) * Mathf.Rad2Deg - 90;
                         ItemContainer container = m_CircularScrollItemController.ItemContainers[i].GetComponent<ItemContainer>();
                         m_CircularScrollItemController.ItemContainers[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));

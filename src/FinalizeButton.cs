@@ -74,12 +74,12 @@ public class FinalizeButton : UIButton
 			
 			if (m_AllNailRequirementsMet)
 			{
-				// Meeting every nail requirement gives ADVANCED, otherwise BASIC. Either way the
-				// stored state is overwritten.
+				// Meeting every nail requirement gives ADVANCED, otherwise BASIC; an earlier ADVANCED
+				// is kept.
 				ChallengeManager.Instance.CurrentChallenge.CompletionState = Challenge.eCompletionState.ADVANCED;
 				Telemetry.MatchThismatchthis_Cute_Star_Awarded(ChallengeManager.Instance.CurrentMatchThisChallengeNumber.ToString());
 			}
-			else
+			else if (ChallengeManager.Instance.CurrentChallenge.CompletionState != Challenge.eCompletionState.ADVANCED)
 			{
 				ChallengeManager.Instance.CurrentChallenge.CompletionState = Challenge.eCompletionState.BASIC;
 			}

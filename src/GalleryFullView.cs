@@ -58,6 +58,12 @@ public class GalleryFullView : View
 		}
 	}
 	
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		Destroy(m_WatermarkTexture);
+	}
+
 	public override void OnNotify(ISubject subject, object args)
 	{
 		base.OnNotify(subject, args);

@@ -108,8 +108,9 @@ public class InactivityView : View
             // Timer will fire an event when it's done
             foreach(InactivityTimerData timerData in this.m_InactivityTimerData)
             {
-                // A disabled timer is not ticked, so it holds its progress instead of resetting.
-                if (timerData.m_IsEnabled)
+                // A disabled timer is not ticked, so it holds its progress instead of resetting. A
+                // timer is ticked once, through the entry that owns it.
+                if (timerData.m_IsEnabled && Array.Find(this.m_InactivityTimerData, data => data.m_Name == timerData.m_Name) == timerData)
                 {
                     this.m_InactivityTimers[timerData.m_Name].Update();
                 }

@@ -104,7 +104,7 @@ public class LandanoCommonDeepLinkHandler : IDeepLinkHandler
     [DeepLink(DeepLinks.OPEN_URL, true)]
     static void OpenUrlHandler(string url)
     {
-        string[] urlParameters = url.Split(SPLIT_CHARS, StringSplitOptions.RemoveEmptyEntries);
+        string[] urlParameters = url.Split(SPLIT_CHARS, 2, StringSplitOptions.RemoveEmptyEntries);
 
         if (urlParameters != null && urlParameters.Length > 1)
         {
@@ -124,7 +124,7 @@ public class LandanoCommonDeepLinkHandler : IDeepLinkHandler
     [DeepLink(DeepLinks.OPEN_URL_WITH_AGE_GATE, true)]
     static void OpenUrlWithAgeGateHandler(string url)
     {
-        string[] urlParameters = url.Split(SPLIT_CHARS, StringSplitOptions.RemoveEmptyEntries);
+        string[] urlParameters = url.Split(SPLIT_CHARS, 2, StringSplitOptions.RemoveEmptyEntries);
 
         if (urlParameters.Length > 1)
         {

@@ -424,9 +424,12 @@ public class MainMenuView : InactivityView {
         PulseObject matchThisPulse = m_MatchThisButton.GetComponent<PulseObject>();
         freeStylePulse.enabled = true;
         matchThisPulse.enabled = true;
-        // Assumes m_MedalAppearAnimation and m_TempMedalDuringPayoff are set. This callback is
-        // only reached through MedalAnimation, which creates the temporary medal.
-        m_MedalAppearAnimation.gameObject.SetActive(false);
+        // Assumes m_TempMedalDuringPayoff is set. This callback is only reached through
+        // MedalAnimation, which creates the temporary medal.
+        if (m_MedalAppearAnimation != null)
+        {
+            m_MedalAppearAnimation.gameObject.SetActive(false);
+        }
         m_TempMedalDuringPayoff.gameObject.SetActive(false);
         AudioManager.Instance.PlayMenuMusic();
         // Leaves for the certificate screen. On the way back, OnFocusGain checks FROM ==

@@ -345,6 +345,7 @@ public class NailPolishView : NailView
 		// Feedback is off here so the preview icon is not updated for the colour that was picked
 		// automatically. If the default id is not in the list, the index lookup decides what this
 		// indexes.
+		SetColoringMode((m_DraggableScrollController.ScrollData.m_ComponentList[scrollItemIndex] as ColorScrollDataItem).m_NailPolishType);
 		OnColorSelected(m_DraggableScrollController.ScrollData.m_ComponentList[scrollItemIndex] as ColorScrollDataItem, false);
 
 		if(PersistantObjectManager.Instance.PreviewWindow != null)

@@ -64,9 +64,9 @@ public class TransitionController : MonoBehaviour
 			}
 
 			RepositionCoroutineData newRepositionCoroutineData = new RepositionCoroutineData(null, thisTransform, fromPosition, toPosition, fromQuaternion, toQuaternion, fromScale, toScale, duration, easeType, repositionUpdateDelegate, repositionCompleteDelegate);
-			newRepositionCoroutineData.m_StoppableCoroutine = this.StartStoppableCoroutine(RepositionTransform(newRepositionCoroutineData), true);
-
+			// Added first: a snap to the target runs and removes the data before the start returns.
 			m_RepositionCoroutines.Add(newRepositionCoroutineData);
+			newRepositionCoroutineData.m_StoppableCoroutine = this.StartStoppableCoroutine(RepositionTransform(newRepositionCoroutineData), true);
 		}
 	}
 

@@ -11,11 +11,10 @@ public class UIButtonScaleEffect : UIButtonEffect
 
 	protected override void OnButtonDown()
 	{
-		// The resting scale is captured once, on the first press, from this object's transform,
-		// not from the target's.
+		// The resting scale is captured once, on the first press, from the target's transform.
 		if (!m_ScaleInitialized)
 		{
-			m_InitialScale = transform.localScale;
+			m_InitialScale = m_GameObjectToEffect.transform.localScale;
 			m_ScaleInitialized = true;
 		}
 

@@ -8,7 +8,7 @@ public class UIButtonScaleSmoothEffect : UIButtonScaleEffect
 	{
 		if (!m_ScaleInitialized)
 		{
-			m_InitialScale = transform.localScale;
+			m_InitialScale = m_GameObjectToEffect.transform.localScale;
 			m_ScaleInitialized = true;
 		}
 		// Each press phase starts a new tween of m_TweenTime seconds toward the scaled resting

@@ -36,10 +36,9 @@ public class UnderlineText : MonoBehaviour
 	private void SetLine()
 	{
 		m_LineRenderer.positionCount = 2;
-		// The colour is applied before alpha is forced to 1, so the forced opacity only takes
-		// effect on the next rebuild.
-		m_LineRenderer.material.color = m_LineColor;
+		// Alpha is forced to 1 before the colour is applied.
 		m_LineColor.a = 1;
+		m_LineRenderer.material.color = m_LineColor;
 		m_LineRenderer.startWidth = m_LineWidth;
 		m_LineRenderer.endWidth = m_LineWidth;
 		m_LineRenderer.useWorldSpace = false;

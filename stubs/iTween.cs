@@ -1,23 +1,24 @@
-// Stand-in for iTween (tweening library): MoveTo and ScaleTo, eased over frames by a component on the target.
+// Stand-in for iTween (tweening library): MoveTo, ScaleTo and StopByName, eased over frames by a component on the target.
 using System.Collections;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
 	string m_Type;
+	string m_Name;
 	bool m_IsLocal;
 	float m_Time;
 	float m_Elapsed;
 	Vector3 m_From;
 	Vector3 m_To;
 
-	/// <summary>Moves to "position" in "time" seconds ("islocal": in the parent's space).</summary>
+	/// <summary>Moves to "position" in "time" seconds ("islocal": in the parent's space), known by "name".</summary>
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
 		bool isLocal = args.ContainsKey("islocal") && (bool)args["islocal"];
 		Launch(target, "move", isLocal,
 			args.ContainsKey("time") ? System.Convert.ToSingle(args["time"]) : 1f,
-			isLocal ? target.transform.localPosition : target.transform.position, (Vector3)args["position"]);
+			isLocal ? target.transform.localPosition : target.transform.position, (Vector3)args["position"]).m_Name = args["name"] as string;
 	}
 
 	public static void ScaleTo(GameObject target, Vector3 scale, float time)
@@ -25,8 +26,20 @@ public class iTween : MonoBehaviour
 		Launch(target, "scale", true, time, target.transform.localScale, scale);
 	}
 
+	/// <summary>Stops the target's tweens of that name where they are.</summary>
+	public static void StopByName(GameObject target, string name)
+	{
+		foreach (iTween tween in target.GetComponents<iTween>())
+		{
+			if (tween.m_Name == name)
+			{
+				DestroyImmediate(tween);
+			}
+		}
+	}
+
 	/// <summary>A new tween replaces the one of the same kind already on the target.</summary>
-	static void Launch(GameObject target, string type, bool isLocal, float time, Vector3 from, Vector3 to)
+	static iTween Launch(GameObject target, string type, bool isLocal, float time, Vector3 from, Vector3 to)
 	{
 		foreach (iTween old in target.GetComponents<iTween>())
 		{
@@ -41,6 +54,7 @@ public class iTween : MonoBehaviour
 		t.m_Time = time;
 		t.m_From = from;
 		t.m_To = to;
+		return t;
 	}
 
 	void Update()

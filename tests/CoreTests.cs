@@ -185,6 +185,10 @@ public class CoreTests : GameTest
 		controller.Reposition(moved, moved.position, Vector3.zero, moved.rotation, moved.rotation, moved.localScale, moved.localScale, 0f, null, () => secondDone++);
 		Assert.Equal(Vector3.zero, moved.position);
 		Assert.Equal(3, secondDone);
+		// Nothing is left running after a snap, so the next move starts where it is told.
+		controller.Reposition(moved, new Vector3(8f, 0f, 0f), Vector3.zero, moved.rotation, moved.rotation, moved.localScale, moved.localScale, 1f);
+		EngineHost.Step(0.25f);
+		Assert.Equal(8f, moved.position.x, 3);
 	}
 
 	[Fact]
@@ -193,19 +197,21 @@ public class CoreTests : GameTest
 		Camera camera = MakeCamera();
 		UIButton button = new GameObject("Button").AddComponent<UIButton>();
 		button.gameObject.AddComponent<BoxCollider>();
-		button.transform.localScale = new Vector3(2f, 2f, 2f);
+		Transform target = new GameObject("Target").transform;
+		target.localScale = new Vector3(2f, 2f, 2f);
 		UIButtonScaleEffect effect = button.gameObject.AddComponent<UIButtonScaleEffect>();
+		effect.m_GameObjectToEffect = target.gameObject;
 		effect.m_DownScale = new Vector3(0.5f, 0.5f, 1f);
 		effect.m_FireScale = new Vector3(1.5f, 1.5f, 1f);
 		EngineHost.Step();
 
 		Touch(camera, TouchPhase.Began, Vector3.zero);
-		Assert.Equal(new Vector3(1f, 1f, 2f), button.transform.localScale);
+		Assert.Equal(new Vector3(1f, 1f, 2f), target.localScale);
 		Touch(camera, TouchPhase.Ended, Vector3.zero);
-		Assert.Equal(new Vector3(3f, 3f, 2f), button.transform.localScale);
+		Assert.Equal(new Vector3(3f, 3f, 2f), target.localScale);
 		Touch(camera, TouchPhase.Began, Vector3.zero);
 		TouchManager.Instance.CancelAllTouches();
-		Assert.Equal(new Vector3(2f, 2f, 2f), button.transform.localScale);
+		Assert.Equal(new Vector3(2f, 2f, 2f), target.localScale);
 
 		UIButton smooth = new GameObject("Smooth").AddComponent<UIButton>();
 		smooth.gameObject.AddComponent<BoxCollider>();
@@ -239,6 +245,7 @@ public class CoreTests : GameTest
 		EngineHost.Step();
 
 		LineRenderer line = title.GetComponent<LineRenderer>();
+		Assert.Equal(1f, line.material.color.a);
 		Assert.Equal(new Vector3(0f, -1.2f, 0f), line.GetPosition(0));
 		Assert.Equal(new Vector3(2.5f, -1.2f, 0f), line.GetPosition(1));
 		text.text = "Hello world";

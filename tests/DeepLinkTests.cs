@@ -63,7 +63,8 @@ public class DeepLinkTests : GameTest
 		AnswerAgeGate(false);
 		Assert.Single(Urls());
 		Follow("OpenUrlWithAgeGate/https/example.org", true);
-		Assert.Equal(new[] { EXAMPLE_URL, EXAMPLE_URL }, Urls());
+		Follow("OpenURL/https/example.org/a/b");
+		Assert.Equal(new[] { EXAMPLE_URL, EXAMPLE_URL, EXAMPLE_URL + "/a/b" }, Urls());
 	}
 
 	[Fact]

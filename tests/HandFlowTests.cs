@@ -167,6 +167,12 @@ public class HandFlowTests : GameTest
 		Assert.Equal(Challenge.eCompletionState.ADVANCED, challenge.CompletionState);
 		Assert.Equal(Challenge.eCompletionState.BASIC, ((ParametersView)FlowManager.Instance.CurrentView).Parameters["PREVIOUS_STATE"]);
 		Assert.True(Logged("MatchThismatchthis_Cute_Star_Awarded"));
+
+		// A later try that misses a nail keeps the cute star.
+		Paint(hands, "Blue");
+		Open("GO_TO_HAND_NAIL_SELECTION");
+		Find<FinalizeButton>("Finalize").OnButtonFire();
+		Assert.Equal(Challenge.eCompletionState.ADVANCED, challenge.CompletionState);
 	}
 
 	[Fact]

@@ -121,6 +121,8 @@ public class MenuTests : GameTest
 		ChallengeManager.Instance.MatchThisChallenges[2].CompletionState = Challenge.eCompletionState.ADVANCED;
 		Open("GO_TO_HAND_PAYOFF");
 		MainMenuView menu = Open("GO_TO_MAIN_MENU");
+		// The medal's appear animation is optional.
+		menu.m_MedalAppearAnimation = null;
 		Transform star = menu.m_PayoffStarTransform;
 		Assert.Equal(new[] { "StarEmpty", "StarEmpty", "StarEmpty", "StarEmpty", "StarEmpty" }, Stars(menu));
 
@@ -228,6 +230,7 @@ public class MenuTests : GameTest
 		Tap("Photo2");
 		GalleryFullView view = (GalleryFullView)Current;
 		EngineHost.Step();
+		Texture2D watermark = (Texture2D)typeof(GalleryFullView).GetField("m_WatermarkTexture", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view);
 		Assert.Equal(32, view.m_PhotoRenderer.material.mainTexture.width);
 		Assert.Equal(1, SaveManager.Instance.AlbumPhotoViewCount);
 		Assert.True(view.m_UIContainer.activeSelf && !view.m_WatermarkContainer.activeSelf);
@@ -259,6 +262,7 @@ public class MenuTests : GameTest
 		Assert.Null(GameHost.Find("Photo2"));
 		Tap("Photo1");
 		Tap("Back");
+		Assert.True(watermark == null);
 		Assert.Equal("PARENTS_GALLERY", Current.Key);
 
 		Open("GO_TO_GALLERY");

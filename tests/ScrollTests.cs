@@ -8,7 +8,7 @@ using Xunit;
 /// </summary>
 public class ScrollTests : GameTest
 {
-	private CircularScrollItemController BuildTray(bool loopable, int itemCount)
+	private CircularScrollItemController BuildTray(bool loopable, int itemCount, bool vertical = false)
 	{
 		Camera gui = new GameObject(CameraManager.GUI_CAMERA_NAME).AddComponent<Camera>();
 		gui.orthographicSize = 384f;
@@ -20,6 +20,7 @@ public class ScrollTests : GameTest
 		root.SetActive(false);
 		ScrollData data = ScrollScenes.BuildColourData<ScrollData>(root.transform, GameConstants.GAME_COLORS.Keys.Take(itemCount));
 		CircularScrollItemController tray = ScrollScenes.BuildTray("ColourTray", root.transform, data, 100f, loopable);
+		tray.m_IsVertical = vertical;
 		root.SetActive(true);
 		EngineHost.Step();
 		return tray;
@@ -115,6 +116,7 @@ public class ScrollTests : GameTest
 	public void ReleaseCarriesMomentumThatSlowsThenSnapsTheSelectedItemOntoTheStartingAngle()
 	{
 		CircularScrollItemController tray = BuildTray(true, 10);
+		tray.m_AimContainersToPivot = true;
 		Transform first = tray.ScrollData.m_ComponentList[0].transform;
 		foreach (float direction in new[] { 1f, -1f })
 		{
@@ -131,6 +133,8 @@ public class ScrollTests : GameTest
 
 			EngineHost.Run(2f);
 			AssertSnapped(tray);
+			// Aimed as a drag aims it: the container 20 degrees on faces half way between it and the start.
+			Assert.Equal(55f, tray.ItemContainers.Single(c => Mathf.Abs(AngleOf(c.transform) - 20f) < 1f).transform.rotation.eulerAngles.z, 1);
 		}
 	}
 
@@ -150,6 +154,20 @@ public class ScrollTests : GameTest
 			Assert.Equal(target, tray.ScrollItemReferenceIndex[tray.SelectedIndex]);
 			AssertSnapped(tray);
 		}
+	}
+
+	[Fact]
+	public void VerticalTrayMomentumTurnsOnAsTheDragDid()
+	{
+		CircularScrollItemController tray = BuildTray(true, 10, true);
+		Transform first = tray.ScrollData.m_ComponentList[0].transform;
+		Touch(TouchPhase.Began, 0f, 100f);
+		Touch(TouchPhase.Moved, -15f, 105f);
+		Touch(TouchPhase.Moved, -30f, 110f);
+		float dragged = AngleOf(first);
+		Touch(TouchPhase.Ended, -30f, 110f);
+		EngineHost.Step();
+		Assert.True(dragged > 0f && AngleOf(first) > dragged);
 	}
 
 	[Fact]

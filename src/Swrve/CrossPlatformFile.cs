@@ -57,6 +57,7 @@ namespace Swrve
                     catch (System.Exception ex)
                     {
                         Debug.LogError(ex);
+                        throw;
                     }
                 }
             }
@@ -75,6 +76,7 @@ namespace Swrve
                     catch (System.Exception ex)
                     {
                         Debug.LogError(ex);
+                        throw;
                     }
                 }
             }
