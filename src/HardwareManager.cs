@@ -10,7 +10,7 @@ public class HardwareManager : SingletonComponent<HardwareManager>
 
 	private void Awake()
 	{
-		m_HasCamera = WebCamTexture.devices.Length > 0;
+		m_HasCamera = CameraTexture.GetNbAvailableCameras() > 0;
 	}
 
 	public bool DeviceHasCamera()

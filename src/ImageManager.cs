@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Images rendered by a camera or saved on the device, under the persistent data folder.
+/// Images rendered by a camera or saved on the device, in folders given by their full paths.
 /// </summary>
 public static class ImageManager
 {
@@ -39,7 +39,7 @@ public static class ImageManager
 	/// </summary>
 	public static Texture2D LoadTextureFromDisk(string folder, string fileName)
 	{
-		string path = Path.Combine(Application.persistentDataPath, folder, fileName);
+		string path = Path.Combine(folder, fileName);
 		if(!File.Exists(path))
 		{
 			return null;
@@ -56,13 +56,12 @@ public static class ImageManager
 	/// </summary>
 	public static void SaveTextureToDisk(Texture2D texture, string folder, string fileName)
 	{
-		string path = Path.Combine(Application.persistentDataPath, folder);
-		Directory.CreateDirectory(path);
-		File.WriteAllBytes(Path.Combine(path, fileName), texture.EncodeToPNG());
+		Directory.CreateDirectory(folder);
+		File.WriteAllBytes(Path.Combine(folder, fileName), texture.EncodeToPNG());
 	}
 
 	public static void DeleteFileFromDisk(string folder, string fileName)
 	{
-		File.Delete(Path.Combine(Application.persistentDataPath, folder, fileName));
+		File.Delete(Path.Combine(folder, fileName));
 	}
 }

@@ -26,6 +26,8 @@ public class InactivityView : View
     public UIPanel[] m_UIPanels = null;
 
     private Dictionary<string, Timer> m_InactivityTimers = null;
+    /// <summary>The first entry of each name, which ticks that name's timer.</summary>
+    private List<InactivityTimerData> m_TimerOwners = new List<InactivityTimerData>();
     private int m_UIPanelsShowing = 0;
 
 	protected override void Start ()
@@ -45,6 +47,7 @@ public class InactivityView : View
                     this.m_InactivityTimers.Add(timerData.m_Name, new Timer(timerData.m_Time));
                     this.m_InactivityTimers[timerData.m_Name].m_OnDone += timerData.OnTimerDone;
                     this.m_InactivityTimers[timerData.m_Name].Start();
+                    this.m_TimerOwners.Add(timerData);
 
                     // When a timer is done, its data entry notifies observers. That reaches
                     // OnNotify and then InactivityBehaviour with the timer's name.
@@ -106,11 +109,11 @@ public class InactivityView : View
         {
             // We need to check our timers to see which one has timed out
             // Timer will fire an event when it's done
-            foreach(InactivityTimerData timerData in this.m_InactivityTimerData)
+            foreach(InactivityTimerData timerData in this.m_TimerOwners)
             {
                 // A disabled timer is not ticked, so it holds its progress instead of resetting. A
                 // timer is ticked once, through the entry that owns it.
-                if (timerData.m_IsEnabled && Array.Find(this.m_InactivityTimerData, data => data.m_Name == timerData.m_Name) == timerData)
+                if (timerData.m_IsEnabled)
                 {
                     this.m_InactivityTimers[timerData.m_Name].Update();
                 }

@@ -345,7 +345,10 @@ public class NailPolishView : NailView
 		// Feedback is off here so the preview icon is not updated for the colour that was picked
 		// automatically. If the default id is not in the list, the index lookup decides what this
 		// indexes.
-		SetColoringMode((m_DraggableScrollController.ScrollData.m_ComponentList[scrollItemIndex] as ColorScrollDataItem).m_NailPolishType);
+		// The default colour is picked while its tray item may not have started yet.
+		ColorScrollDataItem defaultColor = m_DraggableScrollController.ScrollData.m_ComponentList[scrollItemIndex] as ColorScrollDataItem;
+		defaultColor.ApplyPalette();
+		SetColoringMode(defaultColor.m_NailPolishType);
 		OnColorSelected(m_DraggableScrollController.ScrollData.m_ComponentList[scrollItemIndex] as ColorScrollDataItem, false);
 
 		if(PersistantObjectManager.Instance.PreviewWindow != null)
@@ -474,9 +477,6 @@ public class NailPolishView : NailView
 	/// <param name="colorDataItem">Color data item.</param>
 	private void OnColorSelected(ColorScrollDataItem colorDataItem, bool feedbackUpdate = true)
 	{
-		// The default colour is picked while its tray item may not have started yet.
-		colorDataItem.ApplyPalette();
-
 		// Set the brush opacity and texture to the the last brush selected
 		if(m_Canvas.m_BrushMode == Canvas.eBrushMode.ERASE)
 		{

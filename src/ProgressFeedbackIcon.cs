@@ -7,22 +7,20 @@ using UnityEngine;
 public class ProgressFeedbackIcon : MonoBehaviour
 {
 	/// <summary>
-	/// A change the player made: the item or colour id, the activity, what changed and, for some
-	/// changes, the new value (a colour id, a slider ratio).
+	/// A change the player made: the item or colour id, the activity and what changed; the new value
+	/// some changes pass (a colour id, a slider ratio) is not kept.
 	/// </summary>
 	public class FeedbackData
 	{
 		public string m_ItemId;
 		public GameEnums.eNailViewActivity m_Activity;
 		public GameEnums.eNailActivityChange m_Change;
-		public object m_Value;
 
 		public FeedbackData(string itemId, GameEnums.eNailViewActivity activity, GameEnums.eNailActivityChange change, object value = null)
 		{
 			m_ItemId = itemId;
 			m_Activity = activity;
 			m_Change = change;
-			m_Value = value;
 		}
 	}
 

@@ -20,9 +20,9 @@ namespace UnityEngine
 			return s_Values.TryGetValue(key, out v) ? v : defaultValue;
 		}
 
-		public static void SetString(string key, string value) { s_Values[key] = value; Save(); }
+		public static void SetString(string key, string value) { s_Values[key] = value; }
 
-		/// <summary>Written at every change too, as the device's store keeps it; one "key=value" line each.</summary>
+		/// <summary>One "key=value" line each.</summary>
 		public static void Save()
 		{
 			Directory.CreateDirectory(EngineHost.DataPath);
