@@ -22,7 +22,7 @@ public class DeepLinkTests : GameTest
 
 	private string[] Urls()
 	{
-		return m_Output.ToString().Split('\n').Select(l => l.TrimEnd()).Where(l => l.StartsWith("[url]")).ToArray();
+		return Printed().Where(l => l.StartsWith("[url]")).ToArray();
 	}
 
 	public DeepLinkTests()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Analytics;
@@ -21,6 +22,35 @@ public abstract class GameTest : IDisposable
 		Directory.CreateDirectory(EngineHost.DataPath);
 		EngineHost.Reset();
 		EngineHost.Output = m_Output;
+	}
+
+	/// <summary>
+	/// The view a flow action opened in a test, with the parameters it got.
+	/// </summary>
+	protected class ParametersView : View
+	{
+		public Dictionary<string, object> Parameters { get { return m_Parameters; } }
+	}
+
+	/// <summary>
+	/// The lines printed so far.
+	/// </summary>
+	protected string[] Printed()
+	{
+		return m_Output.ToString().Split('\n').Select(l => l.TrimEnd()).ToArray();
+	}
+
+	/// <summary>
+	/// How many printed lines read exactly so.
+	/// </summary>
+	protected int Lines(string line)
+	{
+		return Printed().Count(l => l == line);
+	}
+
+	protected static void Tap(string name)
+	{
+		GameHost.Tap(GameHost.Find(name));
 	}
 
 	/// <summary>

@@ -10,14 +10,6 @@ using Xunit;
 /// </summary>
 public class HandFlowTests : GameTest
 {
-	/// <summary>
-	/// The view a flow action opened in a test, with the parameters it got.
-	/// </summary>
-	private class ParametersView : View
-	{
-		public Dictionary<string, object> Parameters { get { return m_Parameters; } }
-	}
-
 	public HandFlowTests()
 	{
 		BootScenes.Build();

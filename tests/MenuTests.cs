@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Analytics;
 using Device;
 using TelraTia.AgeGates;
 using UnityEngine;
@@ -19,7 +18,6 @@ public class MenuTests : GameTest
 	/// </summary>
 	public MenuTests()
 	{
-		AnalyticsService.Events.Clear();
 		foreach (string line in new[] { "MainMenu_Welcome01", "MainMenu_Welcome02", "MainMenu_Explanation01", "MainMenu_Explanation02" })
 		{
 			EngineHost.RegisterResource(VOConstants.VO_FOLDER + line, () => AudioClip.Create(line, 3 * 44100, 1, 44100, false));
@@ -35,10 +33,6 @@ public class MenuTests : GameTest
 		EngineHost.Step();
 		return Current as MainMenuView;
 	}
-
-	private static void Tap(string name) => GameHost.Tap(GameHost.Find(name));
-
-	private int Lines(string line) => m_Output.ToString().Split('\n').Count(l => l.TrimEnd() == line);
 
 	private static string[] Stars(MainMenuView menu) => menu.m_MatchThisStarsHolder.GetComponentsInChildren<LandanoSprite>().Select(star => star.SpriteName).ToArray();
 

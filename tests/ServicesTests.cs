@@ -18,11 +18,6 @@ public class ServicesTests : GameTest
 		EngineHost.RegisterScene("ServicesMenu", () => new GameObject("Menu").AddComponent<View>());
 	}
 
-	private int Count(string line)
-	{
-		return m_Output.ToString().Split('\n').Count(l => l.TrimEnd() == line);
-	}
-
 	[Fact]
 	public void MoreAppsButtonLogsItsTapAndFires()
 	{
@@ -37,7 +32,7 @@ public class ServicesTests : GameTest
 		AnalyticsEvent logged = AnalyticsService.Events.Last();
 		Assert.Equal("CrossPromotionmoreapps_Button_Tapped", logged.Name);
 		Assert.Equal("MAIN_MENU", logged.Parameters["Location"]);
-		Assert.Equal(1, Count("[analytics] CrossPromotionmoreapps_Button_Tapped Location=MAIN_MENU"));
+		Assert.Equal(1, Lines("[analytics] CrossPromotionmoreapps_Button_Tapped Location=MAIN_MENU"));
 		Assert.True(fired);
 	}
 
@@ -108,7 +103,7 @@ public class ServicesTests : GameTest
 		vo.PlayVO(new VOController.sVOInfo("ServicesTest_Long"));
 		vo.PlayVO(new VOController.sVOInfo("Store_Welcome02", true, false, queuedVOPlayed: started.Add), () => ended = true);
 		EngineHost.Run(1.2f);
-		Assert.Equal(1, Count("[audio] play ServicesTest_Long"));
+		Assert.Equal(1, Lines("[audio] play ServicesTest_Long"));
 		Assert.Empty(started);
 		Assert.True(vo.IsVOPlaying);
 		EngineHost.Run(1.5f);
@@ -126,7 +121,7 @@ public class ServicesTests : GameTest
 			vo.PlayVO(new VOController.sVOInfo("MainMenu_Welcome01", true, true));
 			EngineHost.Run(20f);
 		}
-		Assert.Equal(new[] { 1, 2, 1 }, new[] { Count("[audio] play Store_Welcome02"), Count("[audio] play MainMenu_Return"), Count("[audio] play MainMenu_Welcome01") });
+		Assert.Equal(new[] { 1, 2, 1 }, new[] { Lines("[audio] play Store_Welcome02"), Lines("[audio] play MainMenu_Return"), Lines("[audio] play MainMenu_Welcome01") });
 
 		// A new session (a new controller) plays the once-per-session lines again.
 		VOConstants.SetSingleSessionVOAsPlayed("Store_Welcome01");
@@ -152,7 +147,7 @@ public class ServicesTests : GameTest
 		audio.StopLoopingSFX("Draw", true);
 		EngineHost.Run(0.5f);
 
-		string[] played = m_Output.ToString().Split('\n').Where(l => l.StartsWith("[audio]")).Select(l => l.TrimEnd()).ToArray();
+		string[] played = Printed().Where(l => l.StartsWith("[audio]")).ToArray();
 		Assert.Equal(new[] { "[audio] play DrawStart", "[audio] play DrawLoop", "[audio] play DrawEnd", "[audio] play DrawLoop" }, played);
 	}
 }

@@ -17,28 +17,22 @@ using Xunit;
 /// </summary>
 public class StoreTests : GameTest
 {
-	private class BaseView : View
-	{
-		public Dictionary<string, object> Parameters { get { return m_Parameters; } }
-	}
-
 	public StoreTests()
 	{
-		AnalyticsService.Events.Clear();
 		StoreScenes.Register();
 		EngineHost.RegisterScene("StoreTestBase", () =>
-			StoreScenes.BuildLockedButton("Premium", new GameObject("Base").AddComponent<BaseView>().transform, Vector3.zero, "Gold", "GO_TO_SETTINGS"));
+			StoreScenes.BuildLockedButton("Premium", new GameObject("Base").AddComponent<ParametersView>().transform, Vector3.zero, "Gold", "GO_TO_SETTINGS"));
 	}
 
 	/// <summary>
 	/// Starts on a view keyed BASE (GO_TO_SETTINGS opens one keyed SETTINGS) with a button for
 	/// the locked item Gold, once the store has started.
 	/// </summary>
-	private static BaseView StartFlow()
+	private static ParametersView StartFlow()
 	{
 		FlowManager.Instance.LoadFlowTable("START BASE StoreTestBase\nGO_TO_SETTINGS SETTINGS StoreTestBase");
 		EngineHost.Run(2f / 30f);
-		return (BaseView)FlowManager.Instance.CurrentView;
+		return (ParametersView)FlowManager.Instance.CurrentView;
 	}
 
 	private static T Open<T>(string action) where T : View
@@ -136,7 +130,7 @@ public class StoreTests : GameTest
 	[Fact]
 	public void AgeGateClosesWithItsResultAndRunsSucceededOnlyOnARightAnswer()
 	{
-		BaseView view = StartFlow();
+		ParametersView view = StartFlow();
 		int succeeded = 0;
 		AgeGateBuilder builder = new AgeGateBuilder();
 		builder.Succeeded += () => succeeded++;

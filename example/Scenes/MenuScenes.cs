@@ -34,17 +34,12 @@ public static class MenuScenes
 	/// </summary>
 	public static void Plain(string name, params string[] buttonsAndActions)
 	{
-		EngineHost.RegisterScene(name, () => BuildPlainView(name, buttonsAndActions));
+		EngineHost.RegisterScene(name, () => BuildPlainView<View>(name, buttonsAndActions));
 	}
 
 	/// <summary>
 	/// A view with buttons named and acting by the pairs given, in a row at the bottom.
 	/// </summary>
-	public static View BuildPlainView(string name, params string[] buttonsAndActions)
-	{
-		return BuildPlainView<View>(name, buttonsAndActions);
-	}
-
 	public static T BuildPlainView<T>(string name, params string[] buttonsAndActions) where T : View
 	{
 		T view = new GameObject(name).AddComponent<T>();

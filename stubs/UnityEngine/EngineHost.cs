@@ -73,7 +73,7 @@ namespace UnityEngine
 			s_Resetting = true;
 			try
 			{
-				foreach (GameObject go in s_Objects.Where(o => o.transform == null || o.transform.parent == null).ToArray())
+				foreach (GameObject go in s_Objects.Where(o => o.transform.parent == null).ToArray())
 				{
 					DestroyGameObject(go);
 				}
@@ -107,6 +107,7 @@ namespace UnityEngine
 			Device.BillingStore.Reset();
 			Device.PhotoLibrary.Reset();
 			Device.MailComposer.Reset();
+			Analytics.AnalyticsService.Events.Clear();
 		}
 
 		public static void Run(float seconds, float deltaTime = 1f / 30f)
@@ -291,6 +292,12 @@ namespace UnityEngine
 				Disable(go);
 				return;
 			}
+			WakeAll(go);
+		}
+
+		/// <summary>Wakes the scripts of go and its active children.</summary>
+		internal static void WakeAll(GameObject go)
+		{
 			foreach (Component c in Hierarchy(go, true).SelectMany(o => o.m_Components).ToArray())
 			{
 				Wake(c);
@@ -352,8 +359,8 @@ namespace UnityEngine
 			{
 				return;
 			}
-			GameObject[] all = go.transform == null ? new[] { go } : Hierarchy(go, false).ToArray();
-			if (go.transform != null && go.activeInHierarchy && !go.m_IsAsset)
+			GameObject[] all = Hierarchy(go, false).ToArray();
+			if (go.activeInHierarchy && !go.m_IsAsset)
 			{
 				Disable(go);
 			}
@@ -377,7 +384,7 @@ namespace UnityEngine
 				o.m_Destroyed = true;
 				s_Objects.Remove(o);
 			}
-			if (go.transform != null && go.transform.m_Parent != null)
+			if (go.transform.m_Parent != null)
 			{
 				go.transform.m_Parent.m_Children.Remove(go.transform);
 			}

@@ -106,22 +106,11 @@ namespace UnityEngine
 		/// <summary>Depth first, this object first.</summary>
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
 		{
-			var found = new List<Component>();
-			CollectInChildren(type, includeInactive, found);
-			return found.ToArray();
-		}
-
-		void CollectInChildren(Type type, bool includeInactive, List<Component> found)
-		{
 			if (!includeInactive && !activeInHierarchy)
 			{
-				return;
+				return new Component[0];
 			}
-			found.AddRange(GetComponents(type));
-			foreach (Transform child in transform.m_Children)
-			{
-				child.gameObject.CollectInChildren(type, includeInactive, found);
-			}
+			return EngineHost.Hierarchy(this, !includeInactive).SelectMany(o => o.GetComponents(type)).ToArray();
 		}
 
 		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }

@@ -33,13 +33,7 @@ namespace UnityEngine
 				{
 					place(root);
 				}
-				foreach (GameObject go in EngineHost.Hierarchy(root, true))
-				{
-					foreach (Component c in go.m_Components)
-					{
-						EngineHost.Wake(c);
-					}
-				}
+				EngineHost.WakeAll(root);
 				return root;
 			}
 			finally

@@ -45,8 +45,6 @@ namespace UnityEngine.SceneManagement
 
 		static SceneManager() { Reset(); }
 
-		public static event Action<Scene, LoadSceneMode> sceneLoaded;
-
 		public static Scene GetActiveScene() { return s_Active; }
 		public static Scene GetSceneByName(string name) { return s_Loaded.FirstOrDefault(s => s.name == name); }
 
@@ -85,10 +83,6 @@ namespace UnityEngine.SceneManagement
 			{
 				s_Building = outer;
 				EngineHost.Release();
-			}
-			if (sceneLoaded != null)
-			{
-				sceneLoaded(scene, mode);
 			}
 		}
 

@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: Transform with a real parent/child hierarchy.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform m_Parent;
 		internal readonly List<Transform> m_Children = new List<Transform>();
@@ -23,7 +22,6 @@ namespace UnityEngine
 
 		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
-		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
 		/// <summary>worldPositionStays keeps world position, rotation and (as far as it can) scale.</summary>
 		public void SetParent(Transform newParent, bool worldPositionStays)
