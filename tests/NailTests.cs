@@ -29,9 +29,7 @@ public class NailTests : GameTest
 	// window with one icon per activity.
 	public NailTests()
 	{
-		Camera camera = Add<Camera>(CameraManager.MAIN_CAMERA_NAME, CameraManager.Instance.transform);
-		camera.orthographicSize = 384f;
-		camera.transform.position = new Vector3(0f, 0f, -10f);
+		BootScenes.AddCamera(CameraManager.Instance.gameObject, CameraManager.MAIN_CAMERA_NAME, 0f, -1);
 		Assert.NotNull(TouchManager.Instance);
 
 		PreviewWindow preview = Add<PreviewWindow>("Preview");

@@ -10,10 +10,7 @@ public class ScrollTests : GameTest
 {
 	private CircularScrollItemController BuildTray(bool loopable, int itemCount, bool vertical = false)
 	{
-		Camera gui = new GameObject(CameraManager.GUI_CAMERA_NAME).AddComponent<Camera>();
-		gui.orthographicSize = 384f;
-		gui.transform.position = new Vector3(0f, 0f, -10f);
-		gui.transform.parent = new GameObject("Cameras").AddComponent<CameraManager>().transform;
+		BootScenes.AddCamera(new GameObject("Cameras").AddComponent<CameraManager>().gameObject, CameraManager.GUI_CAMERA_NAME, 0f, -1);
 		Assert.NotNull(TouchManager.Instance);
 
 		GameObject root = new GameObject("Tray");
