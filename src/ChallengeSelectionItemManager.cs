@@ -21,10 +21,7 @@ public class ChallengeSelectionItemManager : ItemManager
 	
 	public Dictionary<string, object> m_StarMapping = new Dictionary<string, object>();
 	
-	/// <summary>
-	/// Despite the name this tweens rather than snapping.
-	/// </summary>
-	public void SnapArrowToItem(string item)
+	public void TweenArrowToItem(string item)
 	{
 		MoveArrowToItem(item, eArrowMode.Tween);
 	}

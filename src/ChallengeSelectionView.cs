@@ -52,7 +52,7 @@ public class ChallengeSelectionView : View
 
 		string first = m_ChallengeData.m_ComponentList[0].m_ItemId;
 		Select(first);
-		m_ItemManager.SnapArrowToItem(first);
+		m_ItemManager.TweenArrowToItem(first);
 	}
 
 	public override void OnNotify(ISubject subject, object args)

@@ -183,34 +183,33 @@ public class CircularScrollBehaviour : MomentumScrollBehaviour
                     {
                         int newDataIndex = 0;
                         float newAngle = 0;
-                        // Despite its name this is the angle of the top container, the end
-                        // opposite the one being recycled.
-                        float angleBottom = Vector3.Angle(m_CircularScrollItemController.ItemContainers[m_TopIndex].transform.position - m_CircularScrollItemController.m_PivotPoint.position, startpos);
+                        // The angle of the top container, the end opposite the one being recycled.
+                        float angleTop = Vector3.Angle(m_CircularScrollItemController.ItemContainers[m_TopIndex].transform.position - m_CircularScrollItemController.m_PivotPoint.position, startpos);
 
                         switch (m_CircularScrollItemController.CircleScreenSide)
                         {
                             case CircularScrollItemController.eScreenSide.LEFT:
                                 newDataIndex = m_CircularScrollItemController.GetNextDataIndex(m_CircularScrollItemController.ScrollItemReferenceIndex[m_TopIndex]);
                                 m_BottomIndex = m_CircularScrollItemController.GetNextIndex(index);
-                                newAngle = angleBottom + m_CircularScrollItemController.m_AngleBetweenItems;
+                                newAngle = angleTop + m_CircularScrollItemController.m_AngleBetweenItems;
                                 break;
 
                             case CircularScrollItemController.eScreenSide.RIGHT:
                                 newDataIndex = m_CircularScrollItemController.GetPreviousDataIndex(m_CircularScrollItemController.ScrollItemReferenceIndex[m_TopIndex]);
                                 m_BottomIndex = m_CircularScrollItemController.GetPreviousIndex(index);
-                                newAngle = 360 - (angleBottom + m_CircularScrollItemController.m_AngleBetweenItems);
+                                newAngle = 360 - (angleTop + m_CircularScrollItemController.m_AngleBetweenItems);
                                 break;
 
                             case CircularScrollItemController.eScreenSide.BOTTOM:
                                 newDataIndex = m_CircularScrollItemController.GetNextDataIndex(m_CircularScrollItemController.ScrollItemReferenceIndex[m_TopIndex]);
                                 m_BottomIndex = m_CircularScrollItemController.GetNextIndex(index);
-                                newAngle = angleBottom + m_CircularScrollItemController.m_AngleBetweenItems;
+                                newAngle = angleTop + m_CircularScrollItemController.m_AngleBetweenItems;
                                 break;
 
                             case CircularScrollItemController.eScreenSide.TOP:
                                 newDataIndex = m_CircularScrollItemController.GetPreviousDataIndex(m_CircularScrollItemController.ScrollItemReferenceIndex[m_TopIndex]);
                                 m_BottomIndex = m_CircularScrollItemController.GetPreviousIndex(index);
-                                newAngle = 360 - (angleBottom + m_CircularScrollItemController.m_AngleBetweenItems);
+                                newAngle = 360 - (angleTop + m_CircularScrollItemController.m_AngleBetweenItems);
                                 break;
                         }
 
@@ -299,21 +298,21 @@ public class CircularScrollBehaviour : MomentumScrollBehaviour
 
     protected override void StartScrollMomentum(ScrollTouchController scrollTouchCtrl)
     {
-        // Despite its name this holds x distance for horizontal scrolls.
-        float yDistance = m_ScrollItemController.IsVertical ? scrollTouchCtrl.transform.parent.InverseTransformPoint(scrollTouchCtrl.DragPositionOffSet).y - m_ScrollStartPosition.y : scrollTouchCtrl.transform.parent.InverseTransformPoint(scrollTouchCtrl.DragPositionOffSet).x - m_ScrollStartPosition.x;
+        // The distance along the scroll's axis: y for vertical scrolls, x for horizontal ones.
+        float distance = m_ScrollItemController.IsVertical ? scrollTouchCtrl.transform.parent.InverseTransformPoint(scrollTouchCtrl.DragPositionOffSet).y - m_ScrollStartPosition.y : scrollTouchCtrl.transform.parent.InverseTransformPoint(scrollTouchCtrl.DragPositionOffSet).x - m_ScrollStartPosition.x;
         float time = Time.time - m_ScrollStartTime;
 
         // Zero distance or zero time gives no momentum, which also avoids dividing by zero later.
-        if (yDistance == 0 || time == 0)
+        if (distance == 0 || time == 0)
         {
             return;
         }
 
         // Start speed is the distance of the last step, capped at m_MaximumScrollVelocity, e.g. 12
         // with a cap of 8 gives 8.
-        m_StartVelocity = Mathf.Min(Mathf.Abs(yDistance), m_CircularScrollItemController.m_MaximumScrollVelocity);
+        m_StartVelocity = Mathf.Min(Mathf.Abs(distance), m_CircularScrollItemController.m_MaximumScrollVelocity);
         m_CurrentVelocity = m_StartVelocity;
-        if (yDistance > 0)
+        if (distance > 0)
         {
             m_ScrollDirectionModifier = 1;
         }
