@@ -49,11 +49,11 @@ public class LockableScrollData : ScrollData
                 this.m_ComponentList.Sort(CompareItemsByIsLocked);
                 break;
             case eSorting.UNLOCKED_FIRST_LOCKED_ONLY_BY_PACK:
-                this.m_ComponentList.Sort(CompareItemsByIsLocked2);
+                this.m_ComponentList.Sort(CompareItemsUnlockedFirstLockedOnlyByPack);
                 break;
             case eSorting.BY_NAME:
                 // Sorts by GameObject name only. Lock state is ignored.
-                m_ComponentList.Sort(CompareItemsByIsLocked3);
+                m_ComponentList.Sort(CompareItemsByName);
                 break;
         }                                    
     }//EOM
@@ -85,12 +85,12 @@ public class LockableScrollData : ScrollData
     {
         return CompareItemsByIsLocked(scrollDataItem1, scrollDataItem2, true);
     }//EOM
-    private static int CompareItemsByIsLocked2(ScrollDataItem scrollDataItem1, ScrollDataItem scrollDataItem2)
+    private static int CompareItemsUnlockedFirstLockedOnlyByPack(ScrollDataItem scrollDataItem1, ScrollDataItem scrollDataItem2)
     {
         return CompareItemsByIsLocked(scrollDataItem1, scrollDataItem2, false);
     }//EOM
     
-    private static int CompareItemsByIsLocked3(ScrollDataItem scrollDataItem1, ScrollDataItem scrollDataItem2)
+    private static int CompareItemsByName(ScrollDataItem scrollDataItem1, ScrollDataItem scrollDataItem2)
     {
         return scrollDataItem1.name.CompareTo(scrollDataItem2.name);
     }//EOM
