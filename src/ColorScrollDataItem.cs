@@ -44,11 +44,11 @@ public class ColorScrollDataItem : DraggableScrollDataItem
 
 		if (GameConstants.GAME_COLORS.ContainsKey(id))
 		{
-			ColorPalette p = GameConstants.GAME_COLORS[id];
-			m_MainColor = p.m_ColourBase;
-			m_ShaderHighlightColor = p.m_ColourHighlight;
-			m_ShaderBaseColor = p.m_ColourBase;
-			m_ShaderOutlineColor = p.m_ColourOutline;
+			ColorPalette palette = GameConstants.GAME_COLORS[id];
+			m_MainColor = palette.m_ColourBase;
+			m_ShaderHighlightColor = palette.m_ColourHighlight;
+			m_ShaderBaseColor = palette.m_ColourBase;
+			m_ShaderOutlineColor = palette.m_ColourOutline;
 		}
 
 		if (m_ToBeDisplayed != null)

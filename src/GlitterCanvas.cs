@@ -259,18 +259,18 @@ public class GlitterCanvas: NailCanvas {
 		float stepLength = m_BrushTexture.width * m_BrushScale * 0.5f;
 		float xOffset = 0.0f;
 		float dot = 0.0f;
-		Vector2 aux;
-		Vector2 aux2;
+		Vector2 lineStart;
+		Vector2 lineEnd;
 		
 		for(dot = stepLength; dot < CanvasTexture.height; dot += stepLength)
 		{
 			// Each stroke starts up to 85 pixels left of the edge and ends as far past the right
 			// edge, so the row reaches both borders.
 			xOffset = UnityEngine.Random.Range(-85f, 0.0f);
-			aux = new Vector2(xOffset, dot);
-			aux2 = new Vector2(CanvasTexture.width - xOffset, dot);
+			lineStart = new Vector2(xOffset, dot);
+			lineEnd = new Vector2(CanvasTexture.width - xOffset, dot);
 			
-			RenderLine(aux, aux2);
+			RenderLine(lineStart, lineEnd);
 		}
 		
 		m_BrushPixelStep = previousStep;

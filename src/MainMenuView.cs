@@ -590,30 +590,30 @@ public class MainMenuView : InactivityView {
 
         // Picks a random Match This challenge. This requires MatchThisChallenges to be non-empty,
         // otherwise the index fails.
-        Challenge c = ChallengeManager.Instance.MatchThisChallenges[UnityEngine.Random.Range(0, ChallengeManager.Instance.MatchThisChallenges.Count)];
+        Challenge challenge = ChallengeManager.Instance.MatchThisChallenges[UnityEngine.Random.Range(0, ChallengeManager.Instance.MatchThisChallenges.Count)];
 
-		HandScrollDataItem hsdi = (HandScrollDataItem)Instantiate(m_MatchThisPanelPrefab);
-		hsdi.m_ItemId = c.ChallengeName;
-		hsdi.name = c.ChallengeName;
-		hsdi.transform.parent = m_MatchThisContainer.transform;
-        hsdi.transform.localScale = new Vector3(1, 1, 1);
-        hsdi.transform.localPosition = new Vector3(0, MATCH_THIS_PANEL_Y_OFFSET, 0);
+		HandScrollDataItem panel = (HandScrollDataItem)Instantiate(m_MatchThisPanelPrefab);
+		panel.m_ItemId = challenge.ChallengeName;
+		panel.name = challenge.ChallengeName;
+		panel.transform.parent = m_MatchThisContainer.transform;
+        panel.transform.localScale = new Vector3(1, 1, 1);
+        panel.transform.localPosition = new Vector3(0, MATCH_THIS_PANEL_Y_OFFSET, 0);
 
         GameObject nail = null;
         GameObject nailCopy = null;
 
         // A prebuilt atlas image is used when one exists. Otherwise a preview nail is built per
         // anchor.
-        if (hsdi.m_NailsTexture != null && m_NailsAtlasData != null)
+        if (panel.m_NailsTexture != null && m_NailsAtlasData != null)
         {
-            hsdi.m_NailAnchors.SetActive(false);
-            hsdi.m_NailsTexture.gameObject.SetActive(true);
-            hsdi.m_NailsTexture.SwitchCollectionAndSprite(m_NailsAtlasData, c.ChallengeName);
+            panel.m_NailAnchors.SetActive(false);
+            panel.m_NailsTexture.gameObject.SetActive(true);
+            panel.m_NailsTexture.SwitchCollectionAndSprite(m_NailsAtlasData, challenge.ChallengeName);
         }
         else
         {
 
-            for (int i = 0; i < hsdi.m_Anchors.Length; i++)
+            for (int i = 0; i < panel.m_Anchors.Length; i++)
             {
 
                 // Anchor i maps to the i-th eFingerType value, so there must be no more anchors
@@ -622,7 +622,7 @@ public class MainMenuView : InactivityView {
                     = (GameEnums.eFingerType)System.Enum.GetValues(typeof(GameEnums.eFingerType)).GetValue(i);
                 // A challenge-specific prefab is tried first, then the generic finger prefab. If
                 // neither exists, the anchor is left empty.
-                nail = Resources.Load("Prefabs/Challenges/PreviewWindows/Nails/" + c.ChallengeName + fingerType.ToString()) as GameObject;
+                nail = Resources.Load("Prefabs/Challenges/PreviewWindows/Nails/" + challenge.ChallengeName + fingerType.ToString()) as GameObject;
 
                 if (nail == null)
                 {
@@ -634,7 +634,7 @@ public class MainMenuView : InactivityView {
 
 
                     nailCopy = Instantiate(nail) as GameObject;
-                    nailCopy.transform.parent = hsdi.m_Anchors[i];
+                    nailCopy.transform.parent = panel.m_Anchors[i];
                     nailCopy.transform.localPosition = Vector3.zero;
                     nailCopy.transform.localRotation = Quaternion.identity;
                     nailCopy.transform.localScale = new Vector3(0.1f, 0.1f, 1);
@@ -643,7 +643,7 @@ public class MainMenuView : InactivityView {
                     if (associatedNail != null)
                     {
 
-                        c.ApplyChallengeOnNail(associatedNail, null, fingerType);
+                        challenge.ApplyChallengeOnNail(associatedNail, null, fingerType);
 
                         Transform[] fingerTransforms = associatedNail.GetComponentsInChildren<Transform>();
 
@@ -660,6 +660,6 @@ public class MainMenuView : InactivityView {
         // Unloads the asset manager loaded at the top, after all previews are built.
         PersistantObjectManager.Instance.UnloadScrollItemAssetManager();
 
-        hsdi.SetSkinTone(SaveManager.Instance.SkinToneIndex);
+        panel.SetSkinTone(SaveManager.Instance.SkinToneIndex);
     }
 }

@@ -70,22 +70,22 @@ public class PictureHand : BaseHand
 	{
 		// X sign table: left and not friend gives 1, left and friend gives -1, right and not
 		// friend gives -1, right and friend gives 1.
-		float sign = PersistantObjectManager.Instance.HandController.HandData.IsLeft ? 
+		float scaleX = PersistantObjectManager.Instance.HandController.HandData.IsLeft ? 
 			(PersistantObjectManager.Instance.HandController.HandData.IsFriendHand ? -1f : 1f) :
             (PersistantObjectManager.Instance.HandController.HandData.IsFriendHand ? 1f : -1f);
 
-		sign *= Mathf.Abs(m_ToFlipContainer.transform.localScale.x);
+		scaleX *= Mathf.Abs(m_ToFlipContainer.transform.localScale.x);
 
         // The friend hand is also flipped upside down, so y scale and y position change sign
         // together.
-        float signy = PersistantObjectManager.Instance.HandController.HandData.IsFriendHand ? -1f : 1f;
-        signy *= Mathf.Abs(m_ToFlipContainer.transform.localScale.y);
+        float scaleY = PersistantObjectManager.Instance.HandController.HandData.IsFriendHand ? -1f : 1f;
+        scaleY *= Mathf.Abs(m_ToFlipContainer.transform.localScale.y);
 
-        m_ToFlipContainer.transform.localScale = new Vector3(sign, signy, m_ToFlipContainer.transform.localScale.z);
+        m_ToFlipContainer.transform.localScale = new Vector3(scaleX, scaleY, m_ToFlipContainer.transform.localScale.z);
 		
-		float iosy = PersistantObjectManager.Instance.HandController.HandData.IsFriendHand ? 1f : -1f;
-		iosy *= Mathf.Abs(m_ToFlipContainer.transform.localPosition.y);
-		m_ToFlipContainer.transform.localPosition = new Vector3(m_ToFlipContainer.transform.localPosition.x, iosy, m_ToFlipContainer.transform.localPosition.z);
+		float positionY = PersistantObjectManager.Instance.HandController.HandData.IsFriendHand ? 1f : -1f;
+		positionY *= Mathf.Abs(m_ToFlipContainer.transform.localPosition.y);
+		m_ToFlipContainer.transform.localPosition = new Vector3(m_ToFlipContainer.transform.localPosition.x, positionY, m_ToFlipContainer.transform.localPosition.z);
 	}
 	
 	public void ShowOutline(bool show)

@@ -63,7 +63,7 @@ namespace TelraTia.Swrve.Advertisements
 
         public static List<KeyValuePair<string, object>> ToList(AdConfig.AdEntry configEntry)
         {
-            var hashtable = new List<KeyValuePair<string, object>>()
+            var entry = new List<KeyValuePair<string, object>>()
             {
                 new KeyValuePair<string, object>(EntryConfigKeys.ENABLED, configEntry.Enabled),
                 new KeyValuePair<string, object>(EntryConfigKeys.ID, configEntry.Id),
@@ -75,7 +75,7 @@ namespace TelraTia.Swrve.Advertisements
 
             return new List<KeyValuePair<string, object>>()
             {
-                new KeyValuePair<string, object>(configEntry.Location, hashtable),
+                new KeyValuePair<string, object>(configEntry.Location, entry),
             };
         }
 
