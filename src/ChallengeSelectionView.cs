@@ -37,7 +37,7 @@ public class ChallengeSelectionView : View
 		List<Challenge> challenges = ChallengeManager.Instance.MatchThisChallenges;
 		for (int i = 0; i < challenges.Count; i++)
 		{
-			HandScrollDataItem panel = (HandScrollDataItem)Instantiate(m_ChallengePanelPrefab);
+			HandScrollDataItem panel = Instantiate(m_ChallengePanelPrefab);
 			panel.transform.SetParent(m_ChallengeData.transform, false);
 			panel.ShowChallenge(challenges[i]);
 			m_ItemManager.m_StarMapping[challenges[i].ChallengeName] = m_Stars[i].gameObject;

@@ -68,6 +68,6 @@ public static class GenericFunctions
 		LocalizationManager strings = LocalizationManager.Instance;
 		Utils.ShowNativePopup(isError ? strings.GetLocalizedString("ERROR_TITLE") : string.Empty, message,
 		                      strings.GetLocalizedString("OK_BUTTON_MSG"), hasCancel ? strings.GetLocalizedString("CANCEL_BUTTON_MSG") : null,
-		                      onClosed == null ? null : (Action<int>)(button => onClosed(button == 0)));
+		                      onClosed == null ? null : button => onClosed(button == 0));
 	}
 }

@@ -55,7 +55,7 @@ public class HandScrollDataItem : ScrollDataItem
 			{
 				prefab = Resources.Load(PersistantObjectManager.PREVIEW_NAILS_PATH + fingerType) as GameObject;
 			}
-			Nail nail = ((GameObject)Instantiate(prefab)).GetComponent<Nail>();
+			Nail nail = Instantiate(prefab).GetComponent<Nail>();
 			nail.transform.parent = m_Anchors[i];
 			nail.transform.localPosition = Vector3.zero;
 			nail.transform.localRotation = Quaternion.identity;

@@ -377,7 +377,7 @@ public class MainMenuView : InactivityView {
         {
 
             GameEnums.ePlayerTitle title = ChallengeManager.Instance.GetPlayerTitle();
-            m_TempMedalDuringPayoff = Instantiate(m_Medal, m_MedalPayoffAnchor.transform.position, Quaternion.identity) as Medal;
+            m_TempMedalDuringPayoff = Instantiate(m_Medal, m_MedalPayoffAnchor.transform.position, Quaternion.identity);
             m_TempMedalDuringPayoff.m_IsChallengeSelectionMedal = false;
             m_TempMedalDuringPayoff.transform.position += new Vector3(0, 0, 1);
             m_TempMedalDuringPayoff.transform.parent = this.transform;
@@ -539,7 +539,7 @@ public class MainMenuView : InactivityView {
 		// Each welcome line plays at most once per session. The inactivity prompt is held off
 		// until the explanation sequence ends.
 		if(VOConstants.Single_Session_VOs["MainMenu_Welcome01"] == false) {
-			EnableInactivityTimer((string)InactivityTimerName.MAIN_MENU_CHOOSE_ACTIVITY_PROMPT_VO, false);
+			EnableInactivityTimer(InactivityTimerName.MAIN_MENU_CHOOSE_ACTIVITY_PROMPT_VO, false);
 			VOController.Instance.PlayVO(new VOController.sVOInfo("MainMenu_Welcome01", false, true, 0f, null, 0f), null);
 			VOConstants.Single_Session_VOs["MainMenu_Welcome01"] = true;
 		}
@@ -554,7 +554,7 @@ public class MainMenuView : InactivityView {
 	}
 
 	private void EnableChooseActivityPrompt() {
-		EnableInactivityTimer((string)InactivityTimerName.MAIN_MENU_CHOOSE_ACTIVITY_PROMPT_VO, true);
+		EnableInactivityTimer(InactivityTimerName.MAIN_MENU_CHOOSE_ACTIVITY_PROMPT_VO, true);
 	}
 	
 	private void PlayExplanationVOSequence() {
@@ -592,7 +592,7 @@ public class MainMenuView : InactivityView {
         // otherwise the index fails.
         Challenge challenge = ChallengeManager.Instance.MatchThisChallenges[UnityEngine.Random.Range(0, ChallengeManager.Instance.MatchThisChallenges.Count)];
 
-		HandScrollDataItem panel = (HandScrollDataItem)Instantiate(m_MatchThisPanelPrefab);
+		HandScrollDataItem panel = Instantiate(m_MatchThisPanelPrefab);
 		panel.m_ItemId = challenge.ChallengeName;
 		panel.name = challenge.ChallengeName;
 		panel.transform.parent = m_MatchThisContainer.transform;
@@ -633,7 +633,7 @@ public class MainMenuView : InactivityView {
                 {
 
 
-                    nailCopy = Instantiate(nail) as GameObject;
+                    nailCopy = Instantiate(nail);
                     nailCopy.transform.parent = panel.m_Anchors[i];
                     nailCopy.transform.localPosition = Vector3.zero;
                     nailCopy.transform.localRotation = Quaternion.identity;

@@ -349,7 +349,7 @@ public class NailPolishView : NailView
 		ColorScrollDataItem defaultColor = m_DraggableScrollController.ScrollData.m_ComponentList[scrollItemIndex] as ColorScrollDataItem;
 		defaultColor.ApplyPalette();
 		SetColoringMode(defaultColor.m_NailPolishType);
-		OnColorSelected(m_DraggableScrollController.ScrollData.m_ComponentList[scrollItemIndex] as ColorScrollDataItem, false);
+		OnColorSelected(defaultColor, false);
 
 		if(PersistantObjectManager.Instance.PreviewWindow != null)
 		{
@@ -723,11 +723,11 @@ public class NailPolishView : NailView
 										{ 
 											ResetAllInactivityTimers();
 										},
-										queuedVOEnded: delegate { EnableInactivityTimer((string)InactivityTimerName.VO_NAIL, true); });
+										queuedVOEnded: delegate { EnableInactivityTimer(InactivityTimerName.VO_NAIL, true); });
 			}
 			else
 			{
-				EnableInactivityTimer((string)InactivityTimerName.VO_NAIL, true);
+				EnableInactivityTimer(InactivityTimerName.VO_NAIL, true);
 			}
 		}
 		else

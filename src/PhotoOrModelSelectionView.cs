@@ -226,7 +226,7 @@ public class PhotoOrModelSelectionView : View, IObserver
 			PersistantObjectManager.Instance.UnloadGameUI(false);
 			
 			// We update the hand texture
-			m_HandTexture.GetComponent<Renderer>().material.mainTexture = (Texture)PersistantObjectManager.Instance.HandPicture;
+			m_HandTexture.GetComponent<Renderer>().material.mainTexture = PersistantObjectManager.Instance.HandPicture;
 		}
 	}
 

@@ -10,9 +10,7 @@ namespace TelraTia.Swrve
 
         private static string GetCountryCode()
         {
-            string countryCode = string.Empty;
-
-            countryCode = TelemetryLocationInfo.StoreLocation;
+            string countryCode = TelemetryLocationInfo.StoreLocation;
 
             if (!IsValidCountryCode(countryCode))
                 countryCode = TelemetryLocationInfo.DeviceLocation;
