@@ -74,7 +74,7 @@ public class ChallengeDataLockableItem : CustomLockableItem
             m_LockSpritesAndText.m_LockSprite.gameObject.SetActive(true);
 
             // Only the UnlockAll pack gets a specific sprite; the other packs' sprite and text box
-            // names are not used in the shown code.
+            // names are not used.
             if (m_PackName == "UnlockAll")
             {
                 m_LockSpritesAndText.m_LockSprite.SwitchSprite(SWEET_LOCK_SPRITE_NAME);

@@ -10,7 +10,7 @@ using TelraTia.Extensions;
 public class CustomRateThisAppView : RateThisAppView
 {
     /// <summary>
-    /// None of these four constants is read in the shown code.
+    /// None of these four constants is read.
     /// </summary>
     public const string FLURRY_CLICK_LANDANO_EMAIL_US_MESSAGE = "RATE_APP_POPUP_EMAIL_US_BUTTON";
     public const string RATE_APP_EVENT = "Rate this App";

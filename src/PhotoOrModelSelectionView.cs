@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 public class PhotoOrModelSelectionView : View, IObserver
 {
 	/// <summary>
-	/// Unused in the shown code; the select-hand voice-over plays once from Start.
+	/// Unused; the select-hand voice-over plays once from Start.
 	/// </summary>
 	private const float VO_REPEAT_DELAY = 5f;
 
@@ -46,8 +46,7 @@ public class PhotoOrModelSelectionView : View, IObserver
 	[SerializeField]
 	private GameObject m_HandTexture;
 	/// <summary>
-	/// Never read or written in the shown code; camera availability is re-queried each time
-	/// instead.
+	/// Never read or written; camera availability is re-queried each time instead.
 	/// </summary>
 	private int m_NbAvailableCameras = 0;
 

@@ -203,14 +203,13 @@ public class StepPayoffPopup : View
 	/// </summary>
 	protected void OnFirstScaleAnimationDone()
 	{
-		// m_Animations must be non-empty; Random.Range(0, 0) returns 0 and indexing an empty array
-		// throws.
 		AudioManager.Instance.PlayJingle(m_PayoffAudio);
 		
 		// Play the burst
 		m_ParticleSystem.Play();
 
-		// We want to zoom on the face of the heart
+		// We want to zoom on the face of the heart. m_Animations must be non-empty; Random.Range(0, 0)
+		// returns 0 and indexing an empty array throws.
 		m_NorleRiaFace.Play(m_Animations[Random.Range(0, m_Animations.Length)].name);
 
 		// Start moving it away...but not the actual object, this is used to keep track of the end slot
